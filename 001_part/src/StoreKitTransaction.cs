@@ -1,0 +1,6 @@
+/// <summary>
+/// Plain class with no members, so instances carry no transaction data.
+/// </summary>
+public class StoreKitTransaction
+{
+}

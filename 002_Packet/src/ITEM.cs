@@ -1,0 +1,32 @@
+/// <summary>
+/// Item ids double as store slot indexes below MAX_STORE_SLOT_ITEM.
+/// </summary>
+public enum ITEM
+{
+	ITEM_IRON_BULLET = 0,
+	ITEM_INFINITYCARTRIDGE = 1,
+	ITEM_RELOADFREE = 2,
+	ITEM_RATEOFFIRE = 3,
+	ITEM_GUNDAMAGEUP = 4,
+	ITEM_HEALTHUP = 5,
+	ITEM_BULLETTIME = 6,
+	ITEM_GRENADE = 7,
+	ITEM_GP = 8,
+	ITEM_GP_PLUS = 9,
+	ITEM_SHOTGUN = 10,
+	ITEM_CAMOU = 11,
+	ITEM_GUN_FULL_PACKEGE = 12,
+	ITEM_CONSOLIDATION = 13,
+	ITEM_CONPON = 14,
+	/// <summary>
+	/// MAX_STORE_SLOT_ITEM and ITEM_RANDOMSALE share the value 15; the random sale sits past the
+	/// store slots.
+	/// </summary>
+	MAX_STORE_SLOT_ITEM = 15,
+	ITEM_RANDOMSALE = 15,
+	ITEM_HELLGATE_UNLOCK = 16,
+	ITME_SET_UNLOCK = 17,
+	ITEM_VECTOR = 18,
+	ITEM_REVIVAL = 19,
+	MAX_ITEM = 20
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Store the player buys through.
+/// </summary>
+public enum MARKET
+{
+	GOOGLE,
+	IOS,
+	GEMCOIN
+}

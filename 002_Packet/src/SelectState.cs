@@ -1,0 +1,8 @@
+/// <summary>
+/// Which selection screen is active.
+/// </summary>
+public enum SelectState
+{
+	SelectMenu,
+	SelectGun
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Zombie kinds; MAX_ZOMBIEGROUP counts them.
+/// </summary>
+public enum ZOMBIEGROUP
+{
+	ZOMBIE_BASE,
+	ZOMBIE_DEFENSE1,
+	ZOMBIE_DEFENSE2,
+	ZOMBIE_THROW,
+	ZOMBIE_BAT,
+	ZOMBIE_BOSS,
+	ZOMBIE_SMALL,
+	ZOMBIE_BIG,
+	ZOMBIE_BUBBLE,
+	MAX_ZOMBIEGROUP
+}
