@@ -189,7 +189,7 @@ public class DecalControlScript : MonoBehaviour
 		//장착된 총이 하나도  없다면 디폴트로 장착해줍니다.
 		if(0 == iSelect)
 		{
-			gunData.SetSkinEquip(GUN_SKIN_LEVEL.GUN_SKIN_BASIC, true);
+			gunData.SetSkinEquip(GUN_SKIN_LEVEL.GUN_SKIN_NORMAL, true);
 			gCopy = m_arrSkinSlot[0];
 			gSlot = gCopy.transform.FindChild("Slot").gameObject;
 			GameManager.instance.SetView(gSlot.transform.FindChild("Skin_Equip"+((int)0).ToString()).gameObject, false);	

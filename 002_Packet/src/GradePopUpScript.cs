@@ -155,7 +155,7 @@ public class GradePopUpScript : CommonSocialFeedScript
                         string strCaption = "New Rank Bonus Applied." ;
                         string strImageURI = data.iId.ToString();
 
-                        GameManager.instance.FacebookFeed(CommonSocialFeedScript.FEEDMESSAGE.FEED_GRADE, strTitle, strName, strCaption, strImageURI);
+                        GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_GRADE, strTitle, strName, strCaption, strImageURI);
 
                         // In test mode the completion callback runs at once, with no network
                         // answer.
@@ -171,7 +171,7 @@ public class GradePopUpScript : CommonSocialFeedScript
                         string strName = "I've Achieved " + data.strLevel + " Rank.";
                         string strImageURI = data.iId.ToString();
 
-                        GameManager.instance.TwitterFeed(CommonSocialFeedScript.FEEDMESSAGE.FEED_GRADE, "", strName, "", strImageURI);
+                        GameManager.instance.TwitterFeed(FEEDMESSAGE.FEED_GRADE, "", strName, "", strImageURI);
 
                         if (GameManager.instance.Test()) CompleteTwitterFeed(true);
                     }

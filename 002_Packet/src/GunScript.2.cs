@@ -136,8 +136,8 @@ public class GunScript : CommonGunsScript
         m_bAllFree = false;
 
         // ÀåÀü¼®°ú ¹«ÇÑÀ¥Á¯ ÃÊ±âÈ­.
-        m_bReloadFree = (GameManager.instance.ItemData[2] as SItem).Equip;
-        m_bInfinityCartridge = (GameManager.instance.ItemData[1] as SItem).Equip;
+        m_bReloadFree = GameManager.instance.ItemData[2].Equip;
+        m_bInfinityCartridge = GameManager.instance.ItemData[1].Equip;
 
         if (m_bReloadFree && m_bInfinityCartridge)
             m_bAllFree = true;
@@ -379,7 +379,7 @@ public class GunScript : CommonGunsScript
         m_CurrentdataGun.Speed = m_RefdataGun.Speed - (iLevel * m_RefdataGun.fUpgradeShootingSpeed);
 
         // ¹«±â ½ÃÀı ¹öÇÁ.
-        SItem itemTime = GameManager.instance.ItemData[4] as SItem;
+        SItem itemTime = GameManager.instance.ItemData[4];
         itemTime = GameManager.instance.GetLevelUpItem(itemTime);
 
         // °ø°İ·Â Values.
@@ -395,7 +395,7 @@ public class GunScript : CommonGunsScript
 
 
         // ¹ß»ç ¼Óµµ.
-        SItem itemRate = GameManager.instance.ItemData[3] as SItem;
+        SItem itemRate = GameManager.instance.ItemData[3];
         itemRate = GameManager.instance.GetLevelUpItem(itemRate);
 
 
@@ -431,7 +431,7 @@ public class GunScript : CommonGunsScript
         m_CurrentdataGun.iTotalBullet = m_RefdataGun.iTotalBullet + (iLevel * m_RefdataGun.iUpgradeTotalBullet);
         
         // ¹«±â ½ÃÀı ¹öÇÁ.
-        SItem itemTime = GameManager.instance.ItemData[4] as SItem;
+        SItem itemTime = GameManager.instance.ItemData[4];
         itemTime = GameManager.instance.GetLevelUpItem(itemTime);
 
         // ¹«±â ·¹ÀÌÆÃ ÀåÂø.
@@ -445,14 +445,14 @@ public class GunScript : CommonGunsScript
             m_CurrentdataGun.fDamage *= 1f + itemTime.fRate;
         
         // ³»±¸Àç ÀåÂø.
-        SItem itemCharm = GameManager.instance.ItemData[5] as SItem;
+        SItem itemCharm = GameManager.instance.ItemData[5];
         itemCharm = GameManager.instance.GetLevelUpItem(itemCharm);
 
         if (itemCharm.Equip) // ·Îº¸Æ®Ïø ÀåÂø½Ã ¿É¼Ç Ä¿Áü.
             m_CurrentdataGun.fDuration *= 1f + itemCharm.fRate;
         
         // ¹ß»ç ¼Óµµ.
-        SItem itemRate = GameManager.instance.ItemData[3] as SItem;
+        SItem itemRate = GameManager.instance.ItemData[3];
         itemRate = GameManager.instance.GetLevelUpItem(itemRate);
 
 
@@ -662,8 +662,8 @@ public class GunScript : CommonGunsScript
 
     public void Revival()
     {
-        m_bReloadFree = (GameManager.instance.ItemData[2] as SItem).Equip;
-        m_bInfinityCartridge = (GameManager.instance.ItemData[1] as SItem).Equip;
+        m_bReloadFree = GameManager.instance.ItemData[2].Equip;
+        m_bInfinityCartridge = GameManager.instance.ItemData[1].Equip;
 
         // Health is refilled before SetGunAbility, which rebuilds all stats and the displays.
         m_CurrentdataGun.fDuration = m_fTotalHp;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NsMission;
-using UILocalize;
 
 /// <summary>
 /// Pause overlay driven by SendMessage calls (OnStart, SetCount, StarNextLevel) and by touch

@@ -153,7 +153,7 @@ public class PopUpGachaResultScript : MonoBehaviour {
 		ArrayList arrNormalGun = GameManager.instance.AllPlayGun();
 		// Filled only for skin prizes; an empty list means every gun already owns that skin level.
 		ArrayList arrLeftSkinGun = new ArrayList();
-		GUN_SKIN_LEVEL skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_BASIC;
+		GUN_SKIN_LEVEL skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_NORMAL;
 		string strGunName = string.Empty;
 
 		switch( m_iItem )
@@ -201,9 +201,9 @@ public class PopUpGachaResultScript : MonoBehaviour {
 			break;
 		case 11:
 			foreach( GunData gunData in arrNormalGun )
-				if( false == gunData.GetSkinPurchase( GUN_SKIN_LEVEL.GUN_SKIN_SUPRERARE ) )
+				if( false == gunData.GetSkinPurchase( GUN_SKIN_LEVEL.GUN_SKIN_SUPERRARE ) )
 					arrLeftSkinGun.Add( gunData );
-			skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_SUPRERARE;
+			skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_SUPERRARE;
 			break;
 		case 12:
 			foreach( GunData gunData in arrNormalGun )

@@ -118,7 +118,7 @@ public class PopUpGachaScript : MonoBehaviour
         // 총 리스트 가져오기 
         ArrayList arrGunList = GameManager.instance.AllPlayGun();
         ArrayList arrLeftSkinGun = new ArrayList();
-        GUN_SKIN_LEVEL skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_BASIC;
+        GUN_SKIN_LEVEL skinLevel = GUN_SKIN_LEVEL.GUN_SKIN_NORMAL;
         int iGp1000				                = 0;
 		int iGp5000				                = 0;
 		int iGp10000			                = 0;

@@ -204,7 +204,7 @@ public class ResultLevelUpScript : CommonSocialFeedScript
                         string strName = data.strName + " Level: " + data.Level.ToString();
                         string strCaption = "Damage: " + data.fDamage.ToString() + " / Rate of Fire: " + data.Speed.ToString();
 
-                        GameManager.instance.FacebookFeed(CommonSocialFeedScript.FEEDMESSAGE.FEED_GUNLEVEL, strTitle, strName, strCaption, "1");
+                        GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_GUNLEVEL, strTitle, strName, strCaption, "1");
 
                         if (GameManager.instance.Test()) CompleteFaceBookFeed("");
         }
@@ -218,7 +218,7 @@ public class ResultLevelUpScript : CommonSocialFeedScript
 
                         string strName = data.strName + " Level: " + data.Level.ToString();
 
-                        GameManager.instance.TwitterFeed(CommonSocialFeedScript.FEEDMESSAGE.FEED_GUNLEVEL, "", strName, "", "1");
+                        GameManager.instance.TwitterFeed(FEEDMESSAGE.FEED_GUNLEVEL, "", strName, "", "1");
 
                         if (GameManager.instance.Test()) CompleteTwitterFeed(true);
                     }

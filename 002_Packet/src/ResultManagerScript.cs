@@ -1389,7 +1389,7 @@ public class ResultManagerScript : MonoBehaviour {
 	}
 
 	void ObjectiveGradeCount() {
-		ArrayList arrTotalObjective = GameManager.instance.TotalObjective();
+		ArrayList[] arrTotalObjective = GameManager.instance.TotalObjective();
 		foreach(ArrayList arrGroup in arrTotalObjective) {
 			for(int i=0; i<arrGroup.Count; i++) {
 				ArrayList arrObjective = ( ArrayList )arrGroup[i];

@@ -162,7 +162,7 @@ public class SelectGunScript : MonoBehaviour {
         int iLevel = 0;
         // Picks the lowest equipped skin level, starting from NORMAL. iLevel then indexes
         // COLO_SKIN_BODY, where index 0 is the colour for no equipped skin.
-        for (int i = (int)GUN_SKIN_LEVEL.NORMAL; i <= (int)GUN_SKIN_LEVEL.LEGENDARY; ++i)
+        for (int i = (int)GUN_SKIN_LEVEL.GUN_SKIN_NORMAL; i <= (int)GUN_SKIN_LEVEL.GUN_SKIN_LEGENDARY; ++i)
         {
             if (gd.GetSkinEquip((GUN_SKIN_LEVEL)i))
             {

@@ -294,8 +294,8 @@ public class StoreManagerScript : MonoBehaviour
 
 	private void Start()
 	{
-		m_ItemConsolidationRateofFire = GameManager.instance.GetItem((int)ITEM.ITEM_13, 1);
-		m_ItemConsolidationGunDamageUp = GameManager.instance.GetItem((int)ITEM.ITEM_13, 2);
+		m_ItemConsolidationRateofFire = GameManager.instance.GetItem((int)ITEM.ITEM_CONSOLIDATION, 1);
+		m_ItemConsolidationGunDamageUp = GameManager.instance.GetItem((int)ITEM.ITEM_CONSOLIDATION, 2);
 
 		CreateItemSlot();
 		ChangeItem();
@@ -466,23 +466,23 @@ public class StoreManagerScript : MonoBehaviour
 			SItem sData = sItem[i];
 
 			// 연사력강화일 경우
-			if( (int)ITEM.ITEM_4 == sData.iType ) {
-				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_13, 2);
+			if( (int)ITEM.ITEM_GUNDAMAGEUP == sData.iType ) {
+				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_CONSOLIDATION, 2);
 				// 구매 하였고, 합급 아이템 장착 되어있는경우
 				if( true == sTempItem.Equip ) {
 					sData = sTempItem;
-					CreateSmallIcon( ref iCount, sData.iId, sData, (int)ITEM.ITEM_4);
+					CreateSmallIcon( ref iCount, sData.iId, sData, (int)ITEM.ITEM_GUNDAMAGEUP);
 					continue;
 				} else if(true == sTempItem.Purchased) {
 					// 합급아이템 구매 하였고, 단일아이템 장착되어있질 않다면
 					continue;				
 				}
 			} 
-			else if ( (int)ITEM.ITEM_3 == sData.iType ) {
-				SItem sTempItem = GameManager.instance.GetItem( (int)ITEM.ITEM_13 , 1);
+			else if ( (int)ITEM.ITEM_RATEOFFIRE == sData.iType ) {
+				SItem sTempItem = GameManager.instance.GetItem( (int)ITEM.ITEM_CONSOLIDATION , 1);
 				if( true == sTempItem.Equip ) {
 					sData = sTempItem;
-					CreateSmallIcon( ref iCount, sData.iId, sData, (int)ITEM.ITEM_3);
+					CreateSmallIcon( ref iCount, sData.iId, sData, (int)ITEM.ITEM_RATEOFFIRE);
 					continue;
 				} else if ( true == sTempItem.Purchased ) {
 					continue;
@@ -494,7 +494,7 @@ public class StoreManagerScript : MonoBehaviour
 			{
 				continue;
 			}
-			if( (int)ITEM.ITEM_10 != sData.iType && (int)ITEM.ITEM_11 != sData.iType && (int)ITEM.ITEM_12 != sData.iType && (int)ITEM.ITEM_13 != sData.iType )
+			if( (int)ITEM.ITEM_SHOTGUN != sData.iType && (int)ITEM.ITEM_CAMOU != sData.iType && (int)ITEM.ITEM_GUN_FULL_PACKEGE != sData.iType && (int)ITEM.ITEM_CONSOLIDATION != sData.iType )
 				CreateSmallIcon( ref iCount, sData.iId, sData, sData.iType);
 		}
 	}
@@ -754,7 +754,7 @@ public class StoreManagerScript : MonoBehaviour
 	private void SuccesNonConsumable(SItem sItem)
 	{
 		// 총기세트, 총
-		if (sItem.iType == (int)ITEM.ITEM_11)
+		if (sItem.iType == (int)ITEM.ITEM_CAMOU)
 		{
 			GunData gunData = GameManager.instance.GetGunDataItemNumber(sItem.iId);
 
@@ -774,7 +774,7 @@ public class StoreManagerScript : MonoBehaviour
 			}
 		}
 		// 무한 총알
-		else if (sItem.iType == (int)ITEM.ITEM_12)
+		else if (sItem.iType == (int)ITEM.ITEM_GUN_FULL_PACKEGE)
 		{
 			ArrayList arrPlayGun = GameManager.instance.AllPlayGun();
 			// Every gun not yet owned becomes owned, and its category purchase count goes up by
@@ -943,18 +943,18 @@ public class StoreManagerScript : MonoBehaviour
 			objItem.transform.FindChild("Gp").renderer.enabled = false;
 			
 			// 합급아이템이 보여져야 할 상황
-			if( sItem.iType == (int)ITEM.ITEM_4 && m_ItemConsolidationGunDamageUp.Purchased) {
-				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_4 , 10);
+			if( sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP && m_ItemConsolidationGunDamageUp.Purchased) {
+				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_GUNDAMAGEUP , 10);
 
 				exTextName.SetText(Language.Get(sTempItem.strName));
-			} else if(sItem.iType == (int)ITEM.ITEM_3 && m_ItemConsolidationRateofFire.Purchased ) {
-				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_3 , 3);
+			} else if(sItem.iType == (int)ITEM.ITEM_RATEOFFIRE && m_ItemConsolidationRateofFire.Purchased ) {
+				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_RATEOFFIRE , 3);
 				exTextName.SetText(Language.Get(sTempItem.strName));
 			} else {
 				exTextName.SetText(Language.Get(sItem.strName));
 			}
 			
-			if (iCount == (int)ITEM.ITEM_6)
+			if (iCount == (int)ITEM.ITEM_BULLETTIME)
 			{
 				objItem.transform.FindChild("Gp").renderer.enabled = true;
 			}
@@ -966,9 +966,9 @@ public class StoreManagerScript : MonoBehaviour
 			GameObject objEquip = objItem.transform.FindChild("Store_Equip").gameObject;
 			GameManager.instance.SetView(objEquip, sItem.Equip);
 			
-			if (iCount == (int)ITEM.ITEM_10 || iCount == (int)ITEM.ITEM_11 || iCount == (int)ITEM.ITEM_13 || iCount == (int)ITEM.ITEM_12)
+			if (iCount == (int)ITEM.ITEM_SHOTGUN || iCount == (int)ITEM.ITEM_CAMOU || iCount == (int)ITEM.ITEM_CONSOLIDATION || iCount == (int)ITEM.ITEM_GUN_FULL_PACKEGE)
 			{
-				if (iCount == (int)ITEM.ITEM_10 || iCount == (int)ITEM.ITEM_13)
+				if (iCount == (int)ITEM.ITEM_SHOTGUN || iCount == (int)ITEM.ITEM_CONSOLIDATION)
 				{
 					// Price
 					objItem.transform.FindChild("Text_ItemPrice").renderer.enabled = false;
@@ -992,12 +992,12 @@ public class StoreManagerScript : MonoBehaviour
 				ExText exText = objItem.transform.FindChild("Text_Item" + iAmount.ToString()).GetComponent<ExText>();
 				ExText exShadowText = objItem.transform.FindChild("Text_Item" + iAmount.ToString() + "Shadow").GetComponent<ExText>();
 				// 합급아이템이 보여져야 할 상황
-				if( sItem.iType == (int)ITEM.ITEM_4 && m_ItemConsolidationGunDamageUp.Purchased) {
-					SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_4 , 10);
+				if( sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP && m_ItemConsolidationGunDamageUp.Purchased) {
+					SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_GUNDAMAGEUP , 10);
 					exText.SetText(Language.Get(sTempItem.Address + iAmount.ToString()));
 					exShadowText.SetText(Language.Get(sTempItem.Address + iAmount.ToString()));
-				} else if(sItem.iType == (int)ITEM.ITEM_3 && m_ItemConsolidationRateofFire.Purchased ) {
-					SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_3 , 3);
+				} else if(sItem.iType == (int)ITEM.ITEM_RATEOFFIRE && m_ItemConsolidationRateofFire.Purchased ) {
+					SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_RATEOFFIRE , 3);
 					exText.SetText(Language.Get(sTempItem.Address + iAmount.ToString()));
 					exShadowText.SetText(Language.Get(sTempItem.Address + iAmount.ToString()));
 				} else {
@@ -1009,11 +1009,11 @@ public class StoreManagerScript : MonoBehaviour
 			// badge
 			GameObject objBuy = objItem.transform.FindChild("Store_Buy").gameObject;
 			GameObject objBadgePosition = objBuy.transform.FindChild("BadgePosition").gameObject;
-			if (sItem.iType == (int)ITEM.ITEM_6 || sItem.iType == (int)ITEM.ITEM_7)
+			if (sItem.iType == (int)ITEM.ITEM_BULLETTIME || sItem.iType == (int)ITEM.ITEM_GRENADE)
 			{
 				int iGp = GameManager.instance.Gp;
 				int iBadge = 0;
-				if (sItem.iType == (int)ITEM.ITEM_6)
+				if (sItem.iType == (int)ITEM.ITEM_BULLETTIME)
 				{
 					iBadge = 2500;	
 				}
@@ -1052,14 +1052,14 @@ public class StoreManagerScript : MonoBehaviour
 			{
 				sItem = GameManager.instance.GetLevelUpItem(sItem);
 				bool bTargetConsolidation = false;
-				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_13, 1);
-				SItem sTempItem2 = GameManager.instance.GetItem((int)ITEM.ITEM_13, 2);
+				SItem sTempItem = GameManager.instance.GetItem((int)ITEM.ITEM_CONSOLIDATION, 1);
+				SItem sTempItem2 = GameManager.instance.GetItem((int)ITEM.ITEM_CONSOLIDATION, 2);
 				// 합급 아이템 구매 되어 있다면 합급아이템 처리
-				if( sItem.iType == (int)ITEM.ITEM_4 ) {
+				if( sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP ) {
 					if(true == sTempItem2.Purchased) {
 						bTargetConsolidation = true;
 					}
-				}else if( sItem.iType == (int)ITEM.ITEM_3 ) {
+				}else if( sItem.iType == (int)ITEM.ITEM_RATEOFFIRE ) {
 					if(true == sTempItem.Purchased) {
 						bTargetConsolidation = true;
 					}
@@ -1070,21 +1070,21 @@ public class StoreManagerScript : MonoBehaviour
 					ExText exTextEquip = objEquip.transform.FindChild("Text_Equip").GetComponent<ExText>();
 					ExText textShadow = objEquip.transform.FindChild("Text_EquipShadow").GetComponent<ExText>();
 
-					if (sItem.iType == (int)ITEM.ITEM_9)
+					if (sItem.iType == (int)ITEM.ITEM_GP_PLUS)
 					{
 						GameManager.instance.SetView(objEquip, false);
 						objText_Equip.renderer.enabled = true;
 					}
-					else if (sItem.iType != (int)ITEM.ITEM_10 && sItem.iType != (int)ITEM.ITEM_11 && sItem.iType != (int)ITEM.ITEM_13 && sItem.iType != (int)ITEM.ITEM_12)
+					else if (sItem.iType != (int)ITEM.ITEM_SHOTGUN && sItem.iType != (int)ITEM.ITEM_CAMOU && sItem.iType != (int)ITEM.ITEM_CONSOLIDATION && sItem.iType != (int)ITEM.ITEM_GUN_FULL_PACKEGE)
 					{
-						if( sItem.iType == (int)ITEM.ITEM_4 ) {
+						if( sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP ) {
 							if(true == sTempItem2.Purchased) {
 								sItem = sTempItem2;
 								GameManager.instance.SetView(objItem.transform.FindChild("Store_Buy").gameObject, false);
 								objItem.transform.FindChild("Text_SoldOut").renderer.enabled = true;
 								GameManager.instance.SetView(exTextPrice.gameObject, false);
 							}
-						}else if(sItem.iType == (int)ITEM.ITEM_3 ) {
+						}else if(sItem.iType == (int)ITEM.ITEM_RATEOFFIRE ) {
 							// 합급아이템이 구매되어졌을때
 							if(true == sTempItem.Purchased) {
 								sItem = sTempItem;
@@ -1112,7 +1112,7 @@ public class StoreManagerScript : MonoBehaviour
 
 					if (false == GameSetting.instance.IsLevelUpItem(sItem))
 					{// 레벨업 불가능한 아이템,
-						if( sItem.iType == (int)ITEM.ITEM_13 ) {
+						if( sItem.iType == (int)ITEM.ITEM_CONSOLIDATION ) {
 							// 둘다 샀을경우
 							if( m_ItemConsolidationGunDamageUp.Purchased && m_ItemConsolidationRateofFire.Purchased) {
 								GameManager.instance.SetView(objItem.transform.FindChild("Store_Buy").gameObject, false);
@@ -1137,7 +1137,7 @@ public class StoreManagerScript : MonoBehaviour
 				}
 			}
 			
-			if (sItem.iType == (int)ITEM.ITEM_10)
+			if (sItem.iType == (int)ITEM.ITEM_SHOTGUN)
 			{
 				GunData gunData;
 				int iPurchaseCount = 0;
@@ -1163,7 +1163,7 @@ public class StoreManagerScript : MonoBehaviour
 				}
 			}
 			
-			if (sItem.iType == (int)ITEM.ITEM_11)
+			if (sItem.iType == (int)ITEM.ITEM_CAMOU)
 			{
 				if (GameManager.instance.GetGunDataItemNumber(sItem.iId).Purchase)
 				{
@@ -1285,25 +1285,25 @@ public class StoreManagerScript : MonoBehaviour
 		m_Item = (SItem)sItem;
 		// Consumables and types 10 and 13 open a confirmation popup. Everything else buys directly
 		// or toggles equip.
-		if ( true == sItem.bConsume || (int)ITEM.ITEM_10 == sItem.iType || (int)ITEM.ITEM_13 == sItem.iType )
+		if ( true == sItem.bConsume || (int)ITEM.ITEM_SHOTGUN == sItem.iType || (int)ITEM.ITEM_CONSOLIDATION == sItem.iType )
 		{
-			if (ITEM.ITEM_6 == (ITEM)sItem.iType)
+			if (ITEM.ITEM_BULLETTIME == (ITEM)sItem.iType)
 			{
 				m_arrPopUp.Add("BulletTime");
 			}
-			else if (ITEM.ITEM_8 == (ITEM)sItem.iType)
+			else if (ITEM.ITEM_GP == (ITEM)sItem.iType)
 			{
 				m_arrPopUp.Add("Gp");
 			}
-			else if (ITEM.ITEM_7 == (ITEM)sItem.iType)
+			else if (ITEM.ITEM_GRENADE == (ITEM)sItem.iType)
 			{
 				m_arrPopUp.Add("Grenade");
 			}
-			else if (ITEM.ITEM_10 == (ITEM)sItem.iType)
+			else if (ITEM.ITEM_SHOTGUN == (ITEM)sItem.iType)
 			{
 				m_arrPopUp.Add("ShotGun");
 			}
-			else if (ITEM.ITEM_13 == (ITEM)sItem.iType) {
+			else if (ITEM.ITEM_CONSOLIDATION == (ITEM)sItem.iType) {
 				m_arrPopUp.Add("Consolidation");
 			}
 			
@@ -1487,12 +1487,12 @@ public class StoreManagerScript : MonoBehaviour
 								SItem sItemTemp = GameManager.instance.GetLevelUpItem(m_Item);
 								bool bTargetConsolidation = false;
 								// 합급 아이템 처리
-								if( sItemTemp.iType == (int)ITEM.ITEM_3 ){
+								if( sItemTemp.iType == (int)ITEM.ITEM_RATEOFFIRE ){
 									if(true == m_ItemConsolidationRateofFire.Purchased ) {
 										sItemTemp = m_ItemConsolidationRateofFire;		// 합급 아이템.
 										bTargetConsolidation = true;
 									}
-								} else if( sItemTemp.iType == (int)ITEM.ITEM_4 ) {
+								} else if( sItemTemp.iType == (int)ITEM.ITEM_GUNDAMAGEUP ) {
 									if(true == m_ItemConsolidationGunDamageUp.Purchased) {
 										sItemTemp = m_ItemConsolidationGunDamageUp;
 										bTargetConsolidation = true;

@@ -95,7 +95,7 @@ public class TestSceneScript : MonoBehaviour
             foreach (GunData gun in arrGun)
             {
                 // 1 부터 카운트해서 true 시킨다.
-                for (int i = 1; i < (int)GUN_SKIN_LEVEL.COUNT; i++)  // 0은 기본 스킨이므로
+                for (int i = 1; i <= (int)GUN_SKIN_LEVEL.GUN_SKIN_MASTER; i++)  // 0은 기본 스킨이므로
                 {
                     GunData pur = gun;
                     pur.SetSkinPurchase((GUN_SKIN_LEVEL)i, true);
@@ -343,7 +343,7 @@ public class TestSceneScript : MonoBehaviour
                 for (int i = 0; i < 30; i++)   // 테스트를 위해 30개로 지정
                 {
                     // Stage numbers passed are 1 to 30.
-                    GameManager.instance.SetStageGrade(gun.strName, i + 1, (int)Grade.S);
+                    GameManager.instance.SetStageGrade(gun.strName, i + 1, (int)GRADE.GRADE_S);
                 }
             }
         }
@@ -352,7 +352,7 @@ public class TestSceneScript : MonoBehaviour
             for (int i = 0; i < 30; i++)   // 테스트를 위해 30개로 지정
             {
                 // Grades only the gun named by strGun.
-                GameManager.instance.SetStageGrade(GameManager.instance.strGun, i + 1, (int)Grade.B);
+                GameManager.instance.SetStageGrade(GameManager.instance.strGun, i + 1, (int)GRADE.GRADE_B);
             }
         }
 

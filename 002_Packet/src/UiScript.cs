@@ -302,7 +302,7 @@ public class UiScript : MonoBehaviour
             // is purchased but not equipped, no icon is shown at all.
             if (IdData.iType == 4)
             {
-                SItem VsItem = GameManager.instance.GetItem(GUN_ITEM_TYPE.ALL_SMALL, 2);
+                SItem VsItem = GameManager.instance.GetItem((int)GUN_ITEM_TYPE.ALL_SMALL, 2);
                 if (VsItem.Equip)
                 {
                     // 해보메딕 그걸로 출력 
@@ -322,7 +322,7 @@ public class UiScript : MonoBehaviour
             }
             else if (IdData.iType == 3)
             {
-                SItem VsItem = GameManager.instance.GetItem(GUN_ITEM_TYPE.ALL_SMALL, 1);
+                SItem VsItem = GameManager.instance.GetItem((int)GUN_ITEM_TYPE.ALL_SMALL, 1);
                 if (VsItem.Equip)
                 {
                     // 해보스쿨

@@ -629,7 +629,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	private void MoveRand()
 	{
 		this.m_vMoveTarget.x = UnityEngine.Random.Range(-0.75f, 0.75f);
-		this.m_vMoveTarget.z = UnityEngine.Random.Range(this.m_vecFirstPos.z, ZombieScript.END_ZOMBIE_LINE);
+		this.m_vMoveTarget.z = UnityEngine.Random.Range(this.m_vecFirstPos.z, END_ZOMBIE_LINE);
 		Vector3 position = base.transform.position;
 		this.m_fDirX = ((position.x <= this.m_vMoveTarget.x) ? 1f : -1f);
 		this.m_fDirZ = ((position.z <= this.m_vMoveTarget.z) ? 1f : -1f);
@@ -698,14 +698,14 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		Vector3 position = base.transform.position;
 		// Exact float compare only hits after the snap below, at which point the delegate has
 		// already moved on.
-		if (position.z == ZombieScript.END_ZOMBIE_LINE)
+		if (position.z == END_ZOMBIE_LINE)
 		{
 			return;
 		}
 		position.z -= this.m_fMoveSpeed_Dash * Time.deltaTime;
-		if (ZombieScript.END_ZOMBIE_LINE >= position.z)
+		if (END_ZOMBIE_LINE >= position.z)
 		{
-			position.z = ZombieScript.END_ZOMBIE_LINE;
+			position.z = END_ZOMBIE_LINE;
 			base.animation.Play("Zombie_big_attack1");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack1_Three);
 		}
@@ -767,14 +767,14 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	private void UpdateAttack3_One()
 	{
 		Vector3 position = base.transform.position;
-		if (position.z == ZombieScript.END_ZOMBIE_LINE)
+		if (position.z == END_ZOMBIE_LINE)
 		{
 			return;
 		}
 		position.z -= this.m_fMoveSpeed_Dash * Time.deltaTime;
-		if (ZombieScript.END_ZOMBIE_LINE >= position.z)
+		if (END_ZOMBIE_LINE >= position.z)
 		{
-			position.z = ZombieScript.END_ZOMBIE_LINE;
+			position.z = END_ZOMBIE_LINE;
 			base.animation.Play("Zombie_big_attack3ready");
 			this.SetDamage(true);
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack3_Two);

@@ -1177,7 +1177,7 @@ public class ZombieManagerScript : MonoBehaviour
 		for(int i = 0; i < m_arrObjective.Count; i++)
 		{
 			ObjectiveData tempObj = (ObjectiveData)m_arrObjective[i];
-			if(ObjectiveData.OBJECTIVEKIND.COMBO == tempObj.iKind)
+			if((int)OBJECTIVE.OBJECTIVE_HEADSHOTCOMBO == tempObj.iKind)
 			{
 				if(tempObj.Success)
 				{
@@ -1213,7 +1213,7 @@ public class ZombieManagerScript : MonoBehaviour
 		{
 			ObjectiveData tempObj = (ObjectiveData)m_arrObjective[i];
 			// 헬웨이브 킬 종류의 오브젝티브
-			if(ObjectiveData.OBJECTIVEKIND.HELLKILL == tempObj.iKind)
+			if((int)OBJECTIVE.OBJECTIVE_HELLWAVEKILL == tempObj.iKind)
 			{
 				if(tempObj.Success)
 				{
@@ -1250,7 +1250,7 @@ public class ZombieManagerScript : MonoBehaviour
 		{
 			ObjectiveData tempObj = (ObjectiveData)m_arrObjective[i];
 			///! @오브젝티브창     킬 종류의 오브젝티브
-			if(ObjectiveData.OBJECTIVEKIND.KILL == tempObj.iKind)
+			if((int)OBJECTIVE.OBJECTIVE_KILL == tempObj.iKind)
 			{
 				if(tempObj.Success)
 				{

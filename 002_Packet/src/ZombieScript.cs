@@ -27,13 +27,6 @@ public enum ZOMBIE_MOVE
 	, MOVE_DOWN
 };
 
-public enum ZOMBIEGROUP
-{ 
-	ZOMBIE_USER = 0, 
-	ZOMBIE_DEFENSE,
-	ZOMBIE_DEFENSE2
-};
-
 /// <summary>
 /// Base zombie behaviour: stays hidden until the manager's zombie clock passes its view time, fades
 /// in, moves by an added move component, then attacks on a timer until killed.

@@ -1,0 +1,13 @@
+/// <summary>
+/// Achievement lists in the order the achievement popup shows them.
+/// </summary>
+public enum ACHIEVEMENT_TYPE
+{
+	ACHIEVEMENT_TOTALKILL = 0,
+	ACHIEVEMENT_TOTALHEADSHOT = 1,
+	ACHIEVEMENT_TOTALHEADSHOTCOMBO = 2,
+	ACHIEVEMENT_HELLWAVEKILL = 3,
+	ACHIEVEMENT_SRANK = 4,
+	ACHIEVEMENT_GUNCOLLECT = 5,
+	ACHIEVEMENT_GUNMASTER = 6
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gun item numbers (GunData.iItemNumber).
+/// </summary>
+public enum GUNNAME
+{
+	SPAS = 3
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Usage record of one store item, kept by CAccsesBook.
+/// </summary>
+public class UseStoreItem_Object
+{
+}

@@ -1,0 +1,127 @@
+// The start: does Unity's part for the game and no more. It builds the named scene as Unity would
+// load it (a main camera and the scene's root script objects), plus the persistent managers that
+// the game keeps across scenes, steps the frame loop, feeds the input given on the command line and
+// follows Application.LoadLevel through the same scene table. Scene layout, prefabs and art are not
+// rebuilt: where a script needs them, the NullReferenceException is logged as Unity would.
+//
+//   dotnet run --project host -- [scene] [--frames N] [--click LABEL[@F]] [--touch X,Y[@F]]
+//                                [--key KEYCODE[@F]] [--alert LABEL]
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Host
+{
+	// Scene name -> the root objects (name, scripts) the game's code shows belong to that scene.
+	public static readonly Dictionary<string, KeyValuePair<string, Type[]>[]> Scenes =
+		new Dictionary<string, KeyValuePair<string, Type[]>[]>(StringComparer.OrdinalIgnoreCase)
+	{
+		{ "Select", Roots("SelectManager", typeof(SelectManagerScript)) },
+		{ "Game1", Roots("ZombieManager", typeof(ZombieManagerScript), "FpsManager", typeof(FpsManagerScript)) },
+		{ "Result", Roots("ResultManager", typeof(ResultManagerScript)) },
+		{ "ResultHellGate", Roots("ResultHellGate", typeof(ResultHellGateScript)) },
+		{ "ResultBossRush", Roots("HellResult", typeof(HellResultScript)) },
+		{ "mission", Roots("MissionManager", typeof(MissionManagerScript)) },
+		{ "store", Roots("StoreManager", typeof(StoreManagerScript)) },
+		{ "Sim", Roots("SimManager", typeof(SimManagerScript)) },
+		{ "Test", Roots("TestScene", typeof(TestSceneScript)) },
+		{ "Test3", Roots("TestSceneThree", typeof(TestSceneThreeScript)) },
+		{ "PopUpHellGateIntro", Roots("PopUpHellGateIntro", typeof(PopUpHellGateIntroScript)) },
+	};
+
+	// Scripts that sit on the scene's main camera (they are sent messages through Camera.main).
+	static readonly Dictionary<string, Type> CameraScripts = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
+	{
+		{ "store", typeof(StoreCameraScript) },
+	};
+
+	static KeyValuePair<string, Type[]>[] Roots(params object[] pairs)
+	{
+		List<KeyValuePair<string, Type[]>> list = new List<KeyValuePair<string, Type[]>>();
+		for (int i = 0; i < pairs.Length; i += 2)
+			list.Add(new KeyValuePair<string, Type[]>((string)pairs[i], new Type[] { (Type)pairs[i + 1] }));
+		return list.ToArray();
+	}
+
+	// The managers the game keeps across scenes, and the parts it starts once.
+	public static void Boot()
+	{
+		Engine.SceneLoader = BuildScene;
+		new GameObject("EventListener").AddComponent<EventListenerScript>();
+		new GameObject("BillingManager").AddComponent<BillingManager>();
+		new GameObject("TstoreManager").AddComponent<TstoreManager>();
+		new GameObject("gcmManager").AddComponent<gcmManager>();
+		LeaderBoardManager.instance.Init();
+	}
+
+	// Builds a scene as Unity loads it: its camera and root objects, Awake as each is added.
+	public static void BuildScene(string scene)
+	{
+		KeyValuePair<string, Type[]>[] roots;
+		if (!Scenes.TryGetValue(scene, out roots))
+		{
+			Debug.LogError("Scene '" + scene + "' is not in the host's scene table");
+			return;
+		}
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		camera.AddComponent<CameraFade>();
+		Type cameraScript;
+		if (CameraScripts.TryGetValue(scene, out cameraScript)) camera.AddComponent(cameraScript);
+		foreach (KeyValuePair<string, Type[]> root in roots)
+		{
+			GameObject go = new GameObject(root.Key);
+			foreach (Type t in root.Value) go.AddComponent(t);
+		}
+	}
+
+	public static void LoadScene(string scene)
+	{
+		Application.LoadLevel(scene);
+	}
+
+	public static int Main(string[] args)
+	{
+		string scene = "Select";
+		int frames = 300;
+		List<KeyValuePair<int, Action>> inputs = new List<KeyValuePair<int, Action>>();
+		for (int i = 0; i < args.Length; i++)
+		{
+			string a = args[i];
+			if (!a.StartsWith("--")) { scene = a; continue; }
+			if (i + 1 >= args.Length) { Console.Error.WriteLine("missing value for " + a); return 2; }
+			string v = args[++i];
+			int at = 1;
+			int sep = v.LastIndexOf('@');
+			if (sep > 0 && a != "--alert") { at = int.Parse(v.Substring(sep + 1)); v = v.Substring(0, sep); }
+			string value = v;
+			switch (a)
+			{
+				case "--frames": frames = int.Parse(v); break;
+				case "--alert": EtceteraAndroid.NextAlertButton = v; break;
+				case "--click": inputs.Add(new KeyValuePair<int, Action>(at, () => GUI.QueueClick(value))); break;
+				case "--key": inputs.Add(new KeyValuePair<int, Action>(at, () => Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), value)))); break;
+				case "--touch":
+					string[] xy = v.Split(',');
+					Vector2 p = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+					inputs.Add(new KeyValuePair<int, Action>(at, () => { Input.QueueTouch(p, TouchPhase.Began); Input.QueueTouch(p, TouchPhase.Ended); }));
+					break;
+				default: Console.Error.WriteLine("unknown option " + a); return 2;
+			}
+		}
+		if (!Scenes.ContainsKey(scene)) { Console.Error.WriteLine("unknown scene " + scene + "; scenes: " + string.Join(", ", Scenes.Keys)); return 2; }
+
+		Boot();
+		LoadScene(scene);
+		for (int f = 0; f < frames && !Engine.QuitRequested; f++)
+		{
+			foreach (KeyValuePair<int, Action> input in inputs)
+				if (input.Key == f) input.Value();
+			Engine.Step();
+		}
+		Debug.Log("[host] " + Time.frameCount + " frames, scene " + Application.loadedLevelName);
+		return 0;
+	}
+}
