@@ -17,7 +17,7 @@ public static class Host
 		new Dictionary<string, KeyValuePair<string, Type[]>[]>(StringComparer.OrdinalIgnoreCase)
 	{
 		{ "Select", Roots("SelectManager", typeof(SelectManagerScript)) },
-		{ "Game1", Roots("ZombieManager", typeof(ZombieManagerScript), "FpsManager", typeof(FpsManagerScript)) },
+		{ "Game1", Roots("ZombieManager", typeof(ZombieManagerScript), "FpsManager", new Type[] { typeof(FpsManagerScript), typeof(EndScript) }) },
 		{ "Result", Roots("ResultManager", typeof(ResultManagerScript)) },
 		{ "ResultHellGate", Roots("ResultHellGate", typeof(ResultHellGateScript)) },
 		{ "ResultBossRush", Roots("HellResult", typeof(HellResultScript)) },
@@ -39,7 +39,7 @@ public static class Host
 	{
 		List<KeyValuePair<string, Type[]>> list = new List<KeyValuePair<string, Type[]>>();
 		for (int i = 0; i < pairs.Length; i += 2)
-			list.Add(new KeyValuePair<string, Type[]>((string)pairs[i], new Type[] { (Type)pairs[i + 1] }));
+			list.Add(new KeyValuePair<string, Type[]>((string)pairs[i], pairs[i + 1] as Type[] ?? new Type[] { (Type)pairs[i + 1] }));
 		return list.ToArray();
 	}
 

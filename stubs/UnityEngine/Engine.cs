@@ -284,10 +284,17 @@ namespace UnityEngine
 				ParameterInfo[] ps = m.GetParameters();
 				if (ps.Length == 0) { if (none == null) none = m; continue; }
 				if (one == null) one = m;
-				if (fits == null && hasValue && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) fits = m;
+				if (fits == null && hasValue && Fits(ps[0].ParameterType, value)) fits = m;
 			}
 			if (hasValue) return fits ?? none ?? one;
 			return none ?? one;
+		}
+
+		// A message's value fits a parameter of its type; an int also fits an enum, as Unity converts it.
+		static bool Fits(Type parameter, object value)
+		{
+			if (value == null) return !parameter.IsValueType;
+			return parameter.IsInstanceOfType(value) || (parameter.IsEnum && Enum.GetUnderlyingType(parameter) == value.GetType());
 		}
 
 		// Calls a script's method; an exception is logged. A coroutine method returns its routine.
@@ -344,12 +351,13 @@ namespace UnityEngine
 					if (m == null) continue;
 					received = true;
 					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType(value))
+					if (ps.Length == 1 && value != null && !Fits(ps[0].ParameterType, value))
 					{
 						Debug.LogError("Failed to call function " + name + " of class " + mb.GetType().Name + "\nCalling function " + name + " with the wrong type of parameter (" + value.GetType().Name + ")");
 						continue;
 					}
-					IEnumerator routine = Call(mb, m, ps.Length == 0 ? null : new object[] { value }) as IEnumerator;
+					object arg = ps.Length == 1 && ps[0].ParameterType.IsEnum && value != null ? Enum.ToObject(ps[0].ParameterType, value) : value;
+					IEnumerator routine = Call(mb, m, ps.Length == 0 ? null : new object[] { arg }) as IEnumerator;
 					if (routine != null) mb.StartCoroutine(routine);
 				}
 			}
