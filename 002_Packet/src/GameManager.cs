@@ -295,6 +295,7 @@ public class GameManager
 		m_ClearBonus.Init();
 		m_DataSupply.Init();
 		m_DataFacebookmessage.Init();
+		m_AdPopCornReward.Init();
 		
 		m_bItem = false;
 		
