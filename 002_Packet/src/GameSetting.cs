@@ -92,7 +92,6 @@ public class GameSetting
 
 	static GameSetting()
 	{
-		// A T store purchase is confirmed by the store's own billing server before this event.
 		TstoreManager.purchaseSucceededEvent += TstorePurchaseSucceeded;
 	}
 
@@ -324,30 +323,52 @@ public class GameSetting
 
 	#region Purchase
 	/// <summary>
-	/// Hands the product to the store of the selected market. Nothing is granted here: the grant
-	/// follows the store's success event (EventListenerScript for Google, onPurchasedSuccess for
-	/// the others).
+	/// Opens an order on the billing server (its index is what the receipt check sends back later),
+	/// then hands the product to the store of the selected market. Nothing is granted here: the grant
+	/// follows the store's success event and the server's receipt check (EventListenerScript for
+	/// Google, onPurchasedSuccess for the others). With no order there is no purchase.
 	/// </summary>
 	public void PurchaseItem(string strProductId, string strPayload)
 	{
-		switch (GameManager.instance.selectedMarket)
-		{
-		case MARKET.GOOGLE:
-			GoogleIAB.purchaseProduct(strProductId, strPayload);
-			break;
-		case MARKET.GEMCOIN:
-			Tstore.purchaseProduct(strProductId);
-			break;
-		default:
-			Debug.Log("PurchaseItem: no store for market " + GameManager.instance.selectedMarket);
-			break;
-		}
+		OrderData order = new OrderData();
+		order.uid = GameManager.instance.UUID;
+		order.market = GameManager.instance.selectedMarket;
+		order.itemName = strProductId;
+		order.onOrderComplete = delegate(OrderReturnData result) {
+			if (result == null || string.IsNullOrEmpty(result.order_idx))
+			{
+				Debug.Log("PurchaseItem: no order for " + strProductId);
+				return;
+			}
+			switch (GameManager.instance.selectedMarket)
+			{
+			case MARKET.GOOGLE:
+				GoogleIAB.purchaseProduct(strProductId, strPayload);
+				break;
+			case MARKET.GEMCOIN:
+				Tstore.purchaseProduct(strProductId);
+				break;
+			default:
+				Debug.Log("PurchaseItem: no store for market " + GameManager.instance.selectedMarket);
+				break;
+			}
+		};
+		BillingManager.instance.GetValidation(order);
 	}
 
+	/// <summary>
+	/// A T store purchase is granted only once the billing server accepts the order's receipt.
+	/// </summary>
 	private static void TstorePurchaseSucceeded(string strProductId)
 	{
-		if (onPurchasedSuccess != null)
-			onPurchasedSuccess(strProductId);
+		BillingCheckData check = new BillingCheckData();
+		check.email = instance.ACCOUNT_NAME;
+		check.signature = BillingManager.instance.sign;
+		check.onComplete = delegate(BillingCheckReturnData result) {
+			if (result.bSuccess && onPurchasedSuccess != null)
+				onPurchasedSuccess(result.itemName);
+		};
+		BillingManager.instance.CheckValidation(check);
 	}
 
 	/// <summary>
