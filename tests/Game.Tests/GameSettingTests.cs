@@ -1,0 +1,217 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// GameSetting's markers and texts, Language, LocalizeManager and iPhoneToMouse, through the screens
+// that use them.
+public class GameSettingTests : EngineTest
+{
+	// These keep their state in statics for the whole run; each test starts as a new launch and
+	// leaves none of its language or mouse state to the next.
+	public GameSettingTests()
+	{
+		ResetStatics();
+	}
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		ResetStatics();
+	}
+
+	static void ResetStatics()
+	{
+		ResetSingleton(typeof(Language), "s_eLanguage");
+		ResetSingleton(typeof(Language), "s_dicText");
+		ResetSingleton(typeof(LocalizeManager), "s_Instance");
+		typeof(iPhoneToMouse).GetField("s_iFrame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	[Fact]
+	public void HellGateOver_PrintsScoresWithThousandsCommasInAnyCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			GameManager.instance.HellGateBestScore = 1234567;
+			GameManager.instance.CurrentHellGateScore = 0;
+			GameObject popup = new GameObject("HellGateOver");
+			TextMesh best = Child(popup, "Text_HellGateHighScore", typeof(TextMesh)).GetComponent<TextMesh>();
+			TextMesh over = Child(popup, "Text_HellGateOver", typeof(TextMesh)).GetComponent<TextMesh>();
+			Child(popup, "Text_HellGateNew");
+			popup.AddComponent<HellGateOverScript>();
+			Engine.Step();
+
+			Assert.Equal("1,234,567", best.text);
+			Assert.Equal("0", over.text);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void SetComplete_NamesTheGunClearWithItsOrdinal()
+	{
+		// Two guns of set 1 have cleared their boss stage (30): the popup shows level 1.
+		GameManager.instance.Set = 1;
+		GameManager.instance.SetStageGrade("AK-47", 30, 2);
+		GameManager.instance.SetStageGrade("P-90", 30, 1);
+		GameObject popup = new GameObject("SetComplete", typeof(Animation), typeof(AudioSource));
+		Child(popup, "Ok");
+		Child(Child(popup, "Facebook"), "Facebook");
+		Child(Child(popup, "Twitter"), "Twitter");
+		ExText subtitle = Child(popup, "Text_Supplies", typeof(ExText)).GetComponent<ExText>();
+		Child(popup, "Text_Benefit", typeof(ExText));
+		for (int i = 1; i <= 3; i++) Child(popup, "UI_Item" + i, typeof(MeshRenderer));
+		popup.AddComponent<SetCompleteScript>();
+
+		Assert.Equal("1st GUN CLEAR BONUS!", subtitle._text);
+	}
+
+	[Theory]
+	[InlineData(2, "nd")]
+	[InlineData(3, "rd")]
+	[InlineData(4, "th")]
+	[InlineData(11, "th")]
+	[InlineData(13, "th")]
+	[InlineData(21, "st")]
+	[InlineData(111, "th")]
+	public void RankString_FollowsEnglishOrdinals(int iRank, string strSuffix)
+	{
+		Assert.Equal(strSuffix, GameSetting.instance.GetRankString(iRank));
+	}
+
+	[Fact]
+	public void SelectMenu_HidesOnlyTheHintOfAPanelAlreadyOpened()
+	{
+		// Opening the stat panel marks it seen, as the menu bar does on the tap.
+		GameSetting.instance.SetIndicate("INDICATE_STAT", true);
+		ResetSingleton(typeof(GameSetting), "s_Instance");
+
+		GameObject bar = new GameObject("ControlBar");
+		Renderer[] hints = new Renderer[3];
+		for (int i = 0; i < 3; i++) hints[i] = Child(bar, "Touch" + (i + 1), typeof(MeshRenderer)).renderer;
+		bar.AddComponent<SelectMenuScript>();
+		// The select screen asks the bar to refresh its hints on returning to the menu.
+		bar.SendMessage("SetIndicate");
+
+		Assert.False(hints[0].enabled);
+		Assert.True(hints[1].enabled);
+		Assert.True(hints[2].enabled);
+	}
+
+	[Fact]
+	public void OptionLanguageButton_RingsThroughTheTenLanguagesWithTheirTextsAndFonts()
+	{
+		GameObject label = new GameObject("Text_Set", typeof(ExText));
+		label.tag = "Local";
+		ExText text = label.GetComponent<ExText>();
+		text.strAddress = "common_set";
+		Engine.Step();
+		Assert.Equal(LanguageCode.EN, Language.CurrentLanguage());
+		Assert.Equal("SET", text._text);
+
+		GameObject option = new GameObject("OptionPopUp", typeof(OptionScript));
+		LanguageCode[] ring = { LanguageCode.JA, LanguageCode.ZH, LanguageCode.CH, LanguageCode.DE, LanguageCode.FR,
+			LanguageCode.ES, LanguageCode.PT, LanguageCode.RU, LanguageCode.KO, LanguageCode.EN };
+		foreach (LanguageCode code in ring)
+		{
+			option.SendMessage("ChangeLanguage");
+			Assert.Equal(code, Language.CurrentLanguage());
+			Assert.NotEqual(string.Empty, text._text);
+			// Every letter is drawn: the font of the new language was loaded before the text.
+			Assert.Equal(4 * text._text.Length, label.GetComponent<MeshFilter>().mesh.vertices.Length);
+		}
+	}
+
+	[Theory]
+	[InlineData("JA", LanguageCode.JA)]
+	[InlineData("N", LanguageCode.EN)]
+	public void Language_StartsInTheSavedChoiceElseTheDeviceLanguage(string strSaved, LanguageCode eExpected)
+	{
+		PlayerPrefs.SetString("Language", strSaved);
+
+		Assert.Equal(eExpected, Language.CurrentLanguage());
+		Assert.NotEqual(string.Empty, Language.Get("common_set"));
+		Assert.Equal(string.Empty, Language.Get("no_such_key"));
+	}
+
+	[Fact]
+	public void Language_SwitchIsKeptForTheNextLaunch()
+	{
+		Language.SwitchLanguage(LanguageCode.KO);
+		ResetStatics();
+
+		Assert.Equal(LanguageCode.KO, Language.CurrentLanguage());
+		Assert.Equal("세트", Language.Get("common_set"));
+	}
+
+	[Fact]
+	public void SelectScreen_PagesFollowAMouseDragAndSpringBack()
+	{
+		Host.BuildScene("Select");
+		// The select screen's camera shows one 480-unit page on the 960-pixel screen.
+		Camera.main.orthographic = true;
+		Camera.main.orthographicSize = 160f;
+		Transform pages = GameObject.Find("SelectManager").transform;
+		Engine.Step();
+
+		Input.QueueMouse(new Vector3(600f, 300f), true);
+		Input.QueueMouse(new Vector3(500f, 300f), true);
+		Engine.Step(2);
+		Assert.Equal(240f + 50f, pages.position.x, 3);
+
+		Input.QueueMouse(new Vector3(500f, 300f), false);
+		Engine.Step(60);
+		Assert.Equal(240f, pages.position.x, 3);
+	}
+
+	[Fact]
+	public void MouseStandsInForFingerZero()
+	{
+		Input.QueueMouse(new Vector3(10f, 20f), true);
+		Input.QueueMouse(new Vector3(10f, 20f), true);
+		Input.QueueMouse(new Vector3(15f, 28f), true);
+		Input.QueueMouse(new Vector3(15f, 28f), false);
+
+		TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Moved, TouchPhase.Ended };
+		foreach (TouchPhase phase in phases)
+		{
+			Engine.Step();
+			Assert.Equal(1, iPhoneToMouse.touchCount);
+			iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch(0);
+			Assert.Equal(phase, touch.phase);
+			if (phase == TouchPhase.Moved)
+			{
+				Assert.Equal(new Vector2(15f, 28f), touch.position);
+				Assert.Equal(new Vector2(5f, 8f), touch.deltaPosition);
+			}
+		}
+		Engine.Step();
+		Assert.Equal(0, iPhoneToMouse.touchCount);
+	}
+
+	[Fact]
+	public void RealTouchesComeBeforeTheMouse()
+	{
+		Input.QueueMouse(new Vector3(10f, 20f), true);
+		Input.QueueTouch(new Vector2(300f, 200f), TouchPhase.Began, 3);
+		Engine.Step();
+
+		iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch(0);
+		Assert.Equal(3, touch.fingerId);
+		Assert.Equal(new Vector2(300f, 200f), touch.position);
+	}
+}
