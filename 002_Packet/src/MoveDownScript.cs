@@ -54,9 +54,8 @@ public class MoveDownScript : MonoBehaviour
         transform.Translate(new Vector3(0, m_fVerticalSpeed) * Time.deltaTime);
         if (transform.position.y < m_fHeight)
         {
-            // Takes the local position but writes it as a world position, so the two match only
-            // when there is no parent offset.
-            Vector3 vec = transform.localPosition;
+            // Snaps back to the landing height where it fell, in world space as the check above.
+            Vector3 vec = transform.position;
             vec.y = m_fHeight;
             transform.position = vec;
             m_bDown = true;
