@@ -620,9 +620,9 @@ public class FpsManagerScript : MonoBehaviour
     public void Flare()
     {
         m_bFlare = true;
-        ((Behaviour)((Component)this).GetComponent<TwirlEffect>()).enabled = true;
-        // The flare timer uses m_fTime, which only counts while the game is not paused or over.
-        // This turns on TwirlEffect, while the timeout in UpdateGame turns off BlurEffect.
+        ((Behaviour)((Component)this).GetComponent<BlurEffect>()).enabled = true;
+        // The flare timer uses m_fTime, which only counts while the game is not paused or over;
+        // the timeout in UpdateGame turns the blur off again.
         m_fTimeFlare = m_fTime + 3f;
     }
 

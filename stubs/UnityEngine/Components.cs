@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering, audio, particle and collider components and the image effects
-// BlurEffect and TwirlEffect (Unity's standard assets). They keep what is set and draw or play nothing.
+// the BlurEffect image effect (Unity's standard assets). They keep what is set and draw or play nothing.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -139,5 +139,4 @@ namespace UnityEngine
 
 	public class BlurEffect : MonoBehaviour { }
 
-	public class TwirlEffect : MonoBehaviour { }
 }
