@@ -113,10 +113,9 @@ public class DailyMissionScript : MonoBehaviour {
 				}
 				/* 진행중 퀘스트 표시 */
 				else if(iClearDay == i) {
-                    // The active day shows as cleared once today's kills pass 1000. The bonus
-                    // slots test >= 1000, so exactly 1000 is treated differently in the two
-                    // places.
-                    if(GameManager.instance.TodayTotalKill <= 1000) {
+                    // The active day shows as cleared once today's kills reach 1000, as the
+                    // bonus slots and the day advance in DailyQuestDayCheck test.
+                    if(GameManager.instance.TodayTotalKill < 1000) {
 						objText.renderer.material.color = COLOR_SELECT;
                         SetUiObject(obj, false, true, false);
                         obj.animation.Play("UI_dailymission_missionslot");

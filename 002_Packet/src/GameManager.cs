@@ -728,7 +728,7 @@ public class GameManager
 		int iCountGunLv = 0;
 		for( int i = 0; i < 5; i++ )
 		{
-			int iCount = GetGunLevelCount(i);
+			int iCount = GetGunLevelCount(i + 1);
 			iCountGunLv += iCount;
 		}			
 		

@@ -187,9 +187,9 @@ public struct GunData
                 }
             }
             // Indexes by iMaxLevel - 1, so arrLeveData must hold at least iMaxLevel entries. A
-            // kill count equal to the last threshold falls through and returns 0.
+            // kill count that reaches the last threshold gives iMaxLevel.
             int iLastKill = (int)arrLeveData[(iMaxLevel - 1)];
-            if (TotalKill > iLastKill)
+            if (TotalKill >= iLastKill)
             {
                 return iMaxLevel;
             }
@@ -228,7 +228,7 @@ public struct GunData
             }
         }
         int iLastKill = (int)arrLeveData[(arrLeveData.Count - 1)];
-        if (iKill > iLastKill)
+        if (iKill >= iLastKill)
         {
             return iMaxLevel;
         }
