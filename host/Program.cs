@@ -52,6 +52,13 @@ public static class Host
 		new GameObject("TstoreManager").AddComponent<TstoreManager>();
 		new GameObject("gcmManager").AddComponent<gcmManager>();
 		LeaderBoardManager.instance.Init();
+		GameManager gm = GameManager.instance;
+		int objectives = 0;
+		foreach (System.Collections.ArrayList set in gm.TotalObjective())
+			foreach (System.Collections.ArrayList group in set) objectives += group.Count;
+		Debug.Log("[host] GameManager: " + gm.AllGun().Count + " guns (" + gm.AllPlayGun().Count + " playable), "
+			+ gm.AllItem.Count + " items, " + gm.GetLevel(int.MaxValue).iId + " levels, " + objectives + " objectives, "
+			+ gm.GetArrSupply().Count + " supplies; GP " + gm.Gp + ", grenades " + gm.Grenade + ", total kills " + gm.TotalKill);
 	}
 
 	// Builds a scene as Unity loads it: its camera and root objects, Awake as each is added.
