@@ -376,6 +376,8 @@ public class SelectManagerScript : MonoBehaviour
 					oPush2.transform.localPosition = new Vector3(0f, 0f, 100f);
 					oPush2.renderer.material.mainTexture = wwwTexture3.texture;
 					oPush2.transform.localPosition = new Vector3(0f, 0f, -5f);
+					GameManager.instance.PopUpNoticeTexture = wwwTexture3.texture;
+					GameManager.instance.NoticeTextLoad(wwwText4.text);
 					bTitleNoticeCheck = true;
 					bUpdateNewTitleTextState = true;
 				}
@@ -387,6 +389,7 @@ public class SelectManagerScript : MonoBehaviour
 				yield return wwwText3;
 				if (wwwText3.error == null)
 				{
+					GameManager.instance.NoticeTextLoad(wwwText3.text);
 					bTitleNoticeCheck = true;
 					bUpdateNewTitleTextState = true;
 				}
@@ -403,12 +406,16 @@ public class SelectManagerScript : MonoBehaviour
 					oPush.transform.localPosition = new Vector3(0f, 0f, 100f);
 					oPush.renderer.material.mainTexture = wwwTexture2.texture;
 					oPush.transform.localPosition = new Vector3(0f, 0f, -5f);
+					GameManager.instance.PopUpNoticeTexture = wwwTexture2.texture;
 					bTitleNoticeCheck = true;
 				}
 				break;
 			}
 			}
 		}
+		// What came down is what the news popup and the options' update title show.
+		GameSetting.instance.m_bUpdateNewViewState = bTitleNoticeCheck;
+		GameManager.instance.NoticeTitleTextState = bUpdateNewTitleTextState;
 	}
 
 	private void OnEnable()

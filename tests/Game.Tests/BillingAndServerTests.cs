@@ -285,6 +285,33 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(2, ranking.rankings_by_Top.Count);
 	}
 
+	// Issue 6: the select screen's update news: a notice the server holds reaches the news popup
+	// and the options' title; with nothing held, there is nothing new.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SelectScreenFetchesTheNoticeTheServerHolds(bool held)
+	{
+		StartServer();
+		if (held)
+			m_Server.Files["notice/noticeGoogle.txt"] = Encoding.UTF8.GetBytes("<Notices><Notice><EN>Double GP weekend</EN><KO>GP 2배</KO></Notice></Notices>");
+		new GameObject("btnUpdateNews");
+		SelectManagerScript select = new GameObject("SelectManager").AddComponent<SelectManagerScript>();
+		bool done = false;
+		select.StartCoroutine(Wait(select.StartCoroutine("UpdatePicture"), () => done = true));
+		StepUntil(() => done);
+
+		Assert.Equal(held, GameSetting.instance.m_bUpdateNewViewState);
+		Assert.Equal(held, GameManager.instance.NoticeTitleTextState);
+		Assert.Equal(held ? new object[] { "Double GP weekend" } : new object[0], GameManager.instance.GetNoticeText("EN").ToArray());
+	}
+
+	static System.Collections.IEnumerator Wait(Coroutine routine, Action then)
+	{
+		yield return routine;
+		then();
+	}
+
 	// Issue 6: with no server setting the order, the receipt check and the ranking end at once in their error branches.
 	[Fact]
 	public void WithNoServerSettingTheNetworkJobsEndInTheirErrorBranches()
