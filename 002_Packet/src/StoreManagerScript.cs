@@ -304,8 +304,6 @@ public class StoreManagerScript : MonoBehaviour
 		SetItemPosition();
 		m_vBasePosition = transform.position;
 		m_bTouch = false;
-
-		EventListenerScript.PurchasedViewEvent += AndroidPurchaseSucceededEvent;
 		
 		// This runs before the mission-failed branch because SetObjective reads m_arrObjective in
 		// both paths.
@@ -735,8 +733,8 @@ public class StoreManagerScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Disabling removes the purchase listener. Because SetScript toggles this component, the
-	/// listener is removed whenever a popup opens, and Start is the only place shown that adds it.
+	/// Disabling removes the purchase listener and OnEnable adds it back, so it follows SetScript
+	/// while popups open and close.
 	/// </summary>
 	private void OnDisable()
 	{
@@ -1559,6 +1557,7 @@ public class StoreManagerScript : MonoBehaviour
 	
 	private void OnEnable()
 	{
+		EventListenerScript.PurchasedViewEvent += AndroidPurchaseSucceededEvent;
 		go_FreeCoin.SetActive(false);
 		// track analytics
 		SA_Singleton<AndroidGoogleAnalytics>.instance.SendView("Market Screen");

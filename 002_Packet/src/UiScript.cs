@@ -374,10 +374,9 @@ public class UiScript : MonoBehaviour
         // Icons run leftward. With the defaults, slot 2 sits at x = 462 - 2*30 = 402.
         SmallPos.x -= m_iCount * SMALLITEM_INTERVAL;
         SmallPos.z = DEFAULT_Z;
-        // Here localPosition is assigned before the parent. Since Unity keeps the world position
-        // when parenting, the final local position depends on this HUD's transform.
-        IconObj.transform.localPosition = SmallPos;
+        // The parent is set before localPosition, so the offset is relative to this HUD.
         IconObj.transform.parent = this.transform;
+        IconObj.transform.localPosition = SmallPos;
 
         IconObj.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, iType);
         (GameSetting.instance).SetIconCount(Idata, IconObj);

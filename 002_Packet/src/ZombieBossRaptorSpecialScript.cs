@@ -116,10 +116,10 @@ public class ZombieBossRaptorSpecialScript : ZombieScript
     {
         base.View(bView);
 
-        if(bView)
+        // bView true hides (as in ZombieScript.View), so the weak point hides with the boss and
+        // returns on showing again only if an attack window is open.
+        if(!bView)
         {
-            // When the boss becomes visible again, the weak point returns only if an attack window
-            // is open.
             if (m_bBossDamage)
             {
                 TargetShow();

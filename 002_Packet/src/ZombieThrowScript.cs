@@ -123,9 +123,9 @@ public class ZombieThrowScript : ZombieScript {
 				
 		if(m_bMoveEnd)
 		{
-			// The count is checked only before starting an attack, so throws stop once more than
-			// MAX_THROW_ZOMBIE have been made; that means 11 spawns at most.
-			if(MAX_THROW_ZOMBIE < m_iThrowZombie)
+			// The count is checked before starting an attack, so throws stop once MAX_THROW_ZOMBIE
+			// have been made.
+			if(MAX_THROW_ZOMBIE <= m_iThrowZombie)
 				return;
 			
 			//m_fTargetAttackTime 이후부터 Attack(던짐)
