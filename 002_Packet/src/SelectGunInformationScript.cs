@@ -149,9 +149,9 @@ public class SelectGunInformationScript : MonoBehaviour {
 		ChangeUserMp();
 		GunData data = GameManager.instance.GetGunData(string.Empty);
 		GunData gun_data = GameManager.instance.GetGunData(string.Empty);
-		int iCount = data.Level;
 		data.LoadKill();
 		gun_data.LoadKill();
+		int iCount = data.Level;
 		data.fDamage = gun_data.fDamage + gun_data.fUpgradeDamage * iCount;
 		data.iBullet = gun_data.iBullet + gun_data.iUpgradeBullet * iCount;
         data.Speed = gun_data.Speed - iCount * gun_data.fUpgradeShootingSpeed;

@@ -160,9 +160,9 @@ public class SelectGunScript : MonoBehaviour {
         GunData gd = GameManager.instance.GetGunData(gameObject.name);
         Color clrBody;
         int iLevel = 0;
-        // Picks the lowest equipped skin level, starting from NORMAL. iLevel then indexes
-        // COLO_SKIN_BODY, where index 0 is the colour for no equipped skin.
-        for (int i = (int)GUN_SKIN_LEVEL.GUN_SKIN_NORMAL; i <= (int)GUN_SKIN_LEVEL.GUN_SKIN_LEGENDARY; ++i)
+        // Picks the lowest equipped skin level from 1 to 5, as SetGunSkinCollection and the other
+        // screens do; the basic skin (0) is the plain gun. iLevel then indexes COLO_SKIN_BODY.
+        for (int i = (int)GUN_SKIN_LEVEL.GUN_SKIN_RARE; i <= (int)GUN_SKIN_LEVEL.GUN_SKIN_MASTER; ++i)
         {
             if (gd.GetSkinEquip((GUN_SKIN_LEVEL)i))
             {

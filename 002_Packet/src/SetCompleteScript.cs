@@ -66,11 +66,11 @@ public class SetCompleteScript : CommonSocialFeedScript
 		Texture2D tex = (Texture2D)Resources.Load(str);
 		renderer.material.mainTexture = tex;
 		
-		// Clear count minus one gives the level shown; with a count of 3 the text reads "2" plus
-		// the rank suffix and the bonus is looked up for level 2.
+		// Clear count minus one is the bonus index, the one the set page offered before this clear;
+		// the text names the clear itself, so a count of 3 reads "3rd" and pays bonus index 2.
 		int iGunLevel = GameManager.instance.GetSetBossClearCount(GameManager.instance.Set) - 1;
 		int iGp = GameManager.instance.ClearBonusGp(GameManager.instance.Set, iGunLevel);
-		m_strMent = iGunLevel.ToString() + GameSetting.instance.GetRankString(iGunLevel) +" GUN CLEAR BONUS!";
+		m_strMent = (iGunLevel + 1).ToString() + GameSetting.instance.GetRankString(iGunLevel + 1) +" GUN CLEAR BONUS!";
 		m_strBenefit = iGp.ToString() + " GP";
 		exSubtitle.SetText(m_strMent);
 		exBenefit.SetText(m_strBenefit);

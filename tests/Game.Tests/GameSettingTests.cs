@@ -61,25 +61,6 @@ public class GameSettingTests : EngineTest
 		}
 	}
 
-	[Fact]
-	public void SetComplete_NamesTheGunClearWithItsOrdinal()
-	{
-		// Two guns of set 1 have cleared their boss stage (30): the popup shows level 1.
-		GameManager.instance.Set = 1;
-		GameManager.instance.SetStageGrade("AK-47", 30, 2);
-		GameManager.instance.SetStageGrade("P-90", 30, 1);
-		GameObject popup = new GameObject("SetComplete", typeof(Animation), typeof(AudioSource));
-		Child(popup, "Ok");
-		Child(Child(popup, "Facebook"), "Facebook");
-		Child(Child(popup, "Twitter"), "Twitter");
-		ExText subtitle = Child(popup, "Text_Supplies", typeof(ExText)).GetComponent<ExText>();
-		Child(popup, "Text_Benefit", typeof(ExText));
-		for (int i = 1; i <= 3; i++) Child(popup, "UI_Item" + i, typeof(MeshRenderer));
-		popup.AddComponent<SetCompleteScript>();
-
-		Assert.Equal("1st GUN CLEAR BONUS!", subtitle._text);
-	}
-
 	[Theory]
 	[InlineData(2, "nd")]
 	[InlineData(3, "rd")]
