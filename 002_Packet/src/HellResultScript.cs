@@ -257,6 +257,7 @@ public class HellResultScript : MonoBehaviour
 		Test();
 		
 		SetObject();
+		SetTitle();
 
 		m_cFixedProbability	= new FixedProbability();
 		m_cFixedProbability.Init("Event_On_Sale", 5, 100, 22);
