@@ -53,6 +53,7 @@ public static class Host
 		new GameObject("gcmManager").AddComponent<gcmManager>();
 		LeaderBoardManager.instance.Init();
 		GameManager gm = GameManager.instance;
+		gm.InitIAB();
 		int objectives = 0;
 		foreach (System.Collections.ArrayList set in gm.TotalObjective())
 			foreach (System.Collections.ArrayList group in set) objectives += group.Count;
