@@ -76,6 +76,14 @@ public class BillingAndServerTests : EngineTest
 			+ " " + t.Find("Text_RankScore").GetComponent<TextMesh>().text;
 	}
 
+	// A purchase that failed or was refused: no bullet time, ads still shown, no item shown as bought.
+	void AssertNothingGranted(int blitTime)
+	{
+		Assert.Equal(blitTime, GameManager.instance.BlitTime);
+		Assert.False(GameSetting.instance.ADFREE);
+		Assert.Empty(m_Viewed);
+	}
+
 	static GooglePurchase Purchase(string productId)
 	{
 		return new GooglePurchase { productId = productId, signature = "c2lnbmF0dXJl",
@@ -155,9 +163,7 @@ public class BillingAndServerTests : EngineTest
 		finally { GoogleIABManager.purchaseFailedEvent -= onFailed; }
 
 		Assert.Equal("1", BillingManager.instance.sign);
-		Assert.Equal(blitTime, GameManager.instance.BlitTime);
-		Assert.False(GameSetting.instance.ADFREE);
-		Assert.Empty(m_Viewed);
+		AssertNothingGranted(blitTime);
 	}
 
 	// Issue 5: a T store confirmation goes to the server's receipt check, which refuses: no grant.
@@ -172,9 +178,7 @@ public class BillingAndServerTests : EngineTest
 		StepUntil(() => BillingManager.instance.sign == string.Empty);
 		Engine.Step(2);
 
-		Assert.Equal(blitTime, GameManager.instance.BlitTime);
-		Assert.False(GameSetting.instance.ADFREE);
-		Assert.Empty(m_Viewed);
+		AssertNothingGranted(blitTime);
 	}
 
 	// Issue 5: the grant rules of the listener, reached by the test's own success call.
@@ -212,9 +216,7 @@ public class BillingAndServerTests : EngineTest
 		StepUntil(() => BillingManager.instance.sign == string.Empty);
 		Engine.Step(2);
 
-		Assert.Equal(blitTime, GameManager.instance.BlitTime);
-		Assert.False(GameSetting.instance.ADFREE);
-		Assert.Empty(m_Viewed);
+		AssertNothingGranted(blitTime);
 	}
 
 	// Issue 6: the receipt check of another market comes back refused to its callback.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -23,6 +24,15 @@ public abstract class EngineTest : IDisposable
 		PlayerPrefs.DeleteAll();
 		ResetSingleton(typeof(GameManager), "s_Instance");
 		ResetSingleton(typeof(GameSetting), "s_Instance");
+		Engine.LogMessage += OnLog;
+	}
+
+	// The errors and exceptions the engine logged during the test, for the tests that want none.
+	protected readonly List<string> m_errors = new List<string>();
+
+	void OnLog(string message, string kind)
+	{
+		if (kind == "Error" || kind == "Exception") m_errors.Add(message);
 	}
 
 	protected static void ResetSingleton(Type type, string field)
@@ -30,8 +40,17 @@ public abstract class EngineTest : IDisposable
 		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
+	// A new object named name with the given components, under parent (or at the scene's root when null).
+	protected static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
 	public virtual void Dispose()
 	{
+		Engine.LogMessage -= OnLog;
 		Engine.Reset();
 	}
 }

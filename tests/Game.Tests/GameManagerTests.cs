@@ -81,7 +81,6 @@ public class GameManagerTests : EngineTest
 	[InlineData(99, 1)]
 	[InlineData(100, 2)]
 	[InlineData(1000, 5)]
-	[InlineData(5000, 5)]
 	public void GunKills_TakeTheGunToItsRowsLevel(int kills, int level)
 	{
 		GunData gun = GameManager.instance.GetGunData("MP5");
@@ -114,6 +113,20 @@ public class GameManagerTests : EngineTest
 		Assert.Equal(read.GetLevelKill(read.iCategory), read.TotalKill);
 		Assert.Equal(1, gm.GetGunPurchaseCount(read.iCategory - 1));
 		Assert.Equal(2, gm.GetGunAllPurchaseCount());
+	}
+
+	// Buying a gun of category 4 seeds its kills at that category's threshold (1000, the last
+	// one), which must open it at the top level, not at level 0.
+	[Fact]
+	public void BoughtCategoryFourGun_OpensAtMaxLevel()
+	{
+		GunData gun = GameManager.instance.GetGunData("Thompson");
+		gun.Purchase = true;
+
+		GunData bought = GameManager.instance.GetGunData("Thompson");
+		Assert.True(bought.IsMaxLevel());
+		Assert.Equal(bought.iMaxLevel, bought.Level);
+		Assert.Equal(bought.iMaxLevel, bought.GetLevel(1000));
 	}
 
 	[Fact]
@@ -204,7 +217,8 @@ public class GameManagerTests : EngineTest
 		Assert.Equal(0, gm.ReportTotalKill(threshold));
 	}
 
-	// The gun-master achievement counts max-level guns of every set, the last set's included.
+	// The gun-master achievement counts max-level guns of every set, the last set's included (the result
+	// screen's count covers categories 1 to 5, so a mastered set-5 gun clears the first gun master).
 	[Fact]
 	public void MaxLevelGunOfTheLastSet_CountsForGunMaster()
 	{

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -9,26 +10,10 @@ using Xunit;
 // The manager is the game's own ZombieManagerScript. Its Awake runs Init (gun difficulty, game mode),
 // then stops at the first HUD object it looks up: the HUD and the stage background are scene layout and
 // a prefab, which are not rebuilt, so the wave flow past SetStage cannot run here.
+// Review 2's mends: the zombie thrower and the raptor boss are sent what ZombieManagerScript and their
+// move component send them; the HUD gets the children its revival path looks up.
 public class GamePlayTests : EngineTest
 {
-	readonly List<string> m_errors = new List<string>();
-
-	public GamePlayTests()
-	{
-		Engine.LogMessage += OnLog;
-	}
-
-	public override void Dispose()
-	{
-		Engine.LogMessage -= OnLog;
-		base.Dispose();
-	}
-
-	void OnLog(string message, string kind)
-	{
-		if (kind == "Error" || kind == "Exception") m_errors.Add(message);
-	}
-
 	static ZombieManagerScript NewManager()
 	{
 		GameObject go = new GameObject("ZombieManager");
@@ -41,33 +26,45 @@ public class GamePlayTests : EngineTest
 		return manager;
 	}
 
-	static T NewZombie<T>(ZombieManagerScript manager, float energy, ZOMBIEGROUP group = ZOMBIEGROUP.ZOMBIE_BASE, float z = 8f, float viewTime = 0f) where T : ZombieScript
+	// A zombie as its prefab is built, under parent at z: inactive while prefab sets the inspector's
+	// fields (Awake reads them), with its animation, audio and sprite and the names every zombie has.
+	internal static T BuildZombie<T>(Transform parent, float z, Action<T> prefab) where T : ZombieScript
 	{
 		GameObject go = new GameObject("Zombie");
 		go.SetActive(false);
-		go.transform.parent = manager.transform;
+		if (parent != null) go.transform.parent = parent;
 		go.transform.position = new Vector3(0f, 0f, z);
 		go.AddComponent<Animation>();
 		go.AddComponent<AudioSource>();
 		T zombie = go.AddComponent<T>();
 		zombie.m_sprite = go.AddComponent<Sprite>();
-		zombie.Energy = energy;
-		zombie.m_fAttackDamage = 10f;
-		zombie.m_iTempMove = (int)ZOMBIE_MOVE.MOVE_BASE;
-		zombie.m_fTempSpeed = 100f;
 		zombie.m_strAniDefault = "idle";
 		zombie.m_strAniMove = "walk";
 		zombie.m_strAniAttack = "attack";
-		zombie.m_strAniHeadShotDie = "headshot_die";
-		zombie.m_strAniDie = new string[] { "die" };
-		zombie.m_strAniJump = new string[0];
 		zombie.m_arrSndJump = new AudioClip[0];
-		zombie.sndHitBody = new AudioClip();
-		zombie.sndHitHeadShot = new AudioClip();
-		zombie.sndDie = new AudioClip();
-		ZombieSmallScript small = zombie as ZombieSmallScript;
-		if (small != null) small.m_arrSndDogDie = new AudioClip[] { new AudioClip() };
+		prefab(zombie);
 		go.SetActive(true);
+		return zombie;
+	}
+
+	static T NewZombie<T>(ZombieManagerScript manager, float energy, ZOMBIEGROUP group = ZOMBIEGROUP.ZOMBIE_BASE, float z = 8f, float viewTime = 0f) where T : ZombieScript
+	{
+		T zombie = BuildZombie<T>(manager.transform, z, prefab =>
+		{
+			prefab.Energy = energy;
+			prefab.m_fAttackDamage = 10f;
+			prefab.m_iTempMove = (int)ZOMBIE_MOVE.MOVE_BASE;
+			prefab.m_fTempSpeed = 100f;
+			prefab.m_strAniHeadShotDie = "headshot_die";
+			prefab.m_strAniDie = new string[] { "die" };
+			prefab.m_strAniJump = new string[0];
+			prefab.sndHitBody = new AudioClip();
+			prefab.sndHitHeadShot = new AudioClip();
+			prefab.sndDie = new AudioClip();
+			ZombieSmallScript small = prefab as ZombieSmallScript;
+			if (small != null) small.m_arrSndDogDie = new AudioClip[] { new AudioClip() };
+		});
+		GameObject go = zombie.gameObject;
 
 		// CreateZombie's messages, then ViewOrganic for the first organisation
 		go.SendMessage("SetManager", manager);
@@ -81,6 +78,23 @@ public class GamePlayTests : EngineTest
 		return zombie;
 	}
 
+	// A thrower (weapon: the zombie it throws) or a raptor boss (its weak point) left at z 8, sent nothing.
+	static T ArmedZombie<T>(GameObject weaponOrWeakPoint) where T : ZombieScript
+	{
+		return BuildZombie<T>(null, 8f, zombie =>
+		{
+			zombie.m_strAniJump = new string[] { "jump0" };
+			ZombieThrowScript thrower = zombie as ZombieThrowScript;
+			if (thrower != null)
+			{
+				thrower.m_objWeapon = weaponOrWeakPoint;
+				thrower.m_bThrowZombie = true;
+				thrower.m_fTargetAttackTime = 0.05f;
+			}
+			ZombieBossRaptorSpecialScript raptor = zombie as ZombieBossRaptorSpecialScript;
+			if (raptor != null) raptor.m_objWeakPoint = weaponOrWeakPoint;
+		});
+	}
 
 	// A shot zombie dies only when its energy goes below zero: a body hit for exactly its energy leaves
 	// it standing (hit sound), a head shot counts 1.3 times, a death plays the body or head-shot death,
@@ -192,5 +206,99 @@ public class GamePlayTests : EngineTest
 
 		Assert.Equal("Result", Application.loadedLevelName);
 		Assert.Equal(plays + 1, GameManager.instance.MissionPlayCount);
+	}
+
+	// A zombie-throwing zombie at the line throws MAX_THROW_ZOMBIE (10) zombies, not one more. Its attack
+	// animation's event calls Throw, which the test sends whenever the attack animation was started.
+	[Fact]
+	public void ThrowingZombieThrowsAtMostTenZombies()
+	{
+		GameManager.instance.Set = 1;
+		GameManager.instance.Stage = 1;
+		GameObject managerObject = new GameObject("ZombieManager");
+		managerObject.SetActive(false);					// the manager's scene layout is not rebuilt
+		ZombieManagerScript manager = managerObject.AddComponent<ZombieManagerScript>();
+		GameObject thrown = new GameObject("ThrownZombie");
+		ZombieThrowScript thrower = ArmedZombie<ZombieThrowScript>(thrown);
+		thrower.SendMessage("SetManager", manager);
+		thrower.SendMessage("SetOrganic", 0);
+		thrower.SendMessage("ViewTime", -1f);
+		thrower.SendMessage("Hide");
+		thrower.SendMessage("ViewOrganic", 0);
+		Engine.Step(2);
+		thrower.SendMessage("SetMoveEnd");				// as the move component does at the line
+
+		for (int i = 0; i < 600; i++)
+		{
+			if (thrower.animation.IsPlaying("attack")) thrower.SendMessage("Throw");
+			Engine.Step();
+		}
+
+		Assert.Equal(ZombieThrowScript.MAX_THROW_ZOMBIE, manager.transform.childCount);
+	}
+
+	// While its weak point is open, hiding the zombies (ZombieView(true), which sends View(true)) hides
+	// the raptor boss's weak point with it, and showing them again brings it back, hittable.
+	[Fact]
+	public void RaptorsOpenWeakPointHidesAndReturnsWithTheBoss()
+	{
+		GameObject weakPoint = new GameObject("WeakPoint");
+		weakPoint.AddComponent<MeshRenderer>();
+		ZombieBossRaptorSpecialScript raptor = ArmedZombie<ZombieBossRaptorSpecialScript>(weakPoint);
+		GameObject target = raptor.transform.GetChild(0).gameObject;
+		raptor.SendMessage("SetDamage", true);			// as an attack opens it
+		Assert.True(target.renderer.enabled);
+
+		raptor.SendMessage("View", true);
+		Assert.False(target.renderer.enabled);
+		Assert.Equal(2, target.layer);
+
+		raptor.SendMessage("View", false);
+		Assert.True(target.renderer.enabled);
+		Assert.Equal(0, target.layer);
+	}
+
+	// After a revival the HUD rebuilds its small item icons at VSmallITem relative to itself, wherever
+	// the HUD sits.
+	[Fact]
+	public void RevivalPutsSmallItemIconsAtTheirPlaceOnTheHud()
+	{
+		GameManager.instance.Stage = 1;
+		foreach (SItem item in GameManager.instance.ItemData)
+		{
+			if (item.iType != (int)ITEM.ITEM_HEALTHUP) continue;
+			SItem health = item;
+			health.Purchased = true;					// bought and equipped in the store
+			health.Equip = true;
+		}
+		GameObject hud = new GameObject("UI");
+		hud.transform.position = new Vector3(100f, 50f, 0f);
+		GameObject charge = new GameObject("guageCharge");
+		charge.AddComponent<MeshRenderer>();
+		charge.AddComponent<Animation>();
+		charge.transform.parent = hud.transform;
+		GameObject reload = new GameObject("reload");
+		reload.transform.parent = hud.transform;
+		new GameObject("BulletIcon").transform.parent = reload.transform;
+		new GameObject("BulletAPBIcon").transform.parent = reload.transform;
+		GameObject icon = new GameObject("SmallItem");
+		icon.AddComponent<MeshRenderer>();
+		GameObject text = new GameObject("Text_ItemText");
+		text.AddComponent<TextMesh>();
+		text.transform.parent = icon.transform;
+		UiScript ui = hud.AddComponent<UiScript>();
+		ui.m_objSmallItem = icon;
+
+		hud.SendMessage("SetRevival");				// as FpsManagerScript does on revival
+
+		List<Transform> icons = new List<Transform>();
+		for (int i = 0; i < hud.transform.childCount; i++)
+			if (hud.transform.GetChild(i).name.StartsWith("SmallItem")) icons.Add(hud.transform.GetChild(i));
+		Assert.NotEmpty(icons);
+		foreach (Transform t in icons)
+		{
+			Assert.Equal(ui.VSmallITem.y, t.localPosition.y, 3);
+			Assert.Equal(100f, t.localPosition.z, 3);
+		}
 	}
 }

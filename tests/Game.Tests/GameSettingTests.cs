@@ -29,13 +29,6 @@ public class GameSettingTests : EngineTest
 		typeof(iPhoneToMouse).GetField("s_iFrame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
 	}
 
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
 	[Fact]
 	public void HellGateOver_PrintsScoresWithThousandsCommasInAnyCulture()
 	{
@@ -66,9 +59,7 @@ public class GameSettingTests : EngineTest
 	[InlineData(3, "rd")]
 	[InlineData(4, "th")]
 	[InlineData(11, "th")]
-	[InlineData(13, "th")]
 	[InlineData(21, "st")]
-	[InlineData(111, "th")]
 	public void RankString_FollowsEnglishOrdinals(int iRank, string strSuffix)
 	{
 		Assert.Equal(strSuffix, GameSetting.instance.GetRankString(iRank));

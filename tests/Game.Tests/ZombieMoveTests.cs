@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -10,45 +9,17 @@ public class ZombieMoveTests : EngineTest
 	const float START_Z = 10f;
 	const float END_LINE = 4f;			// ZombieScript.END_ZOMBIE_LINE's prefab value
 
-	readonly List<string> m_errors = new List<string>();
-
-	public ZombieMoveTests()
-	{
-		Engine.LogMessage += OnLog;
-	}
-
-	public override void Dispose()
-	{
-		Engine.LogMessage -= OnLog;
-		base.Dispose();
-	}
-
-	void OnLog(string message, string kind)
-	{
-		if (kind == "Error" || kind == "Exception") m_errors.Add(message);
-	}
-
 	static ZombieScript MakeZombie(ZOMBIE_MOVE move, float fTime, Transform parent = null)
 	{
-		GameObject go = new GameObject("Zombie");
-		go.SetActive(false);		// a prefab's fields are set before Awake reads them
-		if (parent != null) go.transform.parent = parent;
-		go.transform.position = new Vector3(0f, 0f, START_Z);
-		Animation animation = go.AddComponent<Animation>();
-		animation["walk"].wrapMode = WrapMode.Loop;
-		animation["attack"].wrapMode = WrapMode.Loop;
-		go.AddComponent<AudioSource>();
-		ZombieScript zombie = go.AddComponent<ZombieScript>();
-		zombie.m_sprite = go.AddComponent<Sprite>();
-		zombie.m_iTempMove = (int)move;
-		zombie.m_fTempSpeed = fTime;
-		zombie.m_strAniDefault = "idle";
-		zombie.m_strAniMove = "walk";
-		zombie.m_strAniAttack = "attack";
-		zombie.m_strAniJump = new string[] { "jump0", "jump1", "jump2" };
-		zombie.m_arrSndJump = new AudioClip[0];
-		go.SetActive(true);
-		go.SendMessage("SetMove", move);
+		ZombieScript zombie = GamePlayTests.BuildZombie<ZombieScript>(parent, START_Z, prefab =>
+		{
+			prefab.animation["walk"].wrapMode = WrapMode.Loop;
+			prefab.animation["attack"].wrapMode = WrapMode.Loop;
+			prefab.m_iTempMove = (int)move;
+			prefab.m_fTempSpeed = fTime;
+			prefab.m_strAniJump = new string[] { "jump0", "jump1", "jump2" };
+		});
+		zombie.SendMessage("SetMove", move);
 		return zombie;
 	}
 
