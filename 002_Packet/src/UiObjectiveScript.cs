@@ -124,7 +124,7 @@ public class UiObjectiveScript : MonoBehaviour {
 			
 			// The wait timer is reset here, so the 1.5 s pause counts from the moment the banner
 			// reaches the bottom.
-			if(m_vFirst.y-m_fUp > vecPos.y){
+			if(m_vFirst.y-m_fUp >= vecPos.y){
 				vecPos.y = m_vFirst.y-m_fUp;
 				NotiUpdate = MoveWait;
 				m_fTime = 0.0f;
