@@ -72,6 +72,8 @@ public class SimManagerScript : MonoBehaviour
 		
 		selectGun.SendMessage("SetManager", gameObject);
 		selectGun.SendMessage("SetFire", objFire);
+		selectGun.SendMessage("SetScript", true);
+		selectGun.SendMessage("Init");
 		
 		
 		m_eFireMode = GameManager.instance.m_eSimFireMode;
@@ -126,6 +128,12 @@ public class SimManagerScript : MonoBehaviour
 		{
 			CompleteReload();
 		}
+	}
+
+	// The options popup hands control back with OnStart.
+	private void OnStart()
+	{
+		SetScript(true);
 	}
 
 	private void SetGunColor(Color color)
