@@ -51,14 +51,7 @@ public class SimAndOptionTests : EngineTest
 		Assert.Empty(m_Errors);
 	}
 
-	static GameObject Obj(string name, GameObject parent, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	GameObject Prefab(string name, params Type[] components) { return Obj(name, m_Prefabs, components); }
+	GameObject Prefab(string name, params Type[] components) { return Child(m_Prefabs, name, components); }
 
 	static void SetField(object target, string field, object value)
 	{
@@ -83,15 +76,15 @@ public class SimAndOptionTests : EngineTest
 	void Trial<T>(FireRateMode savedMode, Action<T> inspector = null) where T : SimGunScript
 	{
 		GameManager.instance.m_eSimFireMode = savedMode;
-		foreach (string name in new[] { "UI_sim_shot1", "UI_sim_shot3", "UI_sim_shotc" }) Obj(name, null, typeof(MeshRenderer));
-		Obj("UI_sim_reload", null, typeof(MeshRenderer), typeof(BoxCollider));
+		foreach (string name in new[] { "UI_sim_shot1", "UI_sim_shot3", "UI_sim_shotc" }) Child(null, name, typeof(MeshRenderer));
+		Child(null, "UI_sim_reload", typeof(MeshRenderer), typeof(BoxCollider));
 
-		GameObject page = Obj("AK-47", null);
-		GameObject body = Obj("Gun", page, typeof(AudioSource), typeof(Animation));
-		Obj("Gunfire", body, typeof(MeshRenderer));
-		Obj("shadow", body, typeof(MeshRenderer));
+		GameObject page = Child(null, "AK-47");
+		GameObject body = Child(page, "Gun", typeof(AudioSource), typeof(Animation));
+		Child(body, "Gunfire", typeof(MeshRenderer));
+		Child(body, "shadow", typeof(MeshRenderer));
 		m_Gun = body.AddComponent<T>();
-		m_Gun.m_objTrigger = Obj("Trigger", body);
+		m_Gun.m_objTrigger = Child(body, "Trigger");
 		m_Gun.m_fTriggerMove = 10f;
 		m_Gun.m_fTimeTrigger = 0.2f;
 		m_Gun.objShell = Prefab("Shell", typeof(MeshRenderer));
@@ -110,8 +103,8 @@ public class SimAndOptionTests : EngineTest
 		control.SetActive(false);
 		control.AddComponent<AudioSource>();
 		m_Sim = control.AddComponent<SimControlScript>();
-		m_Sim.m_objFire = Obj("Fire", null, typeof(MeshRenderer), typeof(Animation));
-		m_WeaponPopUp = Obj("WeaponPopUp", null).AddComponent<SimProbe>();
+		m_Sim.m_objFire = Child(null, "Fire", typeof(MeshRenderer), typeof(Animation));
+		m_WeaponPopUp = Child(null, "WeaponPopUp").AddComponent<SimProbe>();
 		m_Sim.m_objControlWeaponPopUp = m_WeaponPopUp.gameObject;
 		m_Sim.m_arrDecreaseShell = new AudioClip[] { new AudioClip { length = 5f } };
 		control.SetActive(true);
@@ -255,7 +248,7 @@ public class SimAndOptionTests : EngineTest
 		GameObject bolt = null;
 		Trial<SimShotGunScript>(FireRateMode.ONE_SHOT, gun =>
 		{
-			bolt = gun.m_objBolt = Obj("Bolt", gun.gameObject);
+			bolt = gun.m_objBolt = Child(gun.gameObject, "Bolt");
 			gun.m_vecMoveBolt = new Vector3(-20f, 0f, 0f);
 			gun.m_fSpeedBolt = 10f;
 			gun.m_fSpeedBolt2 = 10f;
@@ -290,7 +283,7 @@ public class SimAndOptionTests : EngineTest
 		GameObject slide = null;
 		Trial<SimGunPistolScript>(FireRateMode.ONE_SHOT, gun =>
 		{
-			slide = gun.m_objBolt = Obj("Slide", gun.gameObject);
+			slide = gun.m_objBolt = Child(gun.gameObject, "Slide");
 			gun.m_vecMoveBolt = new Vector3(-15f, 0f, 0f);
 			gun.m_fSpeedBolt = 10f;
 		});
@@ -329,13 +322,13 @@ public class SimAndOptionTests : EngineTest
 	// button), each with a drawn child; the sliders; the on/off buttons (two labels, two markers).
 	static OptionScript Options()
 	{
-		GameObject popup = Obj("OptionPopUp", null);
+		GameObject popup = Child(null, "OptionPopUp");
 		foreach (string name in new[] { "General", "UI_popup_tab11", "UI_popup_tab12", "Sim", "UI_popup_tab21", "UI_popup_tab22", "Ingame", "UI_popup_tab31", "UI_popup_tab32" })
-			Obj("Art", Obj(name, popup), typeof(MeshRenderer), typeof(BoxCollider));
+			Child(Child(popup, name), "Art", typeof(MeshRenderer), typeof(BoxCollider));
 		GameObject sim = popup.transform.Find("Sim").gameObject;
-		Obj("UI_popup_scrollbar_Horizontal", sim, typeof(MeshRenderer), typeof(BoxCollider));
-		Obj("UI_popup_scrollbar_Rotation", sim, typeof(MeshRenderer), typeof(BoxCollider));
-		Obj("UI_popup_scrollbar_Control", popup.transform.Find("Ingame").gameObject, typeof(MeshRenderer), typeof(BoxCollider));
+		Child(sim, "UI_popup_scrollbar_Horizontal", typeof(MeshRenderer), typeof(BoxCollider));
+		Child(sim, "UI_popup_scrollbar_Rotation", typeof(MeshRenderer), typeof(BoxCollider));
+		Child(popup.transform.Find("Ingame").gameObject, "UI_popup_scrollbar_Control", typeof(MeshRenderer), typeof(BoxCollider));
 		OptionScript option = popup.AddComponent<OptionScript>();
 		option.m_arrSound = Buttons(popup, "Sound");
 		option.m_arrSimVibration = Buttons(popup, "Vibration");
@@ -349,7 +342,7 @@ public class SimAndOptionTests : EngineTest
 	{
 		GameObject[] buttons = new GameObject[4];
 		for (int i = 0; i < 4; i++)
-			buttons[i] = Obj("UI_popup_" + name + i, popup, i < 2 ? typeof(ExText) : typeof(MeshRenderer));
+			buttons[i] = Child(popup, "UI_popup_" + name + i, i < 2 ? typeof(ExText) : typeof(MeshRenderer));
 		return buttons;
 	}
 
@@ -410,7 +403,7 @@ public class SimAndOptionTests : EngineTest
 		GameManager.instance.SoundOnOFF = false;
 		GameManager.instance.m_bSelectOption = tab;
 
-		option.SendMessage("CreateView", Obj("Caller", null));
+		option.SendMessage("CreateView", Child(null, "Caller"));
 
 		foreach (string other in new[] { "General", "Sim", "Ingame" })
 			Assert.Equal(other == row, Shown(option, other));
@@ -421,7 +414,7 @@ public class SimAndOptionTests : EngineTest
 
 	// ---- The pause menu ----
 
-	static ExText Label(GameObject parent, string name) { return Obj(name, parent, typeof(ExText)).GetComponent<ExText>(); }
+	static ExText Label(GameObject parent, string name) { return Child(parent, name, typeof(ExText)).GetComponent<ExText>(); }
 
 	// FpsManagerScript's pause in the hell modes: SetCount with the run's count, then OnStart. The game
 	// stops and the menu shows the mode, this run and the best; the medal board lights the medals won.
@@ -436,22 +429,22 @@ public class SimAndOptionTests : EngineTest
 		GameManager.instance.HellWaveMaxKill = 120;
 		GameManager.instance.HellGateBestScore = 500;
 		PlayerPrefs.SetInt("Medal01", 1);				// the medal of set 1, group 2 is won
-		GameObject menu = Obj("Pause", null);
-		Obj("Art", Obj("Contents", menu), typeof(MeshRenderer));
-		GameObject hell = Obj("HellMode", menu);
+		GameObject menu = Child(null, "Pause");
+		Child(Child(menu, "Contents"), "Art", typeof(MeshRenderer));
+		GameObject hell = Child(menu, "HellMode");
 		ExText textRun = Label(hell, "TextKilled");
 		ExText textBest = Label(hell, "TextWorldKilled");
 		ExText textTitle = Label(menu, "Text_NumStage");
-		Obj("Text_Complete", menu, typeof(MeshRenderer));
+		Child(menu, "Text_Complete", typeof(MeshRenderer));
 		PauseScript pause = menu.AddComponent<PauseScript>();
-		SimProbe game = Obj("FpsManager", null).AddComponent<SimProbe>();
+		SimProbe game = Child(null, "FpsManager").AddComponent<SimProbe>();
 		pause.m_objManager = game.gameObject;
-		SimProbe uiCamera = Obj("UiCamera", null, typeof(Camera)).AddComponent<SimProbe>();
+		SimProbe uiCamera = Child(null, "UiCamera", typeof(Camera)).AddComponent<SimProbe>();
 		pause.m_cUiManager = uiCamera.camera;
-		pause.m_objMedalGroup = Obj("Medals", null);
-		GameObject medal11 = Obj("Medal1_1", pause.m_objMedalGroup, typeof(MeshRenderer));
-		GameObject medal12 = Obj("Medal1_2", pause.m_objMedalGroup, typeof(MeshRenderer));
-		pause.m_arrSound = new[] { Obj("SoundOff", menu, typeof(MeshRenderer)), Obj("SoundOn", menu, typeof(MeshRenderer)) };
+		pause.m_objMedalGroup = Child(null, "Medals");
+		GameObject medal11 = Child(pause.m_objMedalGroup, "Medal1_1", typeof(MeshRenderer));
+		GameObject medal12 = Child(pause.m_objMedalGroup, "Medal1_2", typeof(MeshRenderer));
+		pause.m_arrSound = new[] { Child(menu, "SoundOff", typeof(MeshRenderer)), Child(menu, "SoundOn", typeof(MeshRenderer)) };
 		Engine.Step();
 		Assert.False(pause.enabled);
 
@@ -488,23 +481,23 @@ public class SimAndOptionTests : EngineTest
 	// SetdShieldZombieShow and SetGunBullet.
 	void Revival(bool shieldZombieShown)
 	{
-		Obj("EventListener", null).AddComponent<EventListenerScript>();
-		GameObject uiCamera = Obj("UiCamera", null, typeof(Camera));
-		GameObject popup = Obj("Revival", uiCamera, typeof(AudioSource));
+		Child(null, "EventListener").AddComponent<EventListenerScript>();
+		GameObject uiCamera = Child(null, "UiCamera", typeof(Camera));
+		GameObject popup = Child(uiCamera, "Revival", typeof(AudioSource));
 		foreach (string item in new[] { "Item_1", "Item_2" })
 		{
-			GameObject slot = Obj(item, popup);
+			GameObject slot = Child(popup, item);
 			Label(slot, "Text_ItemName");
-			Obj("Text_ItemPrice", slot, typeof(TextMesh));
-			Obj("Img_Item", slot, typeof(MeshRenderer));
+			Child(slot, "Text_ItemPrice", typeof(TextMesh));
+			Child(slot, "Img_Item", typeof(MeshRenderer));
 		}
-		GameObject revival = Obj("Item_Revival", popup);
-		Obj("Btn_Buy3", revival, typeof(MeshRenderer), typeof(BoxCollider));
-		Obj("Text_ItemPrice", revival, typeof(TextMesh), typeof(MeshRenderer));
-		Obj("Btn_Use", revival, typeof(MeshRenderer), typeof(BoxCollider));
-		Obj("Text_Amount", revival, typeof(TextMesh), typeof(MeshRenderer));
+		GameObject revival = Child(popup, "Item_Revival");
+		Child(revival, "Btn_Buy3", typeof(MeshRenderer), typeof(BoxCollider));
+		Child(revival, "Text_ItemPrice", typeof(TextMesh), typeof(MeshRenderer));
+		Child(revival, "Btn_Use", typeof(MeshRenderer), typeof(BoxCollider));
+		Child(revival, "Text_Amount", typeof(TextMesh), typeof(MeshRenderer));
 		m_Revival = popup.AddComponent<RevivalScript>();
-		m_Game = Obj("FpsManager", null).AddComponent<SimProbe>();
+		m_Game = Child(null, "FpsManager").AddComponent<SimProbe>();
 		Engine.Step();
 
 		popup.SendMessage("SetControl", m_Game.gameObject);
@@ -570,9 +563,9 @@ public class SimAndOptionTests : EngineTest
 	[Fact]
 	public void Options_FromTheSimScene_HandControlBackToItsManager()
 	{
-		SimManagerScript manager = Obj("SimManager", null).AddComponent<SimManagerScript>();
+		SimManagerScript manager = Child(null, "SimManager").AddComponent<SimManagerScript>();
 		manager.enabled = false;						// its SetScript(false) at the option button
-		SimProbe gun = Obj("Gun", null).AddComponent<SimProbe>();
+		SimProbe gun = Child(null, "Gun").AddComponent<SimProbe>();
 		SetField(manager, "selectGun", gun.gameObject);
 		OptionScript option = Options();
 		Engine.Step();
@@ -594,18 +587,18 @@ public class SimAndOptionTests : EngineTest
 	public void SimMenu_ShowsTheGunsStats_OpensOnColour_AndAPressClosesIt()
 	{
 		PlayerPrefs.SetInt("AK-47TotalKill", 150);
-		GameObject menu = Obj("SimMenu", null, typeof(Animation));
-		GameObject info = Obj("Sim_WeaponInfo", menu);
+		GameObject menu = Child(null, "SimMenu", typeof(Animation));
+		GameObject info = Child(menu, "Sim_WeaponInfo");
 		foreach (string name in new[] { "GunName", "NumDamage", "NumAmmo", "NumRateofFire", "NumAccuracy" })
-			Obj("UI_sim_Text_" + name, info, typeof(TextMesh));
+			Child(info, "UI_sim_Text_" + name, typeof(TextMesh));
 		SimMenuScript script = menu.AddComponent<SimMenuScript>();
-		GameObject colour = Obj("UiColor", null, typeof(SimUiScript));
-		GameObject colourSwatch = Obj("Swatch", colour, typeof(MeshRenderer));
-		GameObject stat = Obj("UiStat", null, typeof(SimUiScript));
-		GameObject statBar = Obj("Bar", stat, typeof(MeshRenderer));
+		GameObject colour = Child(null, "UiColor", typeof(SimUiScript));
+		GameObject colourSwatch = Child(colour, "Swatch", typeof(MeshRenderer));
+		GameObject stat = Child(null, "UiStat", typeof(SimUiScript));
+		GameObject statBar = Child(stat, "Bar", typeof(MeshRenderer));
 		script.m_objUiColor = colour;
 		script.m_objUiStat = stat;
-		SimProbe manager = Obj("SimManager", null).AddComponent<SimProbe>();
+		SimProbe manager = Child(null, "SimManager").AddComponent<SimProbe>();
 		script.objSimManager = manager.gameObject;
 		menu.SendMessage("SetScript", false);			// SimManagerScript.Start
 
@@ -640,7 +633,7 @@ public class SimAndOptionTests : EngineTest
 		gun.SetPixels(paint);
 		Texture2D decal = new Texture2D(2, 2);
 		decal.SetPixels(new[] { Color.blue, Color.clear, Color.green, Color.green });
-		SimDecal script = Obj("GunBody", null, typeof(MeshRenderer)).AddComponent<SimDecal>();
+		SimDecal script = Child(null, "GunBody", typeof(MeshRenderer)).AddComponent<SimDecal>();
 		script.BaseTexture = gun;
 		script.colorPicker = decal;
 		script.iXpos = 1;
@@ -671,10 +664,10 @@ public class SimAndOptionTests : EngineTest
 	{
 		ZombieManagerScript.GameMode = mode;
 		int plays = GameManager.instance.MissionPlayCount;
-		GameObject screen = Obj("Failed(Clone)", null, typeof(Animation));
+		GameObject screen = Child(null, "Failed(Clone)", typeof(Animation));
 		screen.animation.GetClip("Failed").length = 1f;
 		screen.animation.Play("Failed");
-		GameObject gun = Obj("Gun", null);
+		GameObject gun = Child(null, "Gun");
 		gun.AddComponent("FailedScript");
 		FailedScript failed = gun.GetComponent<FailedScript>();
 		SetField(failed, "m_objResult", screen);			// what OnStart instantiates
@@ -697,10 +690,10 @@ public class SimAndOptionTests : EngineTest
 	{
 		PlayerPrefs.SetInt("AK-47TotalKill", 80);
 		ZombieManagerScript.ResultGameData = new GameData { iCountZombieKill = 70 };
-		GameObject notice = Obj("NoticeWeaponLevelUp", null);
+		GameObject notice = Child(null, "NoticeWeaponLevelUp");
 		foreach (string name in new[] { "Text_WeaponName", "Text_NumWeaponLv", "Text_NumDamage", "Text_NumRate", "Text_NumCartridge", "Text_NumDuration" })
-			Obj(name, notice, typeof(TextMesh));
-		FailedLevelUpScript script = Obj("FailedLevelUp", null).AddComponent<FailedLevelUpScript>();
+			Child(notice, name, typeof(TextMesh));
+		FailedLevelUpScript script = Child(null, "FailedLevelUp").AddComponent<FailedLevelUpScript>();
 		script.m_objNoticeWeaphoneLevelUp = notice;
 
 		Engine.Step();
@@ -714,9 +707,9 @@ public class SimAndOptionTests : EngineTest
 	[Fact]
 	public void SelectEnd_GrowsTheChosenGunThenLoadsTheSim()
 	{
-		GameObject gun = Obj("AK-47", null);
+		GameObject gun = Child(null, "AK-47");
 		gun.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
-		GameObject end = Obj("SelectEnd", null);
+		GameObject end = Child(null, "SelectEnd");
 		end.AddComponent<SelectEndScript>();
 		end.SendMessage("SetGun", gun);
 		end.SendMessage("OnStart");
