@@ -70,6 +70,7 @@ public class GradePopUpScript : CommonSocialFeedScript
     {
         int iExp = GameManager.instance.UserExp;
         Level data = GameManager.instance.GetLevel(iExp);
+        if (data.iId == HELLGATE_MINLEVEL) LevelHellGate = true;
 
         GameObject objIcon = transform.FindChild("UI_icon").gameObject;
 

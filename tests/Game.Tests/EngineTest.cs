@@ -20,6 +20,7 @@ public abstract class EngineTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", null);
 		EtceteraAndroid.NextAlertButton = null;
+		Engine.SceneLoader = null;
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		ResetSingleton(typeof(GameManager), "s_Instance");

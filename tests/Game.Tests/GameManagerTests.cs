@@ -166,11 +166,11 @@ public class GameManagerTests : EngineTest
 		Assert.Equal(1, GameManager.instance.GetLevelUpItem(next).iId);
 	}
 
-	// Level.xml: scores 100, 300, 700, 1500, 3000.
+	// Level.xml: scores 100, 300, 700, 1500, 3000, 6000, 12000, 25000.
 	[Theory]
 	[InlineData(0, 1, 0f, false)]
 	[InlineData(150, 2, 0.25f, false)]
-	[InlineData(5000, 5, 1f, true)]
+	[InlineData(30000, 8, 1f, true)]
 	public void Experience_GivesTheLevelFromTheTable(int exp, int id, float rate, bool last)
 	{
 		GameManager.instance.UserExp = exp;

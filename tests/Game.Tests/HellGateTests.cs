@@ -166,7 +166,7 @@ public class HellGateTests : EngineTest
 	[InlineData(3500, 1, 1, false)]
 	public void ResultHellGateCountsTheTrophyAndShowsItTheFirstTime(int score, int held, int trophy, bool popUp)
 	{
-		GameManager.instance.UserExp = 5000;
+		GameManager.instance.UserExp = 25000;
 		int[] data = new int[10];
 		if (trophy >= 0) data[trophy] = held;
 		GameSetting.instance.TrophyData = data;

@@ -172,11 +172,11 @@ public class ScreenTests : EngineTest
 	}
 
 	// All of the current group's objectives done: the medal popup opens and the group's GP reward
-	// (its first objective's, 300) is paid on top of the mission's 6.
+	// (its first objective's, 300) is paid on top of the mission's 7 (at the last rank's +15%).
 	[Fact]
 	public void ResultAwardsTheMedalWhenTheGroupIsDone()
 	{
-		GameManager.instance.UserExp = 5000;
+		GameManager.instance.UserExp = 25000;
 		foreach (ObjectiveData objective in GameManager.instance.GetArrayObjective(0, -1))
 		{
 			ObjectiveData done = objective;
@@ -186,7 +186,7 @@ public class ScreenTests : EngineTest
 		Engine.Step();
 
 		Assert.True(m_Medal.Shown);
-		Assert.Equal(100 + 6 + 300, GameManager.instance.Gp);
+		Assert.Equal(100 + 7 + 300, GameManager.instance.Gp);
 	}
 
 	// The first S rank of set 1 earns supply 2 (a grenade and a bullet time), through the supply
@@ -194,7 +194,7 @@ public class ScreenTests : EngineTest
 	[Fact]
 	public void ResultGivesTheFirstSRankSupply()
 	{
-		GameManager.instance.UserExp = 5000;
+		GameManager.instance.UserExp = 25000;
 		ResultManagerScript result = Result(4, 20, 15, 0f);
 		GameObject popUp = Tree(new GameObject("PopUpSupply"), "Ok", "Facebook/FacebookSupply/BonusIcon", "Facebook/FacebookSupply/balloon/Text_Bonus",
 			"Twitter/TwitterSupplies/BonusIcon", "Twitter/TwitterSupplies/balloon/Text_Bonus", "Text_Subtitle", "Text_Benefit", "UI_Item1", "UI_Item2", "UI_Item3");
@@ -500,5 +500,37 @@ public class ScreenTests : EngineTest
 
 		Assert.True(rewardScript.enabled);
 		Assert.Equal(100 + 1000 + 500, GameManager.instance.Gp);
+	}
+
+	// A result that lifts the player to rank 8 (Level.xml: 12000 experience) sends the player, once
+	// the rank-up popup closes, to the hell gate intro, which keeps the scene the result was going
+	// to; a rank-up to 7 goes straight on. Two kills, D grade: 733 experience at rank 7, 713 at 6.
+	// The popup is made before the scene, so its Start (which hides it) runs before the result shows it.
+	[Theory]
+	[InlineData(11500, 8, "PopUpHellGateIntro")]
+	[InlineData(5500, 7, "mission")]
+	public void ResultRankUpToTheHellGateLevelOpensTheHellGateIntro(int exp, int rank, string scene)
+	{
+		GameManager.instance.UserExp = exp;
+		GameObject popUp = Tree(new GameObject("PopUpGrade"), "UI_popup_ok", "UI_icon", "Text_Lv", "Text_LvBenefit", "Facebook/FacebookGrade/BonusIcon",
+			"Facebook/FacebookGrade/balloon/Text_Bonus", "Twitter/TwitterGrade/BonusIcon", "Twitter/TwitterGrade/balloon/Text_Bonus");
+		popUp.AddComponent<Animation>();
+		popUp.AddComponent<AudioSource>();
+		GradePopUpScript grade = popUp.AddComponent<GradePopUpScript>();
+		ResultManagerScript result = Result(4, 2, 0, 0.9f);
+		result.m_objPopUpGrade = popUp;
+		Engine.Step();
+
+		Assert.True(grade.enabled);
+		Assert.NotEmpty(Language.Get("level_" + rank));
+		Assert.Equal(Language.Get("level_" + rank), popUp.transform.Find("Text_Lv").GetComponent<ExText>()._text);
+		popUp.SendMessage("Quit");
+		Assert.True(result.enabled);
+		Input.QueueKey(KeyCode.Escape);
+		Engine.Step();
+
+		Assert.Equal(scene, Application.loadedLevelName);
+		if (rank == 8) Assert.Equal("mission", GameSetting.instance.S_NEXTSCENE);
+		Assert.False(GradePopUpScript.LevelHellGate);
 	}
 }
