@@ -37,7 +37,7 @@ public class PopUpBlitTimeScript : MonoBehaviour
     {
         GameObject objBuy = transform.FindChild("Store_Buy1").gameObject;
 
-        if (GP_BLITTIME < GameManager.instance.Gp) // Gp 금액이 구입 가능하다면
+        if (GP_BLITTIME <= GameManager.instance.Gp) // Gp 금액이 구입 가능하다면
         {
             // 블리츠 타임 갯수, 블리츠 타임의 가격
             objBuy.transform.FindChild("Text_Amount").gameObject.renderer.material.color = new Color(0.1289f, 0.9336f, 0.9258f, 1);
@@ -123,7 +123,7 @@ public class PopUpBlitTimeScript : MonoBehaviour
                     
                     if ("Store_Buy1" == hit.collider.gameObject.name) // Gp로 구매.
                     {
-                        if(GP_BLITTIME < GameManager.instance.Gp)
+                        if(GP_BLITTIME <= GameManager.instance.Gp)
                         {
                             GameManager.instance.Gp -= GP_BLITTIME;
                             GameManager.instance.BlitTime += BLITTIME_COUNT;

@@ -42,6 +42,7 @@ public class PopUpConsolidationScript : MonoBehaviour
     private void AndroidPurchaseSucceededEvent(string productId)
     {
         SItem item = GameManager.instance.GetIdItem(productId);
+        SetObject();    // the forge's own items (ITEM_TYPE.CONSOLIDATION), bought by its buttons
         
         if(item.iType == (int)ITEM_TYPE.OPTION_3)
         {
