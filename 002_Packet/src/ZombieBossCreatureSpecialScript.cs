@@ -365,7 +365,7 @@ public class ZombieBossCreatureSpecialScript : ZombieScript
 					zombie.Damage(10000f);
 				}
 			}
-			
+			DeadBoss();
 		}
 	}
 	

@@ -390,7 +390,7 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 			int iSound 			 = Random.Range(0, m_arrBossOut.Length);
 			
 			//죽는 사운드 출력
-			base.audio.clip = sndDie;
+			base.audio.clip = m_arrBossOut[iSound];
 			base.audio.Play();
 			
 			//피 가려는 것 삭제

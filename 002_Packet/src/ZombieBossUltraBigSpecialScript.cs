@@ -272,7 +272,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		float num = this.Energy;
 		// Energy grows by the difficulty factor, e.g. 2100 with a factor of 0.5 becomes 3150.
 		this.Energy = num + num * this.m_objZombieManager.DifficultyEnergy();
-		Mathf.Floor(this.Energy);
+		this.Energy = Mathf.Floor(this.Energy);
 	}
 
 	private void SetUpdateMove()
