@@ -272,12 +272,12 @@ public class ResultHellGateScript : MonoBehaviour
     {
         GameSetting.instance.DestoryAd();
 
-        FacebookManager.dialogCompletedWithUrlEvent -= CompleteFaceBookFeed;
-        FacebookManager.facebookComposerCompletedEvent -= CompleteFaceBookComposer;
+        FacebookManager.dialogCompletedWithUrlEvent += CompleteFaceBookFeed;
+        FacebookManager.facebookComposerCompletedEvent += CompleteFaceBookComposer;
 
-        TwitterManager.requestDidFinishEvent -= CompleteTwitterFeed;
-        TwitterManager.tweetSheetCompletedEvent -= tweetSheetCompletedEvent;
-        TwitterManager.requestDidFailEvent -= requestDidFailEvent;
+        TwitterManager.requestDidFinishEvent += CompleteTwitterFeed;
+        TwitterManager.tweetSheetCompletedEvent += tweetSheetCompletedEvent;
+        TwitterManager.requestDidFailEvent += requestDidFailEvent;
 
     }
 

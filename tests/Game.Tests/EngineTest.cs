@@ -28,11 +28,15 @@ public abstract class EngineTest : IDisposable
 		Engine.LogMessage += OnLog;
 	}
 
-	// The errors and exceptions the engine logged during the test, for the tests that want none.
+	// Every line the engine logged during the test but the plain "Log" ones, as "kind: message" (kind
+	// "Warning", "Error" or "Exception"): a test class asserts in its Dispose on what it tolerates.
+	protected readonly List<string> m_logged = new List<string>();
+	// The errors and exceptions among them, the message alone, for the tests that want none.
 	protected readonly List<string> m_errors = new List<string>();
 
 	void OnLog(string message, string kind)
 	{
+		if (kind != "Log") m_logged.Add(kind + ": " + message);
 		if (kind == "Error" || kind == "Exception") m_errors.Add(message);
 	}
 
@@ -49,9 +53,57 @@ public abstract class EngineTest : IDisposable
 		return go;
 	}
 
+	// Named children under root, by path, made where missing; each draws text (TextMesh, ExText and so a
+	// renderer), its ExText with the address given (null keeps ExText's own), with an Animation if asked.
+	protected static GameObject TextTree(GameObject root, string address, bool animated, string[] paths)
+	{
+		foreach (string path in paths)
+		{
+			Transform t = root.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform c = t.Find(name);
+				if (c == null)
+				{
+					GameObject go = Child(t.gameObject, name, typeof(TextMesh), typeof(ExText));
+					if (address != null) go.GetComponent<ExText>().strAddress = address;
+					if (animated) go.AddComponent<Animation>();
+					c = go.transform;
+				}
+				t = c;
+			}
+		}
+		return root;
+	}
+
 	public virtual void Dispose()
 	{
 		Engine.LogMessage -= OnLog;
 		Engine.Reset();
 	}
+}
+
+// Stands in for an object a script sends messages to (a screen's manager, the menu bar, a popup or its
+// control, the weapon info panel, the UI camera): keeps each message it is sent, in order.
+public class MessageProbe : MonoBehaviour
+{
+	public readonly List<string> Got = new List<string>();
+	void SetScript(bool bOn) { Got.Add("SetScript " + bOn); }
+	void SetPopUp() { Got.Add("SetPopUp"); }
+	void SetUnlock() { Got.Add("SetUnlock"); }
+	void SetControl(GameObject objControl) { Got.Add("SetControl"); }
+	void SetName(string strName) { Got.Add("SetName " + strName); }
+	void SelectGun(GameObject objControl) { Got.Add("SelectGun"); }
+	void SetPageBack() { Got.Add("SetPageBack"); }
+	void ObjectiveUnLock() { Got.Add("ObjectiveUnLock"); }
+	void Change() { Got.Add("Change"); }
+	void SetGunSkin() { Got.Add("SetGunSkin"); }
+	void CloseDecal() { Got.Add("CloseDecal"); }
+	void StarNextLevel(string strScene) { Got.Add("StarNextLevel " + strScene); }
+	void RateButtonClicked() { Got.Add("RateButtonClicked"); }
+	void Play() { Got.Add("Play"); }
+	void SetLanguage() { Got.Add("SetLanguage"); }
+	void CloseSim() { Got.Add("CloseSim"); }
+	void EndRevival() { Got.Add("EndRevival"); }
+	void SetOption() { Got.Add("SetOption"); }
 }

@@ -28,47 +28,17 @@ public class HellGateProbe : MonoBehaviour
 // one, the exception is logged and the test goes on from the message that follows.
 public class HellGateTests : EngineTest
 {
-	readonly List<string> m_Errors = new List<string>();
-	readonly Action<string, string> m_OnLog;
-
-	public HellGateTests()
-	{
-		m_OnLog = (message, kind) => { if (kind != "Log") m_Errors.Add(kind + ": " + message); };
-		Engine.LogMessage += m_OnLog;
-	}
-
 	// Nothing but a missing prefab is logged as an error.
 	public override void Dispose()
 	{
-		Engine.LogMessage -= m_OnLog;
 		ZombieManagerScript.ResultGameData = default(GameData);
 		base.Dispose();
-		Assert.All(m_Errors, e => Assert.Contains("The Object you want to instantiate is null.", e));
+		Assert.All(m_logged, e => Assert.Contains("The Object you want to instantiate is null.", e));
 	}
 
-	// Named children under root, by path; each one draws text (TextMesh, ExText and a renderer).
-	static GameObject Tree(GameObject root, params string[] paths)
-	{
-		foreach (string path in paths)
-		{
-			Transform t = root.transform;
-			foreach (string name in path.Split('/'))
-			{
-				Transform c = t.Find(name);
-				if (c == null)
-				{
-					GameObject go = new GameObject(name);
-					go.transform.parent = t;
-					go.AddComponent<TextMesh>();
-					go.AddComponent<ExText>().strAddress = string.Empty;
-					go.AddComponent<Animation>();
-					c = go.transform;
-				}
-				t = c;
-			}
-		}
-		return root;
-	}
+	// Named children under root, by path; each one draws text (TextMesh, ExText and a renderer), the
+	// text its script gives it, and has an Animation.
+	static GameObject Tree(GameObject root, params string[] paths) { return TextTree(root, string.Empty, true, paths); }
 
 	// A popup root with its sound and animation, and its share buttons' bonus parts.
 	static GameObject PopUp(string name, string facebook, string twitter, params string[] paths)

@@ -20,47 +20,17 @@ public class PopUpProbe : MonoBehaviour
 // object gets only the children its own code looks up, and is sent what the game sends it.
 public class ScreenTests : EngineTest
 {
-	readonly List<string> m_Errors = new List<string>();
-	readonly Action<string, string> m_OnLog;
-
-	public ScreenTests()
-	{
-		m_OnLog = (message, kind) => { if (kind != "Log") m_Errors.Add(kind + ": " + message); };
-		Engine.LogMessage += m_OnLog;
-	}
-
 	// Every screen here runs without logging an exception or error.
 	public override void Dispose()
 	{
-		Engine.LogMessage -= m_OnLog;
 		ZombieManagerScript.ResultGameData = default(GameData);
 		base.Dispose();
-		Assert.Empty(m_Errors);
+		Assert.Empty(m_logged);
 	}
 
-	// Named children under root, by path; each one draws text (TextMesh, ExText and a renderer).
-	static GameObject Tree(GameObject root, params string[] paths)
-	{
-		foreach (string path in paths)
-		{
-			Transform t = root.transform;
-			foreach (string name in path.Split('/'))
-			{
-				Transform c = t.Find(name);
-				if (c == null)
-				{
-					GameObject go = new GameObject(name);
-					go.transform.parent = t;
-					go.AddComponent<TextMesh>();
-					go.AddComponent<ExText>();
-					go.AddComponent<Animation>();
-					c = go.transform;
-				}
-				t = c;
-			}
-		}
-		return root;
-	}
+	// Named children under root, by path; each one draws text (TextMesh, ExText and a renderer), its
+	// ExText keeping its own address, and has an Animation.
+	static GameObject Tree(GameObject root, params string[] paths) { return TextTree(root, null, true, paths); }
 
 	static TextMesh Text(GameObject parent, string name)
 	{

@@ -8,26 +8,6 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Stands in for the objects the select screen's scripts talk to (the screen's manager, the menu bar,
-// a popup's control, the weapon info panel): keeps each message it is sent, in order.
-public class SelectScreenProbe : MonoBehaviour
-{
-	public readonly List<string> Got = new List<string>();
-	void SetScript(bool bOn) { Got.Add("SetScript " + bOn); }
-	void SetPopUp() { Got.Add("SetPopUp"); }
-	void SetUnlock() { Got.Add("SetUnlock"); }
-	void SetControl(GameObject objControl) { Got.Add("SetControl"); }
-	void SetName(string strName) { Got.Add("SetName " + strName); }
-	void SelectGun(GameObject objControl) { Got.Add("SelectGun"); }
-	void SetPageBack() { Got.Add("SetPageBack"); }
-	void ObjectiveUnLock() { Got.Add("ObjectiveUnLock"); }
-	void Change() { Got.Add("Change"); }
-	void SetGunSkin() { Got.Add("SetGunSkin"); }
-	void CloseDecal() { Got.Add("CloseDecal"); }
-	void StarNextLevel(string strScene) { Got.Add("StarNextLevel " + strScene); }
-	void RateButtonClicked() { Got.Add("RateButtonClicked"); }
-}
-
 // The select screen's panels, its gun pages, the gun window and the popups and small stores opened
 // over it, driven as the game reaches each action: Awake/Start, then the message a tap's handler or
 // the screen sends (Physics.Raycast hits nothing here), the back key, or the purchase event the
@@ -48,33 +28,14 @@ public class SelectPopUpTests : EngineTest
 
 	// Named children under root, by path; each one draws the text a script gives it (TextMesh, ExText
 	// and so a renderer).
-	static GameObject Tree(GameObject root, params string[] paths)
-	{
-		foreach (string path in paths)
-		{
-			Transform t = root.transform;
-			foreach (string name in path.Split('/'))
-			{
-				Transform c = t.Find(name);
-				if (c == null)
-				{
-					GameObject go = new GameObject(name, typeof(TextMesh), typeof(ExText));
-					go.GetComponent<ExText>().strAddress = string.Empty;	// its text is the script's
-					go.transform.parent = t;
-					c = go.transform;
-				}
-				t = c;
-			}
-		}
-		return root;
-	}
+	static GameObject Tree(GameObject root, params string[] paths) { return TextTree(root, string.Empty, false, paths); }
 
 	static Transform At(GameObject root, string path) { return root.transform.Find(path); }
 	static string Text(GameObject root, string path) { return At(root, path).GetComponent<TextMesh>().text; }
 	static string ExText(GameObject root, string path) { return At(root, path).GetComponent<ExText>()._text; }
 	static bool Shown(GameObject root, string path) { return At(root, path).GetComponent<Renderer>().enabled; }
 
-	static SelectScreenProbe Probe(string name) { return new GameObject(name).AddComponent<SelectScreenProbe>(); }
+	static MessageProbe Probe(string name) { return new GameObject(name).AddComponent<MessageProbe>(); }
 
 	static EventListenerScript Listener() { return new GameObject("EventListener").AddComponent<EventListenerScript>(); }
 
@@ -116,7 +77,7 @@ public class SelectPopUpTests : EngineTest
 	{
 		GameManager.instance.Gp = 1200;			// under one store badge (a prefab not built here)
 		GameManager.instance.UserExp = 150;		// Corporal: EXP +1%, HP +1%
-		SelectScreenProbe manager = Probe("SelectManager");
+		MessageProbe manager = Probe("SelectManager");
 		GameObject panel = Tree(new GameObject("MyInformation", typeof(AudioSource)), "UI_bar_exp", "Text_LeaderBoard", "UI_popup_LeaderBoard",
 			"Text_Lv", "UI_icon", "Text_LvBenefit", "Text_NumTotalKill", "Text_NumBossrushClear", "Text_NumBossrushKill", "Text_NumHellWaveBest",
 			"Text_NumHeadShot", "Text_NumHeadShotCombo", "Text_NumGunCollection", "Text_NumMissionPlayCount", "Text_NumTotalEarn", "Text_NumBossKill",
@@ -169,7 +130,7 @@ public class SelectPopUpTests : EngineTest
 		gun.transform.parent = page.transform;
 		Child(gun, "lock", typeof(MeshRenderer));
 		Child(gun, "light", typeof(MeshRenderer));
-		Child(gun, "Gun", typeof(SelectScreenProbe));
+		Child(gun, "Gun", typeof(MessageProbe));
 		SelectGunScript script = gun.AddComponent<SelectGunScript>();
 		script.m_objGunbody = new GameObject[0];
 		gun.SetActive(true);
@@ -200,7 +161,7 @@ public class SelectPopUpTests : EngineTest
 		Assert.Equal(locked, gun.transform.Find("lock").renderer.enabled);
 		Assert.Equal(lit, gun.transform.Find("light").renderer.enabled);
 		Assert.Equal(barText, Text(InfoBar(gun), "Text_NumGp"));
-		Assert.Equal(new[] { "SetName " + name }, gun.transform.Find("Gun").GetComponent<SelectScreenProbe>().Got);
+		Assert.Equal(new[] { "SetName " + name }, gun.transform.Find("Gun").GetComponent<MessageProbe>().Got);
 	}
 
 	// An owned gun's bar shows one badge: PerfectS when every mission has an S, AllClear when every
@@ -229,7 +190,7 @@ public class SelectPopUpTests : EngineTest
 		Engine.Step();
 		Vector3 home = gun.transform.position;
 		Vector3 scale = gun.transform.localScale;
-		SelectScreenProbe window = Probe("WeaponPopUp"), manager = Probe("SelectManager");
+		MessageProbe window = Probe("WeaponPopUp"), manager = Probe("SelectManager");
 
 		gun.SendMessage("SelectGun", window.gameObject);
 		Assert.Equal(new[] { "SetScript False" }, window.Got);
@@ -282,7 +243,7 @@ public class SelectPopUpTests : EngineTest
 	{
 		GameManager.instance.strGun = name;
 		SelectGunInformationScript window = Window(Probe("SelectManager").gameObject, Probe("ControlBar").gameObject);
-		SelectScreenProbe gun = Probe(name);
+		MessageProbe gun = Probe(name);
 
 		window.SendMessage("SetScript", true);
 		window.SendMessage("OnStart", gun.gameObject);
@@ -306,11 +267,11 @@ public class SelectPopUpTests : EngineTest
 	{
 		MainCamera();
 		EventListenerScript listener = Listener();
-		SelectScreenProbe manager = Probe("SelectManager"), bar = Probe("ControlBar");
+		MessageProbe manager = Probe("SelectManager"), bar = Probe("ControlBar");
 		SelectGunScript gun = PageGun("Vector", new GameObject("page_gun02"));
 		gun.gameObject.tag = "Ui_Gun";
 		SelectGunInformationScript window = Window(manager.gameObject, bar.gameObject);
-		SelectScreenProbe weaponInfo = window.m_objControlWeaonInfo.GetComponent<SelectScreenProbe>();
+		MessageProbe weaponInfo = window.m_objControlWeaonInfo.GetComponent<MessageProbe>();
 		GameManager.instance.strGun = "Vector";
 		Engine.Step();
 		window.SendMessage("SetScript", true);
@@ -339,7 +300,7 @@ public class SelectPopUpTests : EngineTest
 	{
 		if (seenBefore) GameSetting.instance.SetIndicate("INDICATE_GUN_AK-47", true);
 		GameManager.instance.strGun = "AK-47";
-		SelectScreenProbe manager = Probe("SelectManager");
+		MessageProbe manager = Probe("SelectManager");
 		SelectGunInformationScript window = Window(manager.gameObject, Probe("ControlBar").gameObject);
 		GameObject info = Tree(new GameObject("WeaponInfo"), "Control/Text_WeaponName", "Control/Text_Title", "Control/Text_Contents");
 		WeaponInfoScript script = info.AddComponent<WeaponInfoScript>();
@@ -396,7 +357,7 @@ public class SelectPopUpTests : EngineTest
 		GameManager.instance.strGun = "AK-47";
 		GunData gun = GameManager.instance.GetGunData("AK-47");
 		gun.SetSkinPurchase(GUN_SKIN_LEVEL.GUN_SKIN_SUPERRARE, true);
-		SelectScreenProbe window = Probe("WeaponPopUp"), pageGun = Probe("AK-47");
+		MessageProbe window = Probe("WeaponPopUp"), pageGun = Probe("AK-47");
 		DecalControlScript decal = Decal(window.gameObject);
 
 		decal.SendMessage("SetScript", true);
@@ -435,7 +396,7 @@ public class SelectPopUpTests : EngineTest
 	{
 		GameManager.instance.Set = 3;
 		EventListenerScript listener = Listener();
-		SelectScreenProbe control = Probe("SelectManager");
+		MessageProbe control = Probe("SelectManager");
 		GameObject popUp = Tree(new GameObject("SetUnlock", typeof(AudioSource)), "Text_ItemPrice", "Text_UnlockInfo");
 		popUp.AddComponent<PopUpSetUnlockScript>();
 		popUp.SendMessage("SetControl", control.gameObject);
@@ -462,7 +423,7 @@ public class SelectPopUpTests : EngineTest
 	{
 		GameManager.instance.Gp = 100;
 		EventListenerScript listener = Listener();
-		SelectScreenProbe control = Probe("Store");
+		MessageProbe control = Probe("Store");
 		GameObject popUp = Tree(new GameObject("StorePopup_Gp", typeof(AudioSource)), "Text_NumGp", "Store_Buy1/Text_ItemPrice",
 			"Store_Buy2/Text_ItemPrice", "Store_Buy3/Text_ItemPrice", "Store_Buy4/Text_ItemPrice");
 		popUp.AddComponent<PopUpGpScript>();
@@ -535,7 +496,7 @@ public class SelectPopUpTests : EngineTest
 	public void TicketStoreShowsTheTicketsAPurchaseBrings_AndBackClosesIt()
 	{
 		EventListenerScript listener = Listener();
-		SelectScreenProbe control = Probe("Gachapon");
+		MessageProbe control = Probe("Gachapon");
 		GameObject popUp = Tree(new GameObject("StorePopup_Ticket", typeof(AudioSource)), "Text_NumTicket");
 		popUp.AddComponent<PopupCouponScript>();
 		popUp.SendMessage("SetControl", control.gameObject);
@@ -582,7 +543,7 @@ public class SelectPopUpTests : EngineTest
 	[InlineData(false)]
 	public void RateBoxOnResumeAfterRatingReportsTheRate(bool rated)
 	{
-		SelectScreenProbe control = Probe("ResultManager");
+		MessageProbe control = Probe("ResultManager");
 		GameObject popUp = new GameObject("RateBox", typeof(AudioSource));
 		popUp.AddComponent<RatePopUpScript>();
 		popUp.SendMessage("SetControl", control.gameObject);
@@ -610,7 +571,7 @@ public class SelectPopUpTests : EngineTest
 	[InlineData(typeof(PopUpRandomSaleScript))]
 	public void NoticeClosesOnBackAndHandsItsScreenControl(Type notice)
 	{
-		SelectScreenProbe control = Probe("SelectManager");
+		MessageProbe control = Probe("SelectManager");
 		GameObject popUp = Tree(new GameObject("Notice", typeof(AudioSource)), "Store_Buy1_Bullettime/item_bullettime", "Store_Buy2_Grenade/item_Grenade",
 			"Store_Buy3_GP/item_Gp");
 		popUp.AddComponent(notice);
@@ -633,7 +594,7 @@ public class SelectPopUpTests : EngineTest
 	public void SetGuideNamesTheSetItOpened(int set, string title, string text)
 	{
 		GameManager.instance.Set = set;
-		SelectScreenProbe control = Probe("ResultManager");
+		MessageProbe control = Probe("ResultManager");
 		GameObject popUp = Tree(new GameObject("SetGuide", typeof(AudioSource)), "TextSet/Text_01", "TextSet/Text_02");
 		popUp.AddComponent<PopUpSetNextGuideScript>();
 		popUp.SendMessage("SetControl", control.gameObject);
@@ -727,7 +688,7 @@ public class SelectPopUpTests : EngineTest
 		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + m_Server.Port);
 		ServerSetting.Apply();
 		Listener();
-		SelectScreenProbe control = Probe("SelectManager");
+		MessageProbe control = Probe("SelectManager");
 		GameObject popUp = new GameObject("UI_AppAD(Clone)", typeof(AudioSource));
 		Child(popUp, "Camera", typeof(Camera));
 		PopUpAppADScript ad = popUp.AddComponent<PopUpAppADScript>();

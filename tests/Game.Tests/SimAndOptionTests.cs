@@ -4,19 +4,6 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Keeps the messages a screen sends to an object it holds in its inspector (a manager, a popup, the
-// UI camera).
-public class SimProbe : MonoBehaviour
-{
-	public List<string> Got = new List<string>();
-	void Play() { Got.Add("Play"); }
-	void SetLanguage() { Got.Add("SetLanguage"); }
-	void CloseSim() { Got.Add("CloseSim"); }
-	void EndRevival() { Got.Add("EndRevival"); }
-	void SetScript(bool bOn) { Got.Add("SetScript " + bOn); }
-	void SetOption() { Got.Add("SetOption"); }
-}
-
 // The gun trial (SimControlScript and the Sim gun scripts), the options popup, the pause menu, the
 // revival popup and the end-of-run screens, each driven as the game's own code reaches it: the
 // messages the owning screen sends, the frame loop, and the mouse where the script reads it.
@@ -24,15 +11,11 @@ public class SimProbe : MonoBehaviour
 // written: a prefab the code loads is stood in by an object under an inactive holder.
 public class SimAndOptionTests : EngineTest
 {
-	readonly List<string> m_Errors = new List<string>();
-	readonly Action<string, string> m_OnLog;
 	readonly GameObject m_Prefabs;
 	readonly Action<string> m_SceneLoader = Engine.SceneLoader;
 
 	public SimAndOptionTests()
 	{
-		m_OnLog = (message, kind) => { if (kind != "Log") m_Errors.Add(kind + ": " + message); };
-		Engine.LogMessage += m_OnLog;
 		Engine.SceneLoader = null;					// a scene change is only recorded
 		m_Prefabs = new GameObject("Prefabs");
 		m_Prefabs.SetActive(false);
@@ -42,13 +25,12 @@ public class SimAndOptionTests : EngineTest
 
 	public override void Dispose()
 	{
-		Engine.LogMessage -= m_OnLog;
 		Engine.SceneLoader = m_SceneLoader;
 		Time.timeScale = 1f;
 		ZombieManagerScript.GameMode = GAMEMODE.GAME_MISSION;
 		ZombieManagerScript.ResultGameData = default(GameData);
 		base.Dispose();
-		Assert.Empty(m_Errors);
+		Assert.Empty(m_logged);
 	}
 
 	GameObject Prefab(string name, params Type[] components) { return Child(m_Prefabs, name, components); }
@@ -69,7 +51,7 @@ public class SimAndOptionTests : EngineTest
 
 	SimGunScript m_Gun;
 	SimControlScript m_Sim;
-	SimProbe m_WeaponPopUp;
+	MessageProbe m_WeaponPopUp;
 
 	// The select screen's trial area as SelectGunInformationScript.StartSim opens it: SetGun with the
 	// page's gun, then SetScript(true). The gun has 10 rounds; the AK-47 fires every 0.148 s at level 1.
@@ -104,7 +86,7 @@ public class SimAndOptionTests : EngineTest
 		control.AddComponent<AudioSource>();
 		m_Sim = control.AddComponent<SimControlScript>();
 		m_Sim.m_objFire = Child(null, "Fire", typeof(MeshRenderer), typeof(Animation));
-		m_WeaponPopUp = Child(null, "WeaponPopUp").AddComponent<SimProbe>();
+		m_WeaponPopUp = Child(null, "WeaponPopUp").AddComponent<MessageProbe>();
 		m_Sim.m_objControlWeaponPopUp = m_WeaponPopUp.gameObject;
 		m_Sim.m_arrDecreaseShell = new AudioClip[] { new AudioClip { length = 5f } };
 		control.SetActive(true);
@@ -437,9 +419,9 @@ public class SimAndOptionTests : EngineTest
 		ExText textTitle = Label(menu, "Text_NumStage");
 		Child(menu, "Text_Complete", typeof(MeshRenderer));
 		PauseScript pause = menu.AddComponent<PauseScript>();
-		SimProbe game = Child(null, "FpsManager").AddComponent<SimProbe>();
+		MessageProbe game = Child(null, "FpsManager").AddComponent<MessageProbe>();
 		pause.m_objManager = game.gameObject;
-		SimProbe uiCamera = Child(null, "UiCamera", typeof(Camera)).AddComponent<SimProbe>();
+		MessageProbe uiCamera = Child(null, "UiCamera", typeof(Camera)).AddComponent<MessageProbe>();
 		pause.m_cUiManager = uiCamera.camera;
 		pause.m_objMedalGroup = Child(null, "Medals");
 		GameObject medal11 = Child(pause.m_objMedalGroup, "Medal1_1", typeof(MeshRenderer));
@@ -475,7 +457,7 @@ public class SimAndOptionTests : EngineTest
 	// ---- The revival popup ----
 
 	RevivalScript m_Revival;
-	SimProbe m_Game;
+	MessageProbe m_Game;
 
 	// FpsManagerScript.MissionFail opens Game/Revival under the UI camera and sends SetControl,
 	// SetdShieldZombieShow and SetGunBullet.
@@ -497,7 +479,7 @@ public class SimAndOptionTests : EngineTest
 		Child(revival, "Btn_Use", typeof(MeshRenderer), typeof(BoxCollider));
 		Child(revival, "Text_Amount", typeof(TextMesh), typeof(MeshRenderer));
 		m_Revival = popup.AddComponent<RevivalScript>();
-		m_Game = Child(null, "FpsManager").AddComponent<SimProbe>();
+		m_Game = Child(null, "FpsManager").AddComponent<MessageProbe>();
 		Engine.Step();
 
 		popup.SendMessage("SetControl", m_Game.gameObject);
@@ -565,7 +547,7 @@ public class SimAndOptionTests : EngineTest
 	{
 		SimManagerScript manager = Child(null, "SimManager").AddComponent<SimManagerScript>();
 		manager.enabled = false;						// its SetScript(false) at the option button
-		SimProbe gun = Child(null, "Gun").AddComponent<SimProbe>();
+		MessageProbe gun = Child(null, "Gun").AddComponent<MessageProbe>();
 		SetField(manager, "selectGun", gun.gameObject);
 		OptionScript option = Options();
 		Engine.Step();
@@ -598,7 +580,7 @@ public class SimAndOptionTests : EngineTest
 		GameObject statBar = Child(stat, "Bar", typeof(MeshRenderer));
 		script.m_objUiColor = colour;
 		script.m_objUiStat = stat;
-		SimProbe manager = Child(null, "SimManager").AddComponent<SimProbe>();
+		MessageProbe manager = Child(null, "SimManager").AddComponent<MessageProbe>();
 		script.objSimManager = manager.gameObject;
 		menu.SendMessage("SetScript", false);			// SimManagerScript.Start
 
