@@ -309,13 +309,15 @@ public class ScreenTests : EngineTest
 
 	static Transform Slot(StoreManagerScript store, int slot) { return store.transform.Find("Slot" + slot); }
 
-	// Buying the iron bullet (slot 0) in the editor's test mode: bought and put on, the slot shows
-	// sold out; buying it again only takes it off.
+	// A paid purchase is granted through the listener (the test's own success call): the store shows
+	// the item bought, put on and sold out, and a tap on its buy button then only takes it off.
 	[Fact]
-	public void StoreBuysAnItemAndTogglesItsEquip()
+	public void StoreShowsABoughtItemAndItsTapTogglesTheEquip()
 	{
+		GameObject listener = new GameObject("EventListener");
+		listener.AddComponent<EventListenerScript>();
 		StoreManagerScript store = Store();
-		TapBuy(store, 0);
+		listener.SendMessage("PurchaseSucceededEvent", "gz.ironbullet");	// the receipt check passed
 
 		SItem item = GameManager.instance.ItemData[0];
 		Assert.True(item.Purchased);
@@ -327,12 +329,14 @@ public class ScreenTests : EngineTest
 		Assert.True(item.Purchased);
 	}
 
-	// A level-up item: buying rate of fire Lv1 puts Lv2 on its slot.
+	// A level-up item: once rate of fire Lv1 is bought, its slot offers Lv2.
 	[Fact]
 	public void StoreUpgradesALevelUpItem()
 	{
+		GameObject listener = new GameObject("EventListener");
+		listener.AddComponent<EventListenerScript>();
 		StoreManagerScript store = Store();
-		TapBuy(store, 3);
+		listener.SendMessage("PurchaseSucceededEvent", "gz.rateoffire1");
 
 		Assert.True(GameManager.instance.GetItem(3, 1).Purchased);
 		Assert.Equal(2, GameManager.instance.ItemData[3].iId);
