@@ -934,8 +934,7 @@ public class FpsManagerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// m_fBombTime is not reset here, so how long this shake lasts depends on how much time is left
-    /// from an earlier shake.
+    /// As every other shake, this restarts m_fBombTime, so the quake lasts its full second.
     /// </summary>
     public void QuakeShake()
     {
@@ -945,6 +944,7 @@ public class FpsManagerScript : MonoBehaviour
         vOffSetBase.y += 0.05f;
         m_fShakeDecrease = 0.07f;
         base.transform.localPosition = vOffSetBase;
+        m_fBombTime = 0f;
     }
 
     private void ZombieBombShake()
