@@ -166,6 +166,23 @@ public class GameManagerTests : EngineTest
 		Assert.Equal(1, GameManager.instance.GetLevelUpItem(next).iId);
 	}
 
+	// Gun damage up runs id by id up to its consolidated row 10: after Lv1 and Lv2 are granted the
+	// store offers Lv3, and the bonus in play (one level back) is the bought Lv2.
+	[Fact]
+	public void GunDamageUp_AfterLv2TheStoreOffersLv3AndLv2StaysInPlay()
+	{
+		GameObject listener = new GameObject("EventListener");
+		listener.AddComponent<EventListenerScript>();
+		listener.SendMessage("PurchaseSucceededEvent", "gz.gundamageup1");
+		listener.SendMessage("PurchaseSucceededEvent", "gz.gundamageup2");
+
+		SItem shown = GameManager.instance.ItemData[(int)ITEM.ITEM_GUNDAMAGEUP];
+		Assert.Equal(3, shown.iId);
+		SItem inPlay = GameManager.instance.GetLevelUpItem(shown);
+		Assert.Equal(2, inPlay.iId);
+		Assert.True(inPlay.Purchased);
+	}
+
 	// Level.xml: scores 100, 300, 700, 1500, 3000, 6000, 12000, 25000.
 	[Theory]
 	[InlineData(0, 1, 0f, false)]
