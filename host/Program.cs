@@ -85,11 +85,6 @@ public static class Host
 		}
 	}
 
-	public static void LoadScene(string scene)
-	{
-		Application.LoadLevel(scene);
-	}
-
 	public static int Main(string[] args)
 	{
 		string scene = "Select";
@@ -104,13 +99,12 @@ public static class Host
 			int at = 1;
 			int sep = v.LastIndexOf('@');
 			if (sep > 0 && a != "--alert") { at = int.Parse(v.Substring(sep + 1)); v = v.Substring(0, sep); }
-			string value = v;
 			switch (a)
 			{
 				case "--frames": frames = int.Parse(v); break;
 				case "--alert": EtceteraAndroid.NextAlertButton = v; break;
-				case "--click": inputs.Add(new KeyValuePair<int, Action>(at, () => GUI.QueueClick(value))); break;
-				case "--key": inputs.Add(new KeyValuePair<int, Action>(at, () => Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), value)))); break;
+				case "--click": inputs.Add(new KeyValuePair<int, Action>(at, () => GUI.QueueClick(v))); break;
+				case "--key": inputs.Add(new KeyValuePair<int, Action>(at, () => Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), v)))); break;
 				case "--touch":
 					string[] xy = v.Split(',');
 					Vector2 p = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
@@ -122,7 +116,7 @@ public static class Host
 		if (!Scenes.ContainsKey(scene)) { Console.Error.WriteLine("unknown scene " + scene + "; scenes: " + string.Join(", ", Scenes.Keys)); return 2; }
 
 		Boot();
-		LoadScene(scene);
+		Application.LoadLevel(scene);
 		for (int f = 0; f < frames && !Engine.QuitRequested; f++)
 		{
 			foreach (KeyValuePair<int, Action> input in inputs)

@@ -15,7 +15,6 @@ public class Sprite : MonoBehaviour
 	public Vector2	pixelDimensions;			// 텍스쳐에서 쓰는 픽셀 크기
 
 	private Vector3	m_vOffset;					// transform 에서 밀린 위치
-	private bool	m_bHide;
 
 	public Vector3 offset
 	{
@@ -35,8 +34,7 @@ public class Sprite : MonoBehaviour
 
 	public void Hide(bool bHide)
 	{
-		m_bHide = bHide;
-		renderer.enabled = !m_bHide;
+		renderer.enabled = !bHide;
 	}
 
 	/// <summary>

@@ -11,10 +11,8 @@ public static class EtceteraAndroid
 	/// </summary>
 	public static string NextAlertButton = null;
 
-	// The last alert asked for.
-	public static string LastAlertTitle;
+	// The message of the last alert asked for.
 	public static string LastAlertMessage;
-	public static string[] LastAlertButtons;
 
 	public static void showAlert( string title, string message, string positiveButton )
 	{
@@ -23,9 +21,7 @@ public static class EtceteraAndroid
 
 	public static void showAlert( string title, string message, string positiveButton, string negativeButton )
 	{
-		LastAlertTitle = title;
 		LastAlertMessage = message;
-		LastAlertButtons = negativeButton == null ? new string[] { positiveButton } : new string[] { positiveButton, negativeButton };
 		string button = NextAlertButton != null ? NextAlertButton : positiveButton;
 		Debug.Log( "EtceteraAndroid.showAlert: " + title + " / " + message + " -> " + button );
 		EtceteraAndroidManager.RaiseAlertButtonClicked( button );

@@ -1,5 +1,6 @@
 // Stand-in for Prime31's EtceteraAndroidManager: the events the Etcetera plug-in raises when a
-// native alert is answered. The Raise methods fire them (EtceteraAndroid.showAlert, or a test).
+// native alert is answered. EtceteraAndroid.showAlert fires alertButtonClickedEvent; no alert here
+// closes without a button.
 using System;
 
 public static class EtceteraAndroidManager
@@ -14,11 +15,5 @@ public static class EtceteraAndroidManager
 	{
 		if( alertButtonClickedEvent != null )
 			alertButtonClickedEvent( positiveButton );
-	}
-
-	public static void RaiseAlertCancelled()
-	{
-		if( alertCancelledEvent != null )
-			alertCancelledEvent();
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for Prime31's GoogleIABManager: the events the Google Play billing plug-in raises. The
-// Raise methods fire them; GoogleIAB raises only the unpaid answers, a purchase or consume success
-// comes only from a test.
+// Raise methods fire them; GoogleIAB raises only the unpaid answers (billing is supported), a
+// purchase success comes only from a test.
 using System;
 using System.Collections.Generic;
 
@@ -21,9 +21,6 @@ public static class GoogleIABManager
 	// Fired when a purchase fails or is cancelled, with the error
 	public static event Action<string> purchaseFailedEvent;
 
-	// Fired when an owned purchase is consumed
-	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
-
 	// Fired when a consume fails, with the error
 	public static event Action<string> consumePurchaseFailedEvent;
 
@@ -31,12 +28,6 @@ public static class GoogleIABManager
 	{
 		if( billingSupportedEvent != null )
 			billingSupportedEvent();
-	}
-
-	public static void RaiseBillingNotSupported( string error )
-	{
-		if( billingNotSupportedEvent != null )
-			billingNotSupportedEvent( error );
 	}
 
 	public static void RaiseQueryInventorySucceeded( List<GooglePurchase> purchases, List<GoogleSkuInfo> skus )
@@ -55,12 +46,6 @@ public static class GoogleIABManager
 	{
 		if( purchaseFailedEvent != null )
 			purchaseFailedEvent( error );
-	}
-
-	public static void RaiseConsumePurchaseSucceeded( GooglePurchase purchase )
-	{
-		if( consumePurchaseSucceededEvent != null )
-			consumePurchaseSucceededEvent( purchase );
 	}
 
 	public static void RaiseConsumePurchaseFailed( string error )

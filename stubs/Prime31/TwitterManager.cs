@@ -33,10 +33,4 @@ public static class TwitterManager
 		if( requestDidFailEvent != null )
 			requestDidFailEvent( error );
 	}
-
-	public static void RaiseTweetSheetCompleted( bool didSucceed )
-	{
-		if( tweetSheetCompletedEvent != null )
-			tweetSheetCompletedEvent( didSucceed );
-	}
 }

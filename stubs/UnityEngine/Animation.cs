@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
 	public class AnimationState
 	{
@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal AnimationState(AnimationClip clip) { this.clip = clip; }
 
 		public AnimationClip clip { get; private set; }
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
 		public WrapMode wrapMode { get; set; }
 
@@ -31,12 +30,6 @@ namespace UnityEngine
 		{
 			get { Sync(); return m_Time; }
 			set { Sync(); m_Time = value; }
-		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
 		}
 
 		// Playing; a state that has run past its end (when it does not loop) stops by itself.
@@ -120,15 +113,11 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			foreach (AnimationState state in states.Values) Stop(state);
-		}
-
-		public void Stop(string name) { Stop(this[name]); }
-
-		static void Stop(AnimationState state)
-		{
-			state.enabled = false;
-			state.time = 0f;
+			foreach (AnimationState state in states.Values)
+			{
+				state.enabled = false;
+				state.time = 0f;
+			}
 		}
 
 		public bool IsPlaying(string name)

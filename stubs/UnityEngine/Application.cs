@@ -11,7 +11,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage { English = 10, Japanese = 22, Korean = 23 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{

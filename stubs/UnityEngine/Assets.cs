@@ -131,8 +131,6 @@ namespace UnityEngine
 
 		public TextAsset(byte[] data) { this.data = data; }
 
-		public byte[] bytes { get { return data; } }
-
 		// UTF-8, without a byte order mark.
 		public string text { get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); } }
 

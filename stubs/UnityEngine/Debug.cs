@@ -8,11 +8,7 @@ namespace UnityEngine
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Engine.Write(Text(message), "Log"); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Engine.Write(Text(message), "Warning"); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Write(Text(message), "Error"); }
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		public static void LogException(Exception exception)
 		{
@@ -24,7 +20,5 @@ namespace UnityEngine
 			if (cut >= 0) trace = trace.Substring(0, cut);
 			Engine.Write(exception.GetType().Name + ": " + exception.Message + "\n" + trace.TrimEnd(), "Exception");
 		}
-
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 	}
 }

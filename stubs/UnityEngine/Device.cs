@@ -25,18 +25,16 @@ namespace UnityEngine
 		{
 			get
 			{
-				string folder = PlayerPrefs.Folder;
-				string file = Path.Combine(folder, "device-id.txt");
+				string file = Path.Combine(Application.persistentDataPath, "device-id.txt");
 				if (File.Exists(file)) return File.ReadAllText(file).Trim();
 				string id = Guid.NewGuid().ToString("N");
-				Directory.CreateDirectory(folder);
 				File.WriteAllText(file, id);
 				return id;
 			}
 		}
 	}
 
-	public enum iPhoneGeneration { Unknown, iPhone, iPhone3G, iPhone3GS, iPodTouch1Gen, iPodTouch2Gen, iPodTouch3Gen, iPad1Gen, iPhone4, iPodTouch4Gen, iPad2Gen, iPhone4S, iPad3Gen, iPhone5 }
+	public enum iPhoneGeneration { Unknown, iPad1Gen, iPad2Gen, iPad3Gen, iPhone5 }
 
 	public static class iPhoneSettings
 	{

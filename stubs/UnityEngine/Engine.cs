@@ -1,6 +1,6 @@
 // The frame loop of the engine stand-in (our own control surface, not a Unity type): the host and the
 // tests call Engine.Step to run frames, Engine.Reset to start clean. Each frame: Time advances, Start
-// (once, before the first Update), Update, coroutines, Invoke timers, LateUpdate, OnGUI, then the objects
+// (once, before the first Update), Update, coroutines, LateUpdate, OnGUI, then the objects
 // destroyed in the frame go, and a level asked for by Application.LoadLevel is loaded. Callbacks are found
 // by reflection (private ones too); an exception in one is logged and the loop goes on, as in Unity.
 using System;
@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static Action<string> SceneLoader;
 		// Raised by Reset, so that other stand-ins can clear their state.
 		public static event Action Resetting;
-		// Every log line: message, kind ("Log", "Warning", "Error", "Exception").
+		// Every log line: message, kind ("Log", "Error", "Exception").
 		public static event Action<string, string> LogMessage;
 		// Set by Application.Quit.
 		public static bool QuitRequested;
@@ -24,15 +24,6 @@ namespace UnityEngine
 		internal sealed class CallbackSet
 		{
 			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy;
-		}
-
-		sealed class Timer
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public double due;
-			public float repeat;
-			public bool cancelled;
 		}
 
 		sealed class PendingDestroy
@@ -46,14 +37,12 @@ namespace UnityEngine
 		static readonly List<GameObject> s_GameObjects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static readonly List<Timer> s_Timers = new List<Timer>();
 		static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy>();
 		static readonly List<AsyncOperation> s_LevelOperations = new List<AsyncOperation>();
 		static string s_PendingLevel;
 
 		static readonly Dictionary<Type, CallbackSet> s_Callbacks = new Dictionary<Type, CallbackSet>();
 		static readonly Dictionary<string, MethodInfo[]> s_Methods = new Dictionary<string, MethodInfo[]>();
-		static readonly Dictionary<Type, PropertyInfo> s_IsDone = new Dictionary<Type, PropertyInfo>();
 		static readonly Dictionary<string, Type> s_ComponentTypes = new Dictionary<string, Type>();
 		static readonly object s_LogLock = new object();
 
@@ -92,8 +81,6 @@ namespace UnityEngine
 				if (!co.m_Done && Ready(co)) Advance(co);
 			s_Coroutines.RemoveAll(co => co.m_Done);
 
-			RunTimers();
-
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (mb.m_Started && Runs(mb)) Callback(mb, Callbacks(mb.GetType()).LateUpdate);
 
@@ -105,7 +92,7 @@ namespace UnityEngine
 			s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
 		}
 
-		// Destroys every object and forgets every coroutine, timer and queued destroy or level; time
+		// Destroys every object and forgets every coroutine and queued destroy or level; time
 		// starts again from 0.
 		public static void Reset()
 		{
@@ -114,7 +101,6 @@ namespace UnityEngine
 			s_GameObjects.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();
-			s_Timers.Clear();
 			s_Destroys.Clear();
 			s_LevelOperations.Clear();
 			s_PendingLevel = null;
@@ -214,8 +200,7 @@ namespace UnityEngine
 			if ((object)mb != null)
 			{
 				if (mb.m_Awoken && !mb.m_Destroyed) Callback(mb, Callbacks(mb.GetType()).OnDestroy);
-				StopCoroutines(mb, null, null);
-				CancelInvoke(mb, null);
+				StopCoroutines(mb, null);
 			}
 			c.m_Destroyed = true;
 		}
@@ -331,19 +316,13 @@ namespace UnityEngine
 
 		// Messages
 
+		// To each script of the object, if active, that has the method; an error if none has it and one is required.
 		internal static void SendMessage(GameObject target, string name, object value, bool hasValue, SendMessageOptions options)
 		{
-			SendMessage(new GameObject[] { target }, name, value, hasValue, options);
-		}
-
-		// To each script of each active object that has the method; an error if none has it and one is required.
-		internal static void SendMessage(IEnumerable<GameObject> targets, string name, object value, bool hasValue, SendMessageOptions options)
-		{
 			bool received = false;
-			foreach (GameObject go in targets)
+			if (!target.m_Destroyed && target.activeInHierarchy)
 			{
-				if (go.m_Destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.m_Components.ToArray())
+				foreach (Component c in target.m_Components.ToArray())
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
 					if ((object)mb == null || mb.m_Destroyed) continue;
@@ -375,7 +354,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+			Coroutine co = new Coroutine { m_Owner = owner, m_MethodName = methodName };
 			co.m_Stack.Push(routine);
 			s_Coroutines.Add(co);
 			Advance(co);
@@ -429,64 +408,15 @@ namespace UnityEngine
 			if (wait is WaitForSeconds) return Time.s_Time + 1e-6 >= co.m_ResumeTime;
 			if (wait is Coroutine) return ((Coroutine)wait).m_Done;
 			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
-			// WWW and the like: whatever has an isDone flag is waited for.
-			PropertyInfo isDone;
-			Type type = wait.GetType();
-			if (!s_IsDone.TryGetValue(type, out isDone))
-			{
-				isDone = type.GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
-				if (isDone != null && isDone.PropertyType != typeof(bool)) isDone = null;
-				s_IsDone[type] = isDone;
-			}
-			return isDone == null || (bool)isDone.GetValue(wait);
+			if (wait is WWW) return ((WWW)wait).isDone;
+			return true;
 		}
 
-		// The owner's coroutines: those started by that name, or that routine, or all.
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
+		// The owner's coroutines: those started by that name, or all.
+		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
 		{
 			foreach (Coroutine co in s_Coroutines)
-			{
-				if (!ReferenceEquals(co.m_Owner, owner)) continue;
-				if (methodName != null && co.m_MethodName != methodName) continue;
-				if (routine != null && !ReferenceEquals(co.m_Routine, routine)) continue;
-				co.m_Done = true;
-			}
-		}
-
-		// Invoke timers
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			s_Timers.Add(new Timer { owner = owner, method = method, due = Time.s_Time + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			foreach (Timer t in s_Timers)
-				if (ReferenceEquals(t.owner, owner) && (method == null || t.method == method)) t.cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			foreach (Timer t in s_Timers)
-				if (!t.cancelled && ReferenceEquals(t.owner, owner) && (method == null || t.method == method)) return true;
-			return false;
-		}
-
-		static void RunTimers()
-		{
-			foreach (Timer t in s_Timers.ToArray())
-			{
-				if (t.cancelled || t.due > Time.s_Time + 1e-6) continue;
-				if (t.owner.m_Destroyed) { t.cancelled = true; continue; }
-				if (t.repeat > 0f) t.due += t.repeat;
-				else t.cancelled = true;
-				if (!t.owner.gameObject.activeInHierarchy) continue;
-				MethodInfo m = FindMethod(t.owner.GetType(), t.method, null, false, false);
-				if (m == null) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
-				else Callback(t.owner, m);
-			}
-			s_Timers.RemoveAll(t => t.cancelled);
+				if (ReferenceEquals(co.m_Owner, owner) && (methodName == null || co.m_MethodName == methodName)) co.m_Done = true;
 		}
 
 		// The log

@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -104,8 +102,7 @@ namespace UnityEngine
 			}
 			if (componentType == typeof(Transform)) return m_Transform;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (need != null && (object)GetComponent(need) == null) AddComponent(need);
+				if ((object)GetComponent(rc.m_Type) == null) AddComponent(rc.m_Type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
@@ -140,62 +137,17 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_Components)
-				if (c is T) list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			Component[] all = GetComponentsInChildren(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		// This object and its children, depth first; inactive objects only when asked for.
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> list = new List<T>();
-			foreach (Component c in ComponentsInChildren(includeInactive))
-				if (c is T) list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in ComponentsInChildren(includeInactive))
-				if (type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
-
-		IEnumerable<Component> ComponentsInChildren(bool includeInactive)
-		{
 			foreach (GameObject go in Engine.Subtree(this))
-			{
-				if (!includeInactive && !go.activeInHierarchy) continue;
-				foreach (Component c in go.m_Components) yield return c;
-			}
+				if (includeInactive || go.activeInHierarchy)
+					foreach (Component c in go.m_Components)
+						if (c is T) list.Add((T)(object)c);
+			return list.ToArray();
 		}
 
 		// The shortcuts of Unity 4
@@ -211,22 +163,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, true, options); }
-
-		public void SendMessageUpwards(string methodName) { Upwards(methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { Upwards(methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Upwards(methodName, value, true, options); }
-
-		void Upwards(string methodName, object value, bool hasValue, SendMessageOptions options)
-		{
-			List<GameObject> targets = new List<GameObject>();
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent) targets.Add(t.gameObject);
-			Engine.SendMessage(targets, methodName, value, hasValue, options);
-		}
-
-		public void BroadcastMessage(string methodName) { Engine.SendMessage(Engine.Subtree(this), methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(Engine.Subtree(this), methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(Engine.Subtree(this), methodName, value, true, options); }
 
 		// Look-ups in the scene
 
@@ -253,13 +189,5 @@ namespace UnityEngine
 				if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
 			return list.ToArray();
 		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	}
 }

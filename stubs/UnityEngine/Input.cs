@@ -7,18 +7,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	// Unity's key codes, those the game uses.
-	public enum KeyCode { None = 0, Escape = 27, B = 98, I = 105, K = 107, P = 112, R = 114, V = 118 }
+	public enum KeyCode { Escape = 27, B = 98, I = 105, K = 107, P = 112, R = 114, V = 118 }
 
 	public struct Touch
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -41,14 +39,12 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; set; }
 
 		public static int touchCount { get { return currentTouches.Length; } }
-		public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
 		public static Touch GetTouch(int index) { return currentTouches[index]; }
 
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
@@ -58,7 +54,6 @@ namespace UnityEngine
 			touch.fingerId = fingerId;
 			touch.position = position;
 			touch.phase = phase;
-			touch.tapCount = 1;
 			pendingTouches.Add(touch);
 		}
 
@@ -84,7 +79,6 @@ namespace UnityEngine
 				Vector2 last;
 				if (touch.phase != TouchPhase.Began && lastTouchPosition.TryGetValue(touch.fingerId, out last))
 					touch.deltaPosition = touch.position - last;
-				touch.deltaTime = Time.deltaTime;
 				lastTouchPosition[touch.fingerId] = touch.position;
 				frame.Add(touch);
 				pendingTouches.RemoveAt(i--);

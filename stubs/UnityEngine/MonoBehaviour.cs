@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour: the base of the game's scripts. The frame loop (Engine) calls
 // their Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable and OnDestroy by reflection; they
-// run coroutines and timed calls (Invoke).
+// run coroutines.
 using System.Collections;
 using System.Reflection;
 
@@ -19,37 +19,29 @@ namespace UnityEngine
 				Engine.Callback(this, Engine.Callbacks(GetType()).Awake);
 				if (m_Destroyed || !gameObject.activeInHierarchy) return;
 			}
-			if (enabled && !m_EnableCalled)
-			{
-				m_EnableCalled = true;
-				Engine.Callback(this, Engine.Callbacks(GetType()).OnEnable);
-			}
+			if (enabled) SetEnableCalled(true);
 		}
 
 		// The object became inactive: OnDisable, and its coroutines end.
 		internal void Deactivate()
 		{
-			if (m_EnableCalled)
-			{
-				m_EnableCalled = false;
-				Engine.Callback(this, Engine.Callbacks(GetType()).OnDisable);
-			}
-			Engine.StopCoroutines(this, null, null);
+			SetEnableCalled(false);
+			Engine.StopCoroutines(this, null);
 		}
 
 		internal override void EnabledChanged()
 		{
 			if (m_Destroyed || !m_Awoken || (object)gameObject == null || !gameObject.activeInHierarchy) return;
-			if (enabled && !m_EnableCalled)
-			{
-				m_EnableCalled = true;
-				Engine.Callback(this, Engine.Callbacks(GetType()).OnEnable);
-			}
-			else if (!enabled && m_EnableCalled)
-			{
-				m_EnableCalled = false;
-				Engine.Callback(this, Engine.Callbacks(GetType()).OnDisable);
-			}
+			SetEnableCalled(enabled);
+		}
+
+		// OnEnable or OnDisable, when the script's state changes.
+		void SetEnableCalled(bool on)
+		{
+			if (m_EnableCalled == on) return;
+			m_EnableCalled = on;
+			Engine.CallbackSet callbacks = Engine.Callbacks(GetType());
+			Engine.Callback(this, on ? callbacks.OnEnable : callbacks.OnDisable);
 		}
 
 		internal override void OnCloned()
@@ -76,19 +68,6 @@ namespace UnityEngine
 		}
 
 		// Only coroutines that were started by this name.
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
-
-		// Timed calls of a method without arguments, in game time
-
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 	}
 }

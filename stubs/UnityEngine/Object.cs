@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object: the base of every engine object. Names, instance ids, Instantiate,
+// Stand-in for UnityEngine.Object: the base of every engine object. Names, Instantiate,
 // Destroy (at the end of the frame), DontDestroyOnLoad, FindObjectOfType and Unity's null rule:
 // a destroyed object compares equal to null and converts to false.
 using System;
@@ -19,8 +19,6 @@ namespace UnityEngine
 			get { return m_Name; }
 			set { m_Name = value; }
 		}
-
-		public int GetInstanceID() { return m_InstanceID; }
 
 		public override string ToString()
 		{
@@ -109,8 +107,6 @@ namespace UnityEngine
 			Object[] found = FindObjectsOfType(type);
 			return found.Length > 0 ? found[0] : null;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		// Components (or GameObjects) of the given kind on active objects.
 		public static Object[] FindObjectsOfType(Type type)

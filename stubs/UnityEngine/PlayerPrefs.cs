@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.PlayerPrefs: key/value settings kept in PlayerPrefs.json in the folder named by
-// the environment variable UNITY_PERSISTENT_DATA_PATH, else Application.persistentDataPath.
+// Stand-in for UnityEngine.PlayerPrefs: key/value settings kept in PlayerPrefs.json in
+// Application.persistentDataPath (the environment variable UNITY_PERSISTENT_DATA_PATH, else a default).
 // Read once when first used (or on Reload), written on every change.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -27,22 +26,12 @@ namespace UnityEngine
 			}
 		}
 
-		// The persistent data folder: UNITY_PERSISTENT_DATA_PATH, else Application.persistentDataPath.
-		internal static string Folder
-		{
-			get
-			{
-				string folder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-				return string.IsNullOrEmpty(folder) ? Application.persistentDataPath : folder;
-			}
-		}
-
 		// Reads the stored file again, as a restarted game would.
 		public static void Reload()
 		{
 			lock (sync)
 			{
-				filePath = Path.Combine(Folder, "PlayerPrefs.json");
+				filePath = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 				prefs = File.Exists(filePath)
 					? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(filePath))
 					: new Dictionary<string, string[]>();
@@ -81,7 +70,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, STRING, value ?? ""); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static int GetInt(string key, int defaultValue)
@@ -104,12 +92,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			lock (sync) return Prefs.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			lock (sync) Prefs.Remove(key);
-			Save();
 		}
 
 		public static void DeleteAll()

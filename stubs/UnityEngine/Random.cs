@@ -3,14 +3,7 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
-		static int currentSeed;
-
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { currentSeed = value; rng = new System.Random(value); }
-		}
+		static readonly System.Random rng = new System.Random();
 
 		// In [0, 1], both ends included.
 		public static float value

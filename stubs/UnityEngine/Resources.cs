@@ -37,8 +37,6 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			List<string> files;
@@ -68,8 +66,5 @@ namespace UnityEngine
 			if (asset != null) asset.name = Path.GetFileNameWithoutExtension(file);
 			return asset;
 		}
-
-		// Forgets the file list, so files added since are found.
-		public static void UnloadUnusedAssets() { index = null; }
 	}
 }

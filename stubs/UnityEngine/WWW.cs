@@ -54,15 +54,12 @@ namespace UnityEngine
 		string failure;
 		byte[] body = new byte[0];
 
-		static WWW() { ServerSetting.Apply(); }
-
 		public WWW(string url) : this(url, null, null) { }
 
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			string target = ServerSetting.Map(url);
 			if (target == null)
 			{
@@ -111,7 +108,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
 		public byte[] bytes { get { return done ? body : new byte[0]; } }
