@@ -314,6 +314,19 @@ public class BillingAndServerTests : EngineTest
 		then();
 	}
 
+	// Issue 6: a device that the push service registers (the test's own call) is sent by gcmManager
+	// to the push server, which keeps it under the player's UUID.
+	[Fact]
+	public void RegisteredDeviceIsSentToThePushServer()
+	{
+		StartServer();
+		Host.Boot();
+		SA_Singleton<GoogleCloudMessageService>.instance.RaiseRegistrationReceived("reg-1");
+		StepUntil(() => { lock (m_Server) return m_Server.PushRegistrations.ContainsKey(GameManager.instance.UUID); });
+
+		lock (m_Server) Assert.Equal("reg-1", m_Server.PushRegistrations[GameManager.instance.UUID]);
+	}
+
 	// Issue 6: with no server setting the order, the receipt check and the ranking end at once in their error branches.
 	[Fact]
 	public void WithNoServerSettingTheNetworkJobsEndInTheirErrorBranches()
