@@ -65,10 +65,10 @@ public class GameSetting
 	private string[] TROPHY_NAME = new string[] { "Wood", "Stone", "Bronze", "Iron", "Silver", "Gold", "Platinum", "Diamond", "Master", "Legend" };
 
 	// Social and store
-	public string GAMEURL = "http://gunzombie.example/";
-	public string FACEBOOK_LINK = "http://gunzombie.example/";
-	public string FACEBOOK_LIKE = "http://facebook.example/gunzombie";
-	public string FACEBOOK_MENT = " - GUN ZOMBIE : HELL GATE";
+	public string GAMEURL = "http://game.example/";
+	public string FACEBOOK_LINK = "http://game.example/";
+	public string FACEBOOK_LIKE = "http://facebook.example/game";
+	public string FACEBOOK_MENT = " - Zombie Shooter";
 	// Nobody is signed in, so the rankings show a guest.
 	public string ACCOUNT_NAME = "Guest";
 

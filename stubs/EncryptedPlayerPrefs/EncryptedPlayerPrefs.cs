@@ -10,7 +10,7 @@ using UnityEngine;
 
 public static class EncryptedPlayerPrefs
 {
-	static readonly byte[] secret = Encoding.UTF8.GetBytes("GunZombie.EncryptedPlayerPrefs.v1");
+	static readonly byte[] secret = Encoding.UTF8.GetBytes("EncryptedPlayerPrefs.v1");
 
 	public static void SetInt(string key, int value)
 	{
