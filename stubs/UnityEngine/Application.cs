@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Application, RuntimePlatform, SystemLanguage and NetworkReachability: a desktop player.
+// Stand-in for UnityEngine.Application, RuntimePlatform, SystemLanguage and NetworkReachability: the
+// Android player, as the game ships (Game.csproj defines UNITY_ANDROID, as Unity's Android build does).
 // Levels load through the frame loop (Engine.SceneLoader, set by the host); OpenURL is logged;
 // Quit sets Engine.QuitRequested.
 using System;
@@ -7,7 +8,7 @@ using System.Net.NetworkInformation;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public enum SystemLanguage { English = 10, Japanese = 22, Korean = 23 }
 
@@ -17,15 +18,7 @@ namespace UnityEngine
 	{
 		static string s_LoadedLevelName = "";
 
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-				if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
-			}
-		}
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		public static bool isEditor { get { return false; } }
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's device classes: Screen, SystemInfo and the iPhone and Android bridges.
 // The screen is UNITY_SCREEN_WIDTH x UNITY_SCREEN_HEIGHT (environment variables), else 960 x 640.
-// The iPhone and Android calls stay behind the game's own platform checks: they do nothing.
+// The iPhone calls stay behind the game's own platform checks: they do nothing. The Android bridge
+// logs each call; no Java side answers (the T store's purchase dialog never reports a purchase: unpaid).
 using System;
 using System.IO;
 
@@ -53,10 +54,21 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		readonly string m_ClassName;
 
-		public void Call(string methodName, params object[] args) { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+
+		public void Call(string methodName, params object[] args)
+		{
+			Debug.Log("[AndroidJava] " + m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")");
+		}
+
+		// A static object field (UnityPlayer.currentActivity) is an object of the field's name.
+		public T GetStatic<T>(string fieldName)
+		{
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m_ClassName + "." + fieldName) : default(T);
+		}
+
 		public void Dispose() { }
 	}
 

@@ -1,7 +1,8 @@
 // The frame loop of the engine stand-in (our own control surface, not a Unity type): the host and the
 // tests call Engine.Step to run frames, Engine.Reset to start clean. Each frame: Time advances, Start
 // (once, before the first Update), Update, coroutines, LateUpdate, OnGUI, then the objects
-// destroyed in the frame go, and a level asked for by Application.LoadLevel is loaded. Callbacks are found
+// destroyed in the frame go, and a level asked for by Application.LoadLevel is loaded. A script
+// enabled or added from Update on first runs (Start, Update, LateUpdate, OnGUI) in the next frame. Callbacks are found
 // by reflection (private ones too); an exception in one is logged and the loop goes on, as in Unity.
 using System;
 using System.Collections;
@@ -47,6 +48,8 @@ namespace UnityEngine
 		static readonly object s_LogLock = new object();
 
 		internal static List<GameObject> GameObjects { get { return s_GameObjects; } }
+		// From the Update pass to the end of OnGUI.
+		internal static bool InUpdatePasses { get; private set; }
 
 		// The frame loop
 
@@ -74,6 +77,7 @@ namespace UnityEngine
 				if (!any) break;
 			}
 
+			InUpdatePasses = true;
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (mb.m_Started && Runs(mb)) Callback(mb, Callbacks(mb.GetType()).Update);
 
@@ -86,6 +90,7 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (mb.m_Started && Runs(mb)) Callback(mb, Callbacks(mb.GetType()).OnGUI);
+			InUpdatePasses = false;
 
 			RunDestroys();
 			LoadPendingLevel();
@@ -105,6 +110,7 @@ namespace UnityEngine
 			s_LevelOperations.Clear();
 			s_PendingLevel = null;
 			QuitRequested = false;
+			InUpdatePasses = false;
 			Application.loadedLevelName = "";
 			Time.Reset();
 			ServerSetting.Apply();
@@ -113,7 +119,7 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour mb)
 		{
-			return !mb.m_Destroyed && mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy;
+			return !mb.m_Destroyed && mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy && Time.frameCount >= mb.m_FirstFrame;
 		}
 
 		// Objects

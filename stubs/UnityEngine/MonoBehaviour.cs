@@ -9,6 +9,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_EnableCalled;
+		// Enabled (or added) during a frame's update passes: it first runs in the next frame.
+		internal int m_FirstFrame;
 
 		// The object became active in the hierarchy, or the script was added to an active object.
 		internal void Activate()
@@ -40,6 +42,7 @@ namespace UnityEngine
 		{
 			if (m_EnableCalled == on) return;
 			m_EnableCalled = on;
+			if (on && Engine.InUpdatePasses) m_FirstFrame = Time.frameCount + 1;
 			Engine.CallbackSet callbacks = Engine.Callbacks(GetType());
 			Engine.Callback(this, on ? callbacks.OnEnable : callbacks.OnDisable);
 		}
@@ -47,6 +50,7 @@ namespace UnityEngine
 		internal override void OnCloned()
 		{
 			m_Awoken = m_Started = m_EnableCalled = false;
+			m_FirstFrame = 0;
 		}
 
 		// Coroutines

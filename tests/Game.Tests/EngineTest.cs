@@ -53,6 +53,22 @@ public abstract class EngineTest : IDisposable
 		return go;
 	}
 
+	// A button as the game's tap handlers find it: an object named name with a BoxCollider (and the
+	// components given) under parent, in front of Camera.main at the screen point.
+	protected static GameObject Button(GameObject parent, string name, Vector2 screen, params Type[] components)
+	{
+		GameObject go = Child(parent, name, components);
+		if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
+		go.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 10f));
+		return go;
+	}
+
+	// A mouse click at the screen point: pressed in the next frame, released in the one after.
+	protected static void Click(Vector2 screen) { Input.QueueMouse(screen, true); Input.QueueMouse(screen, false); }
+
+	// A tap of finger 0 at the screen point: Began in the next frame, Ended in the one after.
+	protected static void Tap(Vector2 screen) { Input.QueueTouch(screen, TouchPhase.Began); Input.QueueTouch(screen, TouchPhase.Ended); }
+
 	// Named children under root, by path, made where missing; each draws text (TextMesh, ExText and so a
 	// renderer), its ExText with the address given (null keeps ExText's own), with an Animation if asked.
 	protected static GameObject TextTree(GameObject root, string address, bool animated, string[] paths)

@@ -137,6 +137,7 @@ public class GamePlayTests : EngineTest
 	public void BodyShotsMissHiddenZombiesAndShieldZombiesWithoutIronBullets(bool hidden, ZOMBIEGROUP group, bool ironBullet, bool hurt)
 	{
 		SItem iron = GameManager.instance.ItemData[(int)ITEM_INFO.ITEM_INFO_BULLET];
+		GameSetting.instance.CAN_ITEM = true;			// the store's billing is supported
 		iron.Purchased = ironBullet;					// bought and equipped in the store
 		iron.Equip = ironBullet;
 		ZombieManagerScript manager = NewManager();
@@ -268,6 +269,7 @@ public class GamePlayTests : EngineTest
 		{
 			if (item.iType != (int)ITEM.ITEM_HEALTHUP) continue;
 			SItem health = item;
+			GameSetting.instance.CAN_ITEM = true;		// the store's billing is supported
 			health.Purchased = true;					// bought and equipped in the store
 			health.Equip = true;
 		}

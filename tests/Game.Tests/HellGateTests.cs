@@ -215,6 +215,7 @@ public class HellGateTests : EngineTest
 
 	static void WearGpPlus()
 	{
+		GameSetting.instance.CAN_ITEM = true;			// the store's billing is supported
 		SItem gpPlus = GameManager.instance.GetItem((int)ITEM.ITEM_GP_PLUS, 1);
 		gpPlus.Purchased = true;
 		gpPlus.Equip = true;

@@ -314,6 +314,7 @@ public class ScreenTests : EngineTest
 	[Fact]
 	public void StoreShowsABoughtItemAndItsTapTogglesTheEquip()
 	{
+		GameSetting.instance.CAN_ITEM = true;			// the store's billing is supported
 		GameObject listener = new GameObject("EventListener");
 		listener.AddComponent<EventListenerScript>();
 		StoreManagerScript store = Store();

@@ -7,7 +7,7 @@ using Xunit;
 // The gun trial (SimControlScript and the Sim gun scripts), the options popup, the pause menu, the
 // revival popup and the end-of-run screens, each driven as the game's own code reaches it: the
 // messages the owning screen sends, the frame loop, and the mouse where the script reads it.
-// Physics.Raycast hits nothing here, so a press always lands off the buttons. Prefabs are not
+// A press off the buttons fires; a button is a BoxCollider the ray of a click hits. Prefabs are not
 // written: a prefab the code loads is stood in by an object under an inactive holder.
 public class SimAndOptionTests : EngineTest
 {
@@ -59,7 +59,7 @@ public class SimAndOptionTests : EngineTest
 	{
 		GameManager.instance.m_eSimFireMode = savedMode;
 		foreach (string name in new[] { "UI_sim_shot1", "UI_sim_shot3", "UI_sim_shotc" }) Child(null, name, typeof(MeshRenderer));
-		Child(null, "UI_sim_reload", typeof(MeshRenderer), typeof(BoxCollider));
+		Button(null, "UI_sim_reload", ReloadPoint, typeof(MeshRenderer));
 
 		GameObject page = Child(null, "AK-47");
 		GameObject body = Child(page, "Gun", typeof(AudioSource), typeof(Animation));
@@ -98,6 +98,8 @@ public class SimAndOptionTests : EngineTest
 		fireShell.tag = "FireShell";
 		SetField(m_Gun, "m_objFireShell", fireShell);		// Resources "Sim_FireShell/AK-47FireShell"
 	}
+
+	static readonly Vector2 ReloadPoint = new Vector2(100f, 100f);
 
 	static void Press() { Input.QueueMouse(new Vector3(300f, 200f, 0f), true); }
 	static void Release() { Input.QueueMouse(new Vector3(300f, 200f, 0f), false); }
@@ -167,7 +169,7 @@ public class SimAndOptionTests : EngineTest
 	}
 
 	// The magazine runs dry: half a second after the last round the reload button shows, and a press
-	// only clicks the trigger. The button's reload plays the gun's reload and hides the button; when the
+	// only clicks the trigger. A click on the button plays the gun's reload and hides the button; when the
 	// reload animation ends (CompleteReload) the rounds are back and a press fires again.
 	[Fact]
 	public void Trial_EmptyMagazineShowsReload_AndReloadRefills()
@@ -190,7 +192,8 @@ public class SimAndOptionTests : EngineTest
 		Release();
 		Engine.Step();
 
-		m_Gun.SendMessage("Reload");					// as the trial's reload button does
+		Click(ReloadPoint);
+		Engine.Step(2);
 		Assert.False(reload.renderer.enabled);
 		Assert.Equal(2, reload.layer);
 		Assert.True(m_Gun.animation.IsPlaying("Reload"));
