@@ -2,7 +2,8 @@
 // test queues input (QueueTouch, QueueMouse, QueueKey) and the frame loop calls Input.NextFrame()
 // at the start of each frame, which brings in what was queued. A finger's queued touches and the
 // queued mouse events land one a frame, in order (a Began then an Ended make a tap over two frames);
-// queued keys all land in the next frame and are released in the frame after.
+// queued keys all land in the next frame and are released in the frame after. As on a phone, the first
+// touch also moves and presses the mouse (Unity's simulateMouseWithTouches, on by default).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -90,15 +91,23 @@ namespace UnityEngine
 			{
 				MouseEvent e = pendingMouse[0];
 				pendingMouse.RemoveAt(0);
-				mousePosition = e.position;
-				mouseDown = e.down && !mouseHeld;
-				mouseUp = !e.down && mouseHeld;
-				mouseHeld = e.down;
+				SetMouse(e.position, e.down);
 			}
+			else if (currentTouches.Length > 0)
+				SetMouse(currentTouches[0].position, currentTouches[0].phase != TouchPhase.Ended);
 
 			keysUp = keysDown;
 			keysDown = new List<KeyCode>(pendingKeys);
 			pendingKeys.Clear();
+		}
+
+		// The pointer moves to position, its button pressed or not.
+		static void SetMouse(Vector3 position, bool down)
+		{
+			mousePosition = position;
+			mouseDown = down && !mouseHeld;
+			mouseUp = !down && mouseHeld;
+			mouseHeld = down;
 		}
 
 		static void Clear()

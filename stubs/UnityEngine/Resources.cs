@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads <build output>/Resources/<path>.<ext>, matching names
 // without regard to case as Unity does. Text files give a TextAsset, images a (blank) Texture2D;
-// anything else, a missing file or an asset of another type than asked gives null.
+// anything else, a missing file or an asset of another type than asked gives null. Prefabs are not in
+// this repository: the host or a test may stand one in under its path (AddPrefab, until Engine.Reset).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,13 @@ namespace UnityEngine
 
 		// lower-case path without extension -> files
 		static Dictionary<string, List<string>> index;
+		static readonly Dictionary<string, Object> s_Prefabs = new Dictionary<string, Object>();
+
+		static Resources() { Engine.Resetting += s_Prefabs.Clear; }
+
+		// An object built to stand in for the prefab at path (kept under an inactive holder, so that its
+		// scripts do not run); Load gives it and Instantiate copies it.
+		public static void AddPrefab(string path, Object prefab) { s_Prefabs[path.ToLowerInvariant()] = prefab; }
 
 		static Dictionary<string, List<string>> Index
 		{
@@ -40,6 +48,8 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			List<string> files;
+			Object prefab;
+			if (path != null && s_Prefabs.TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out prefab) && systemTypeInstance.IsInstanceOfType(prefab)) return prefab;
 			if (path == null || !Index.TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out files)) return null;
 			foreach (string file in files)
 			{

@@ -144,25 +144,35 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(new[] { "b", "me", "c" }, Array.ConvertAll(sent.rankings_by_My.ToArray(), o => ((Packet.Ranking.Obj)o).nick));
 	}
 
-	// Issue 5: a purchase opens an order, then ends unpaid in the Google plug-in; nothing is granted.
+	// Issue 5: a tap on the GP store's first buy button opens an order for its product, which then ends
+	// unpaid in the Google plug-in; nothing is granted.
 	[Fact]
-	public void GooglePurchaseEndsUnpaidAndGrantsNothing()
+	public void GpStoreBuyTapEndsUnpaidAndGrantsNothing()
 	{
 		StartServer();
 		Host.Boot();
 		GameManager.instance.selectedMarket = MARKET.GOOGLE;
+		Camera camera = new GameObject("Main Camera", typeof(Camera)).camera;
+		GameObject popUp = TextTree(new GameObject("StorePopup_Gp", typeof(AudioSource)), string.Empty, false, new[] { "Text_NumGp",
+			"Store_Buy1/Text_ItemPrice", "Store_Buy2/Text_ItemPrice", "Store_Buy3/Text_ItemPrice", "Store_Buy4/Text_ItemPrice" });
+		popUp.AddComponent<PopUpGpScript>();
+		popUp.SendMessage("SetCamera", camera);
+		Vector2 buy = new Vector2(300f, 300f);
+		Place(popUp.transform.Find("Store_Buy1").gameObject, camera, buy);
+		Engine.Step();
 		string failed = null;
 		Action<string> onFailed = e => failed = e;
 		GoogleIABManager.purchaseFailedEvent += onFailed;
-		int blitTime = GameManager.instance.BlitTime;
+		int gp = GameManager.instance.Gp, blitTime = GameManager.instance.BlitTime;
 		try
 		{
-			GameSetting.instance.PurchaseItem("gz.bullettime5", string.Empty);
+			Tap(buy);
 			StepUntil(() => failed != null);
 		}
 		finally { GoogleIABManager.purchaseFailedEvent -= onFailed; }
 
 		Assert.Equal("1", BillingManager.instance.sign);
+		Assert.Equal(gp, GameManager.instance.Gp);
 		AssertNothingGranted(blitTime);
 	}
 

@@ -8,8 +8,8 @@ using Xunit;
 // written) and it is left disabled, since its Start would build the waves from zombie prefabs; its zombie
 // clock stays at 0, so the zombies here come in with view time -1. Its kill report (ZombieDead) runs up
 // to the HUD's kill count, txtNumCurrentKill, which the tests read. Hits come as the gun delivers them
-// (SetHeadShot, then HeadShot or Damage with the gun's damage), since the stand-in's raycast hits
-// nothing; a boss's weak point is a child of the boss, so a shot on it is the boss's HeadShot.
+// (SetHeadShot, then HeadShot or Damage with the gun's damage; GamePlayTests shoots through the gun
+// itself); a boss's weak point is a child of the boss, so a shot on it is the boss's HeadShot.
 // Animation events don't fire in the stand-in: where the game relies on one, the test sends it.
 public class BossTests : EngineTest
 {

@@ -57,9 +57,14 @@ public abstract class EngineTest : IDisposable
 	// components given) under parent, in front of Camera.main at the screen point.
 	protected static GameObject Button(GameObject parent, string name, Vector2 screen, params Type[] components)
 	{
-		GameObject go = Child(parent, name, components);
+		return Place(Child(parent, name, components), Camera.main, screen);
+	}
+
+	// Puts the object, with a BoxCollider, 10 units in front of the camera at the screen point.
+	protected static GameObject Place(GameObject go, Camera camera, Vector2 screen)
+	{
 		if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
-		go.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 10f));
+		go.transform.position = camera.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 10f));
 		return go;
 	}
 

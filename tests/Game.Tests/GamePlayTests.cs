@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The Game1 scene's play: zombies hit, killed and bombed, and the clear screen's end. Zombies are built
-// as their prefab would be and sent what ZombieManagerScript.CreateZombie sends them; hits come as
-// GunScript.Fire delivers them (SetHeadShot, then Damage or HeadShot with the gun's damage), since the
-// stand-in's raycast hits nothing.
+// The Game1 scene's play: zombies hit, killed and bombed, the HUD's pause and the clear screen's end.
+// Zombies are built as their prefab would be and sent what ZombieManagerScript.CreateZombie sends them;
+// hits come as GunScript.Fire delivers them (SetHeadShot, then Damage or HeadShot with the gun's damage),
+// or from the gun itself, shooting at its box colliders on a tap of the fire half of the screen.
 // The manager is the game's own ZombieManagerScript. Its Awake runs Init (gun difficulty, game mode),
 // then stops at the first HUD object it looks up: the HUD and the stage background are scene layout and
 // a prefab, which are not rebuilt, so the wave flow past SetStage cannot run here.
@@ -47,7 +47,7 @@ public class GamePlayTests : EngineTest
 		return zombie;
 	}
 
-	static T NewZombie<T>(ZombieManagerScript manager, float energy, ZOMBIEGROUP group = ZOMBIEGROUP.ZOMBIE_BASE, float z = 8f, float viewTime = 0f) where T : ZombieScript
+	static T NewZombie<T>(ZombieManagerScript manager, float energy, ZOMBIEGROUP group = ZOMBIEGROUP.ZOMBIE_BASE, float z = 8f, float viewTime = 0f, Action<T> more = null) where T : ZombieScript
 	{
 		T zombie = BuildZombie<T>(manager.transform, z, prefab =>
 		{
@@ -63,6 +63,7 @@ public class GamePlayTests : EngineTest
 			prefab.sndDie = new AudioClip();
 			ZombieSmallScript small = prefab as ZombieSmallScript;
 			if (small != null) small.m_arrSndDogDie = new AudioClip[] { new AudioClip() };
+			if (more != null) more(prefab);
 		});
 		GameObject go = zombie.gameObject;
 
@@ -302,5 +303,152 @@ public class GamePlayTests : EngineTest
 			Assert.Equal(ui.VSmallITem.y, t.localPosition.y, 3);
 			Assert.Equal(100f, t.localPosition.z, 3);
 		}
+	}
+
+	// ---- The play screen: taps on the HUD and shots from the screen's centre ----
+
+	static readonly Vector2 FireHalf = new Vector2(800f, 200f);
+	static readonly Vector2 PausePoint = new Vector2(900f, 600f);
+
+	// The Game1 scene's play as FpsManagerScript starts it: the main camera with FpsManagerScript, its
+	// EndScript, berserk score and blood overlays; the UI camera (above the scene) with the HUD's pause
+	// button and item buttons; the pause menu; the gun's gauges and texts; and the prefabs the two load
+	// (the AK-47 with its body and muzzle flash, the crosshair, the hit effects). Stage 1-2: no tutorial
+	// or option notice. The zombie manager is left disabled: its Start would build the waves from zombie
+	// prefabs; its zombie clock stays at 0, so zombies come in with view time -1.
+	static ZombieManagerScript Play()
+	{
+		GameManager.instance.Stage = 2;
+		ZombieManagerScript manager = NewManager();
+		manager.enabled = false;
+		GameManager.instance.strGun = "AK-47";
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GunScript gun = Child(prefabs, "AK-47", typeof(AudioSource), typeof(GunScript)).GetComponent<GunScript>();
+		gun.objGun = Child(gun.gameObject, "Body", typeof(Animation));
+		gun.aniFire = Child(gun.gameObject, "Fire", typeof(Animation)).animation;
+		gun.strReady = "ready";
+		gun.strShot = "shot";
+		gun.strReload = "reload";
+		Resources.AddPrefab("Game/Guns/AK-47", gun.gameObject);
+		foreach (string effect in new[] { "ZombieDamage1", "ZombieDamageHeadShot", "ZombieDamage2" })
+			Resources.AddPrefab("Game/" + effect, Child(Child(prefabs, effect, typeof(Animation)), "Effect", typeof(Animation)).transform.parent.gameObject);
+		GameObject crossHair = Child(prefabs, "CrossHair");
+		foreach (string arm in new[] { "left", "right", "up", "down" }) Child(crossHair, "CrossHair_" + arm);
+
+		GameObject uiCamera = Child(null, "UiCamera", typeof(Camera), typeof(MessageProbe));
+		uiCamera.transform.position = new Vector3(0f, 1000f, 0f);
+		Place(Child(null, "pause"), uiCamera.camera, PausePoint);
+		Child(Child(null, "Bomb"), "text_Buy", typeof(ExText));
+		Child(Child(null, "BlitTime"), "text_Buy", typeof(ExText));
+		Child(Child(null, "ItemHP"), "txtCostHP", typeof(TextMesh));
+		foreach (string name in new[] { "txtShell", "txtTotalShell", "txtCurrentHp", "txtTotalHp", "txtBlitTime", "txtBomb" })
+			Child(null, name, typeof(TextMesh));
+		Child(null, "txtNumWeaponLv", typeof(ExText));
+		Child(null, "guage");
+		Child(null, "Weaponguage");
+
+		GameObject camera = Child(null, "Main Camera", typeof(Camera), typeof(AudioSource), typeof(EndScript));
+		camera.tag = "MainCamera";
+		Child(camera, "txtBonusScore", typeof(TextMesh));
+		foreach (string name in new[] { "Blood", "Blood_left", "Blood_right", "Blood_down", "Blood_up", "Blood_bat", "Blood_dog" })
+			Child(camera, name, typeof(MeshRenderer), typeof(BloodScript));
+		FpsManagerScript play = camera.AddComponent<FpsManagerScript>();
+		play.UiCamera = uiCamera.camera;
+		play.CrossHair = crossHair;
+		play.sndMissionStart = new AudioClip[] { new AudioClip(), new AudioClip() };
+		GameObject menu = Child(null, "Pause");
+		Child(menu, "Contents");
+		Child(Child(menu, "HellMode"), "TextWorldKilled", typeof(ExText));
+		PauseScript pause = menu.AddComponent<PauseScript>();
+		pause.m_objManager = camera;
+		pause.m_cUiManager = uiCamera.camera;
+		play.m_objPause = menu;
+		return manager;
+	}
+
+	// A tap on the fire half of the screen shoots from its centre: a body hit takes the gun's damage (the
+	// AK-47 at level 1: 32), a hit on the head collider in front of the body is a head shot (x1.3);
+	// either kills a zombie of energy 1.
+	[Theory]
+	[InlineData(false, -31f)]
+	[InlineData(true, -40.6f)]
+	public void TapOnTheFireHalfShootsTheZombieAtTheScreensCentre(bool head, float energy)
+	{
+		ZombieScript zombie = NewZombie<ZombieScript>(Play(), 1f, viewTime: -1f);
+		zombie.gameObject.AddComponent<BoxCollider>();
+		zombie.gameObject.tag = "Enemy";
+		if (head)
+		{
+			GameObject target = Child(zombie.gameObject, "Head", typeof(BoxCollider));
+			target.tag = "EnemyHead";
+			target.transform.localPosition = new Vector3(0f, 0f, -1f);
+		}
+		Engine.Step(30);								// the gun is ready to fire
+
+		Tap(FireHalf);
+		Engine.Step(2);
+
+		Assert.True(zombie.GetDead());
+		Assert.Equal(energy, zombie.Energy, 3);
+	}
+
+	// A shot on the raptor boss's open weak point is a head shot; once the weak point closes (layer 2,
+	// Ignore Raycast) a shot passes through it to the boss's body, which takes a hundredth of it.
+	[Fact]
+	public void ShotPassesThroughTheRaptorsClosedWeakPointToItsBody()
+	{
+		ZombieManagerScript manager = Play();
+		new GameObject("BossGuage");
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GameObject weakPoint = Child(prefabs, "WeakPoint", typeof(MeshRenderer), typeof(BoxCollider));
+		weakPoint.tag = "EnemyHead";
+		weakPoint.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 2f);	// stands out of the body
+		ZombieBossRaptorSpecialScript raptor = NewZombie<ZombieBossRaptorSpecialScript>(manager, 100f, ZOMBIEGROUP.ZOMBIE_BOSS, viewTime: -1f, more: p =>
+		{
+			p.m_objWeakPoint = weakPoint;
+			p.m_arrBossIn = p.m_arrBossOut = new AudioClip[] { new AudioClip() };
+			p.ArrRespawnTime = new float[] { 1000f, 1000f, 1000f };
+		});
+		raptor.gameObject.AddComponent<BoxCollider>();
+		raptor.gameObject.tag = "Enemy";
+		Engine.Step(2);
+		raptor.enabled = false;							// it stands where it came in
+		Engine.Step(30);
+		float energy = raptor.Energy;
+
+		raptor.SendMessage("SetDamage", true);			// as an attack opens it
+		Tap(FireHalf);
+		Engine.Step(2);
+		float headShot = energy - raptor.Energy;
+		raptor.SendMessage("SetDamage", false);			// as the attack ends
+		Engine.Step(30);
+		Tap(FireHalf);
+		Engine.Step(2);
+
+		Assert.True(headShot > 1f);
+		Assert.Equal(headShot * 0.01f, energy - headShot - raptor.Energy, 3);
+	}
+
+	// The HUD's pause button and the back key both pause the play: the menu takes over and the game
+	// stays stopped in the frames after (the menu doesn't take the same key as its own resume).
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void PauseButtonOrBackKeyPausesThePlayAndItStaysPaused(bool button)
+	{
+		Play();
+		PauseScript pause = GameObject.Find("Pause").GetComponent<PauseScript>();
+		FpsManagerScript play = Camera.main.GetComponent<FpsManagerScript>();
+		Engine.Step(2);
+
+		if (button) Tap(PausePoint);
+		else Input.QueueKey(KeyCode.Escape);
+		Engine.Step(3);
+
+		Assert.True(pause.enabled);
+		Assert.False(play.enabled);
+		Assert.Equal(0f, Time.timeScale);
 	}
 }

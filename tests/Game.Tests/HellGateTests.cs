@@ -23,8 +23,8 @@ public class HellGateProbe : MonoBehaviour
 
 // The hell gate and hell wave screens and popups, the mission select screen, objectives, trophies,
 // medals and achievements, driven as their own code reaches each action: Start on the first frame,
-// then the message a button, a closing popup or an animation event sends (Physics.Raycast hits
-// nothing here, so taps themselves cannot land). Prefabs are not built: where a script instantiates
+// then the message a button, a closing popup or an animation event sends (the scenes' buttons are not
+// built, so taps have nothing to land on). Prefabs are not built: where a script instantiates
 // one, the exception is logged and the test goes on from the message that follows.
 public class HellGateTests : EngineTest
 {

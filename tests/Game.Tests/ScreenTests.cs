@@ -15,7 +15,7 @@ public class PopUpProbe : MonoBehaviour
 
 // The menu, result and store screens (Result, ResultBossRush, store) and their popups, driven as
 // their own code reaches each action: Start on the first frame, then the message a button or a
-// closing popup sends. Physics.Raycast hits nothing here, so taps themselves cannot land.
+// closing popup sends, or a tap on a button built where the screen's camera sees it.
 // Review 1's mends (the select screen's gun page and info window, the set-clear popup): each screen
 // object gets only the children its own code looks up, and is sent what the game sends it.
 public class ScreenTests : EngineTest
@@ -270,6 +270,7 @@ public class ScreenTests : EngineTest
 	// prefab, the scroll bar, the small item icon and the popups it opens.
 	StoreManagerScript Store()
 	{
+		new GameObject("Main Camera", typeof(Camera), typeof(AudioSource)).tag = "MainCamera";
 		GameObject bar = new GameObject("BarScroll");
 		for (int i = 0; i < 15; i++) Tree(bar, "Text_NumMp" + i, "UI_bar_scroll" + i);
 		bar.AddComponent<StoreBarScrollScript>();
@@ -300,11 +301,13 @@ public class ScreenTests : EngineTest
 		return script;
 	}
 
-	// A tap on a slot's Store_Buy: the slot is named by the button's parent.
+	// A tap on a slot's Store_Buy, in front of the store's camera at the screen's centre.
 	static void TapBuy(StoreManagerScript store, int slot)
 	{
-		typeof(StoreManagerScript).GetField("strParentName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(store, "Slot" + slot);
-		store.gameObject.SendMessage("PurchaseFunc");
+		Vector2 centre = new Vector2(480f, 320f);
+		Place(Slot(store, slot).Find("Store_Buy").gameObject, Camera.main, centre);
+		Tap(centre);
+		Engine.Step(2);
 	}
 
 	static Transform Slot(StoreManagerScript store, int slot) { return store.transform.Find("Slot" + slot); }

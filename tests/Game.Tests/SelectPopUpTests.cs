@@ -10,7 +10,7 @@ using Xunit;
 
 // The select screen's panels, its gun pages, the gun window and the popups and small stores opened
 // over it, driven as the game reaches each action: Awake/Start, then the message a tap's handler or
-// the screen sends (Physics.Raycast hits nothing here), the back key, or the purchase event the
+// the screen sends (the buttons are not built), the back key, or the purchase event the
 // listener raises once a purchase is granted. Each fixture holds only the objects the script looks up.
 public class SelectPopUpTests : EngineTest
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 // The Facebook and Twitter feed posts and their bonus (CommonSocialFeedScript, GameManager's feed
 // methods, the hell gate result), the message popup, the tutorial, the daily attendance reward, the
-// small popups and ExText's drawing. Physics.Raycast hits nothing here: each action is reached the
+// small popups and ExText's drawing. The buttons are not built: each action is reached the
 // way the game's own code reaches it (the plug-in's event, SendMessage of the handler, Escape).
 public class SocialAndPopUpTests : EngineTest
 {
