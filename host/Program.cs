@@ -12,28 +12,28 @@ using UnityEngine;
 
 public static class Host
 {
-	// Scene name -> the root objects (name, scripts) the game's code shows belong to that scene.
+	// Scene name -> the root objects (name, components) the game's code shows belong to that scene. A
+	// script sits on the main camera (which carries Camera, AudioSource and CameraFade) where it moves the
+	// view, reads the camera's components from its own object or is sent Camera.main's messages; other
+	// root objects carry the components their scripts read from themselves.
 	public static readonly Dictionary<string, KeyValuePair<string, Type[]>[]> Scenes =
 		new Dictionary<string, KeyValuePair<string, Type[]>[]>(StringComparer.OrdinalIgnoreCase)
 	{
-		{ "Select", Roots("SelectManager", typeof(SelectManagerScript)) },
-		{ "Game1", Roots("ZombieManager", typeof(ZombieManagerScript), "FpsManager", new Type[] { typeof(FpsManagerScript), typeof(EndScript) }) },
-		{ "Result", Roots("ResultManager", typeof(ResultManagerScript)) },
-		{ "ResultHellGate", Roots("ResultHellGate", typeof(ResultHellGateScript)) },
-		{ "ResultBossRush", Roots("HellResult", typeof(HellResultScript)) },
-		{ "mission", Roots("MissionManager", typeof(MissionManagerScript)) },
-		{ "store", Roots("StoreManager", typeof(StoreManagerScript)) },
-		{ "Sim", Roots("SimManager", typeof(SimManagerScript)) },
+		{ "Select", Roots(MainCamera, typeof(SelectManagerScript)) },
+		{ "Game1", Roots("ZombieManager", new Type[] { typeof(AudioSource), typeof(ZombieManagerScript) }, MainCamera, new Type[] { typeof(BlurEffect), typeof(FpsManagerScript), typeof(EndScript) }) },
+		{ "Result", Roots("ResultManager", new Type[] { typeof(AudioSource), typeof(Animation), typeof(ResultManagerScript) }) },
+		{ "ResultHellGate", Roots(MainCamera, new Type[] { typeof(Animation), typeof(ResultHellGateScript) }) },
+		{ "ResultBossRush", Roots(MainCamera, new Type[] { typeof(Animation), typeof(HellResultScript) }) },
+		{ "mission", Roots(MainCamera, typeof(MissionManagerScript)) },
+		{ "store", Roots(MainCamera, typeof(StoreCameraScript), "StoreManager", typeof(StoreManagerScript)) },
+		{ "Sim", Roots(MainCamera, typeof(SimManagerScript)) },
 		{ "Test", Roots("TestScene", typeof(TestSceneScript)) },
 		{ "Test3", Roots("TestSceneThree", typeof(TestSceneThreeScript)) },
 		{ "PopUpHellGateIntro", Roots("PopUpHellGateIntro", typeof(PopUpHellGateIntroScript)) },
 	};
 
-	// Scripts that sit on the scene's main camera (they are sent messages through Camera.main).
-	static readonly Dictionary<string, Type> CameraScripts = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
-	{
-		{ "store", typeof(StoreCameraScript) },
-	};
+	// The root name that stands for the scene's main camera.
+	const string MainCamera = "Main Camera";
 
 	static KeyValuePair<string, Type[]>[] Roots(params object[] pairs)
 	{
@@ -71,16 +71,14 @@ public static class Host
 			Debug.LogError("Scene '" + scene + "' is not in the host's scene table");
 			return;
 		}
-		GameObject camera = new GameObject("Main Camera");
+		GameObject camera = new GameObject(MainCamera);
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioSource>();
 		camera.AddComponent<CameraFade>();
-		Type cameraScript;
-		if (CameraScripts.TryGetValue(scene, out cameraScript)) camera.AddComponent(cameraScript);
 		foreach (KeyValuePair<string, Type[]> root in roots)
 		{
-			GameObject go = new GameObject(root.Key);
+			GameObject go = root.Key == MainCamera ? camera : new GameObject(root.Key);
 			foreach (Type t in root.Value) go.AddComponent(t);
 		}
 	}

@@ -137,7 +137,7 @@ public class GameSettingTests : EngineTest
 		// The select screen's camera shows one 480-unit page on the 960-pixel screen.
 		Camera.main.orthographic = true;
 		Camera.main.orthographicSize = 160f;
-		Transform pages = GameObject.Find("SelectManager").transform;
+		Transform pages = Camera.main.transform;
 		Engine.Step();
 
 		Input.QueueMouse(new Vector3(600f, 300f), true);

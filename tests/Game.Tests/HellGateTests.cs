@@ -81,9 +81,7 @@ public class HellGateTests : EngineTest
 		GameManager.instance.Gp = 100;   // no store badge (a prefab)
 		ZombieManagerScript.ResultGameData = new GameData { iCountZombieKill = kills };
 		Host.BuildScene("ResultHellGate");
-		GameObject root = GameObject.Find("ResultHellGate");
-		root.AddComponent<Animation>();
-		root.AddComponent<AudioSource>();
+		GameObject root = Camera.main.gameObject;
 		Tree(root, "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer", "back2/Level/UI_result_exp", "back2/Level/Text_Lv",
 			"back2/Level/UI_icon", "back2/Level/GradeParticle", "back2/Info/Text_NumKill", "back2/Info/Text_NumPlayCount",
 			"back2/Info/Text_NumBonusScore", "Bar_Upper/Score/Text_HellGateHighScore", "Bar_Upper/Score/Text_HellGateOver",
@@ -464,9 +462,7 @@ public class HellGateTests : EngineTest
 		Tree(new GameObject("Scene"), "UI_mission_back", "UI_mission_hell/Text_Rank", "UI_mission_hell/Text_NumHell", "Text_WeaponName",
 			"Text_NumWeaponLv", "Text_Set", "GunPosition", "UI_mission_weaponguage", "Tutorial");
 		Host.BuildScene("mission");
-		GameObject root = Tree(GameObject.Find("MissionManager"), "ItemAdPosition/TextureAD", "ItemAdPosition/TextAD");
-		root.AddComponent<AudioSource>();
-		root.AddComponent<CameraFade>();
+		GameObject root = Tree(Camera.main.gameObject, "ItemAdPosition/TextureAD", "ItemAdPosition/TextAD");
 		MissionManagerScript mission = root.GetComponent<MissionManagerScript>();
 		mission.m_objMissionPlay = play;
 		mission.m_objMissionCleared = cleared;

@@ -58,8 +58,6 @@ public class ScreenTests : EngineTest
 		GameManager.instance.Gp = 100;
 		Host.BuildScene("Result");
 		GameObject root = GameObject.Find("ResultManager");
-		root.AddComponent<Animation>();
-		root.AddComponent<AudioSource>();
 		Tree(root, "Result_Back1/UI_result_exp", "Result_Back1/Text_NumKills", "Result_Back1/Text_NumCombo", "Result_Back1/Text_NumDamageTaken",
 			"Result_Back1/Text_Lv", "Result_Back1/UI_icon", "Result_Back1/GradeParticle", "Result_Back2/UI_result_grade", "Result_Back2/Result_New",
 			"Result_Back2/Facebook/BonusIcon", "Result_Back2/Facebook/balloon/Text_Bonus", "Result_Back2/Twitter/BonusIcon", "Result_Back2/Twitter/balloon/Text_Bonus",
@@ -464,11 +462,9 @@ public class ScreenTests : EngineTest
 		reward.AddComponent<AudioSource>();
 		HellWaveRewardScript rewardScript = reward.AddComponent<HellWaveRewardScript>();
 		Host.BuildScene("ResultBossRush");
-		GameObject root = Tree(GameObject.Find("HellResult"), "back1/Text_Score", "back2/Text1", "back2/Text2", "back2/Text3", "back2/Text4",
+		GameObject root = Tree(Camera.main.gameObject, "back1/Text_Score", "back2/Text1", "back2/Text2", "back2/Text3", "back2/Text4",
 			"back2/Text5", "back2/Text_NumDuration", "back2/UI_bar_gp", "Bar_Upper/UI_result_exp", "Bar_Upper/Text_Lv", "Bar_Upper/UI_icon",
 			"Bar_Upper/Text_Killed", "Bar_Upper/Text_Wave", "Bar_Upper/GradeParticle", "Bar_Lower/Store/BadgePosition");
-		root.AddComponent<Animation>();
-		root.AddComponent<AudioSource>();
 		HellResultScript result = root.GetComponent<HellResultScript>();
 		result.m_objPopUpReward = reward;
 		Engine.Step();

@@ -130,14 +130,12 @@ public class SocialAndPopUpTests : EngineTest
 		GameSetting.instance.S_PRESCENE = "store";
 		GameManager.instance.Gp = 100;   // no store badge (a prefab)
 		Host.BuildScene("ResultHellGate");
-		GameObject root = Tree(GameObject.Find("ResultHellGate"), "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer",
+		GameObject root = Tree(Camera.main.gameObject, "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer",
 			"back2/Level/UI_result_exp", "back2/Level/Text_Lv", "back2/Level/UI_icon", "back2/Info/Text_NumKill", "back2/Info/Text_NumPlayCount",
 			"back2/Info/Text_NumBonusScore", "Bar_Upper/Score/Text_HellGateHighScore", "Bar_Upper/Score/Text_HellGateOver",
 			"Bar_Upper/Score/Text_HellGateNew", "Bar_Upper/Trophy", "Bar_Upper/TrophyGlow/TrophyGlowA", "Bar_Upper/TrophyGlow/TrophyGlowB",
 			"Bar_Upper/Text_NumGp", "Bar_Upper/Facebook/FacebookResult/BonusIcon", "Bar_Upper/Facebook/FacebookResult/balloon/Text_Bonus",
 			"Bar_Upper/Twitter/TwitterResult/BonusIcon", "Bar_Upper/Twitter/TwitterResult/balloon/Text_Bonus", "Bar_Lower/Store/BadgePosition");
-		root.AddComponent<Animation>();
-		root.AddComponent<AudioSource>();
 		root.GetComponent<ResultHellGateScript>().m_objFeedBonus = FeedBonus();
 		Engine.Step();
 		int gp = GameManager.instance.Gp;
