@@ -21,6 +21,8 @@ public class SimManagerScript : MonoBehaviour
 
 	public AudioClip m_sndSelect;
 
+	private bool m_bPress;								// a press that fired is held
+
 	public bool m_bTest;
 	public string m_strTestGun;
 
@@ -229,12 +231,19 @@ public class SimManagerScript : MonoBehaviour
 			else	// 발사
 			{
 				selectGun.SendMessage("StartFire", m_eFireMode);
+				m_bPress = true;
 			}
 		}
 		else if(Input.GetMouseButtonUp(0))
 		{
 			// Releasing anywhere ends firing, even if the press landed on a button.
 			selectGun.SendMessage("EndFire");
+			m_bPress = false;
+		}
+		else if(m_bPress && Input.GetMouseButton(0))
+		{
+			// Holding a press that fired fires on in three-shot and auto mode (the gun's AutoFire).
+			selectGun.SendMessage("AutoFire");
 		}
 	}
 }
