@@ -20,6 +20,7 @@ public class SimManagerScript : MonoBehaviour
 	private FireRateMode m_eFireMode;
 
 	public AudioClip m_sndSelect;
+	public AudioClip[] m_arrDecreaseShell;
 
 	private bool m_bPress;								// a press that fired is held
 
@@ -112,6 +113,13 @@ public class SimManagerScript : MonoBehaviour
 		GameManager.instance.m_eSimFireMode = m_eFireMode;
 	}
 	
+	private void DecreaseShellComplete()
+	{
+		int ic = Random.Range(0, m_arrDecreaseShell.Length);
+		audio.clip = m_arrDecreaseShell[ic];
+		audio.Play();
+	}
+
 	private void CompleteReload()
 	{
 		m_bPause = false;
