@@ -58,6 +58,27 @@ public class SimAndOptionTests : EngineTest
 	void Trial<T>(FireRateMode savedMode, Action<T> inspector = null) where T : SimGunScript
 	{
 		GameManager.instance.m_eSimFireMode = savedMode;
+		GameObject page = Gun(inspector);
+
+		GameObject control = new GameObject("ControlSim");
+		control.SetActive(false);
+		control.AddComponent<AudioSource>();
+		m_Sim = control.AddComponent<SimControlScript>();
+		m_Sim.m_objFire = Child(null, "Fire", typeof(MeshRenderer), typeof(Animation));
+		m_WeaponPopUp = Child(null, "WeaponPopUp").AddComponent<MessageProbe>();
+		m_Sim.m_objControlWeaponPopUp = m_WeaponPopUp.gameObject;
+		m_Sim.m_arrDecreaseShell = new AudioClip[] { new AudioClip { length = 5f } };
+		control.SetActive(true);
+		Engine.Step();
+
+		control.SendMessage("SetGun", page);
+		control.SendMessage("SetScript", true);
+		FireShell();
+	}
+
+	// The fire-mode icons, the reload button and a gun page: the gun ("Gun") under the page.
+	GameObject Gun<T>(Action<T> inspector) where T : SimGunScript
+	{
 		foreach (string name in new[] { "UI_sim_shot1", "UI_sim_shot3", "UI_sim_shotc" }) Child(null, name, typeof(MeshRenderer));
 		Button(null, "UI_sim_reload", ReloadPoint, typeof(MeshRenderer));
 
@@ -80,20 +101,12 @@ public class SimAndOptionTests : EngineTest
 		m_Gun.TIME_FIRE = 0.1f;
 		m_Gun.strReLoadAni = "Reload";
 		if (inspector != null) inspector((T)m_Gun);
+		return page;
+	}
 
-		GameObject control = new GameObject("ControlSim");
-		control.SetActive(false);
-		control.AddComponent<AudioSource>();
-		m_Sim = control.AddComponent<SimControlScript>();
-		m_Sim.m_objFire = Child(null, "Fire", typeof(MeshRenderer), typeof(Animation));
-		m_WeaponPopUp = Child(null, "WeaponPopUp").AddComponent<MessageProbe>();
-		m_Sim.m_objControlWeaponPopUp = m_WeaponPopUp.gameObject;
-		m_Sim.m_arrDecreaseShell = new AudioClip[] { new AudioClip { length = 5f } };
-		control.SetActive(true);
-		Engine.Step();
-
-		control.SendMessage("SetGun", page);
-		control.SendMessage("SetScript", true);
+	// The case the gun ejects at each shot.
+	void FireShell()
+	{
 		GameObject fireShell = Prefab("FireShell", typeof(MeshRenderer), typeof(SimFireShellScript));
 		fireShell.tag = "FireShell";
 		SetField(m_Gun, "m_objFireShell", fireShell);		// Resources "Sim_FireShell/AK-47FireShell"
@@ -562,6 +575,52 @@ public class SimAndOptionTests : EngineTest
 		Assert.False(option.enabled);
 		Assert.True(manager.enabled);
 		Assert.Equal(new[] { "SetOption" }, gun.Got);
+	}
+
+	// ---- The Sim scene ----
+
+	// The Sim scene as the host builds it, its manager on the main camera. Start fades in, then stops at
+	// the gun it loads (Resources "Sim_Guns/<gun>", a prefab not built here); a gun page stands in and
+	// is handed to the manager as the rest of Start does, in the mode saved from the last visit.
+	SimManagerScript SimScene(FireRateMode savedMode)
+	{
+		UnityEngine.Object.DestroyImmediate(Camera.main.gameObject);	// the scene brings its own camera
+		Host.BuildScene("Sim");
+		SimManagerScript manager = Camera.main.GetComponent<SimManagerScript>();
+		manager.m_arrDecreaseShell = new AudioClip[] { new AudioClip { length = 5f } };
+		Engine.Step();
+		Assert.DoesNotContain("FadeIn", Assert.Single(m_logged));
+		m_logged.Clear();
+
+		GameObject fire = Child(Gun<SimGunScript>(null), "Fire", typeof(MeshRenderer), typeof(Animation));
+		SetField(manager, "selectGun", m_Gun.gameObject);
+		SetField(manager, "objFire", fire);
+		SetField(manager, "m_eFireMode", savedMode);
+		m_Gun.SendMessage("SetManager", manager.gameObject);
+		m_Gun.SendMessage("SetFire", fire);
+		m_Gun.SendMessage("SetScript", true);
+		m_Gun.SendMessage("Init");
+		FireShell();
+		return manager;
+	}
+
+	// In auto mode, holding the trigger for a second fires on at the gun's rate (7 rounds at 0.148 s),
+	// and each ejected case drops with the manager's case-drop sound: no message goes unreceived.
+	[Fact]
+	public void SimScene_HoldingTheTriggerInAutoFiresOn_AndTheCasesDropWithASound()
+	{
+		SimManagerScript manager = SimScene(FireRateMode.AUTO_SHOT);
+
+		Press();
+		Engine.Step(60);
+		Release();
+		Engine.Step(120);
+
+		Assert.Equal(10 - 7, Count("Shell"));
+		Assert.Equal(0, Count("FireShell"));
+		Assert.Same(manager.m_arrDecreaseShell[0], manager.audio.clip);
+		Assert.True(manager.audio.isPlaying);
+		Assert.Empty(m_logged);
 	}
 
 	// ---- The Sim scene's side menu ----
