@@ -150,6 +150,34 @@ public class GameSettingTests : EngineTest
 		Assert.Equal(240f, pages.position.x, 3);
 	}
 
+	// The select bar's store button: SelectMenuScript's tap (a ray from Camera.main) sends the main
+	// camera StarNextLevel, where the select screen's manager fades out (GameSetting.NextLevel) to the
+	// store scene.
+	[Fact]
+	public void SelectBar_StoreTapReachesTheStoreThroughTheMainCamera()
+	{
+		Engine.SceneLoader = Host.BuildScene;
+		GameManager.instance.Gp = 1200;					// under one store badge (a prefab not built here)
+		Host.BuildScene("Select");
+		Vector2 store = new Vector2(800f, 40f);
+		GameObject bar = Child(Camera.main.gameObject, "ControlBar", typeof(AudioSource));	// moves with the view
+		bar.SetActive(false);
+		Button(bar, "UI_bar_store", store);
+		TextTree(bar, string.Empty, false, new[] { "Text_NumMp", "Text_Lv", "Text_Lv2", "Text_NumKill", "Text_Set", "UI_icon",
+			"UI_bar_exp", "UI_bar_store/BadgePosition" });
+		SelectMenuScript menu = bar.AddComponent<SelectMenuScript>();
+		menu.m_objMedal = new GameObject("Medal");
+		menu.m_objBossRushCount = TextTree(new GameObject("BossRushCount"), string.Empty, false, new[] { "Text_NumClear" });
+		bar.SetActive(true);
+		Engine.Step();
+
+		Tap(store);
+		Engine.Step(3);
+
+		Assert.Equal("Store", Application.loadedLevelName);
+		Assert.NotNull(Camera.main.GetComponent<StoreCameraScript>());
+	}
+
 	[Fact]
 	public void MouseStandsInForFingerZero()
 	{
