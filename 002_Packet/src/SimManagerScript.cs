@@ -20,6 +20,9 @@ public class SimManagerScript : MonoBehaviour
 	private FireRateMode m_eFireMode;
 
 	public AudioClip m_sndSelect;
+	public AudioClip[] m_arrDecreaseShell;
+
+	private bool m_bPress;								// a press that fired is held
 
 	public bool m_bTest;
 	public string m_strTestGun;
@@ -110,6 +113,13 @@ public class SimManagerScript : MonoBehaviour
 		GameManager.instance.m_eSimFireMode = m_eFireMode;
 	}
 	
+	private void DecreaseShellComplete()
+	{
+		int ic = Random.Range(0, m_arrDecreaseShell.Length);
+		audio.clip = m_arrDecreaseShell[ic];
+		audio.Play();
+	}
+
 	private void CompleteReload()
 	{
 		m_bPause = false;
@@ -229,12 +239,19 @@ public class SimManagerScript : MonoBehaviour
 			else	// 발사
 			{
 				selectGun.SendMessage("StartFire", m_eFireMode);
+				m_bPress = true;
 			}
 		}
 		else if(Input.GetMouseButtonUp(0))
 		{
 			// Releasing anywhere ends firing, even if the press landed on a button.
 			selectGun.SendMessage("EndFire");
+			m_bPress = false;
+		}
+		else if(m_bPress && Input.GetMouseButton(0))
+		{
+			// Holding a press that fired fires on in three-shot and auto mode (the gun's AutoFire).
+			selectGun.SendMessage("AutoFire");
 		}
 	}
 }
