@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,14 @@ using Xunit;
 // move component send them; the HUD gets the children its revival path looks up.
 public class GamePlayTests : EngineTest
 {
+	// The game mode and the tutorial flag are static: a played stage leaves them set.
+	public override void Dispose()
+	{
+		ZombieManagerScript.GameMode = GAMEMODE.GAME_MISSION;
+		ZombieManagerScript.STAGE_TUTORIAL = false;
+		base.Dispose();
+	}
+
 	static ZombieManagerScript NewManager()
 	{
 		GameObject go = new GameObject("ZombieManager");
@@ -299,6 +308,87 @@ public class GamePlayTests : EngineTest
 		{
 			Assert.Equal(ui.VSmallITem.y, t.localPosition.y, 3);
 			Assert.Equal(100f, t.localPosition.z, 3);
+		}
+	}
+
+	// A stage of each mode played through the scene's manager (set and stage as the select screens leave
+	// them: 31 the hell wave, 32 the hell gate) up to its zombies spawning. Awake reads the stage's file
+	// and stops at the stage background (a prefab, not written); the zombie prefabs ReadXml looked up by
+	// group and id are stood in by built zombies before Start, whose CreateZombie builds every zombie
+	// of the file under the manager, hidden until its organisation comes. A boss stage holds its set's
+	// boss, the hell wave's first wave boss 1. (The bubble event's stage, Set1/Stage31, is named only
+	// while GameManager.ZooZooBubbleEventState is true, which this version never is.)
+	[Theory]
+	[InlineData(3, 5, null)]
+	[InlineData(2, 10, "g5i2")]
+	[InlineData(1, 31, "g5i1")]
+	[InlineData(1, 32, null)]
+	public void EachModesStageSpawnsItsZombies(int set, int stage, string boss)
+	{
+		GameManager.instance.Set = set;
+		GameManager.instance.Stage = stage;
+		Child(null, "txtNumCurrentKill", typeof(TextMesh));
+		Child(null, "txtNumTotalKill", typeof(TextMesh));
+		foreach (string name in new[] { "txtTotalKill", "txtCurrentKill", "txtHeadShot", "txtMission", "txtMissionReady" })
+			Child(null, name, typeof(MeshRenderer), typeof(ExText));
+		Child(null, "txtFinal", typeof(MeshRenderer), typeof(Animation));
+		GameObject player = new GameObject("FpsManager");
+		player.AddComponent<FpsManagerScript>().enabled = false;
+		GameObject go = new GameObject("ZombieManager");
+		go.SetActive(false);
+		go.AddComponent<AudioSource>();
+		ZombieManagerScript manager = go.AddComponent<ZombieManagerScript>();
+		manager.isTest = false;
+		manager.m_objGameManager = player;
+		go.SetActive(true);
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		foreach (string key in new List<string>(manager.m_arrRefZombie.Keys))
+			manager.m_arrRefZombie[key] = BuildZombie<ZombieScript>(prefabs.transform, 8f, z =>
+			{
+				z.Energy = 100f;
+				z.m_fAttackDamage = 10f;
+				if (key.StartsWith("g4")) z.m_iTempMove = (int)ZOMBIE_MOVE.MOVE_FLY;	// the bat's prefab flies
+			}).gameObject;
+
+		Engine.Step(10);
+
+		ZombieScript[] zombies = go.GetComponentsInChildren<ZombieScript>();
+		Assert.Equal(3, zombies.Length);
+		Assert.All(zombies, z => Assert.True(z.OnHide()));
+		Assert.Equal(boss != null, Array.Exists(zombies, z => z.m_iGroup == ZOMBIEGROUP.ZOMBIE_BOSS));
+		if (boss != null) Assert.True(manager.m_arrRefZombie.ContainsKey(boss));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains("at ZombieManagerScript.SetStage", Assert.Single(m_logged));	// the background prefab
+	}
+
+	// Every stage file the game can name reads through the manager's own reader into zombies: each set's
+	// stages 1-30 (missions, the result's boss score), set 1's stage 0 (the tutorial) and 31 (the bubble
+	// event), and the stages of the hell wave's and the hell gate's tables, read from the manager itself.
+	[Fact]
+	public void EveryStageTheGameNamesReadsIntoZombies()
+	{
+		GameObject go = new GameObject("ZombieManager");
+		go.SetActive(false);							// its reader only
+		ZombieManagerScript manager = go.AddComponent<ZombieManagerScript>();
+		BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+		Func<string, object> field = name => typeof(ZombieManagerScript).GetField(name, flags).GetValue(manager);
+		int[,] wave = (int[,])field("HellWaveSetInfo"), gate = (int[,])field("HellGateSetInfo");
+		List<string> names = new List<string> { "Scripts/Game/Set1/Stage0", "Scripts/Game/Set1/Stage31" };
+		for (int set = 1; set <= 5; set++)
+			for (int stage = 1; stage <= 30; stage++) names.Add("Scripts/Game/Set" + set + "/Stage" + stage);
+		for (int row = 0; row < wave.GetLength(0); row++)
+			for (int column = 1; column < wave.GetLength(1); column++) names.Add("Scripts/Game/BossRush/Stage" + wave[row, column]);
+		for (int row = 0; row < gate.GetLength(0); row++)
+			for (int column = 1; column < gate.GetLength(1); column++) names.Add("Scripts/Game/Set" + gate[row, 0] + "/Stage" + gate[row, column]);
+
+		foreach (string name in names)
+		{
+			Assert.True(Resources.Load(name) is TextAsset, name);
+			int before = (int)field("m_iInGameZombieCount");
+			typeof(ZombieManagerScript).GetMethod("InitZombieList", flags).Invoke(manager, null);
+			typeof(ZombieManagerScript).GetMethod("ReadXml", flags).Invoke(manager, new object[] { name, 0 });
+			Assert.True((int)field("m_iInGameZombieCount") > before, name);
 		}
 	}
 }
