@@ -276,7 +276,7 @@ public class GameManagerTests : EngineTest
 
 		Assert.Equal(1000, gm.ClearBonusGp(1, gm.GetSetBossClearCount(1)));
 		Assert.Equal(1000, gm.ClearBonusGp(2, gm.GetSetBossClearCount(2)));
-		Assert.Equal(0, gm.ClearBonusGp(5, gm.GetSetBossClearCount(5)));
+		Assert.Equal(3000, gm.ClearBonusGp(5, gm.GetSetBossClearCount(5)));
 	}
 
 	[Fact]

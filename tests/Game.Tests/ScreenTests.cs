@@ -444,6 +444,38 @@ public class ScreenTests : EngineTest
 		Assert.Equal(gp + 500, GameManager.instance.Gp);
 	}
 
+	// Set 4's stage 30 cleared with its guns in turn: the result saves the stage's grade and asks for the
+	// set-clear popup (PopUpManager's prefab is not built, so its Instantiate is the one exception, and
+	// the popup is built here as the prefab is); the popup pays ClearBonus set 4 at the clears before this
+	// one: 2000 GP for the first gun, 4000 for the second.
+	[Theory]
+	[InlineData("Thompson", null, 2000)]
+	[InlineData("AN-94", "Thompson", 4000)]
+	public void ResultOfSetFoursLastStagePaysTheSetClearBonus(string gun, string clearedBefore, int bonus)
+	{
+		GameManager.instance.Set = 4;
+		GameManager.instance.strGun = gun;
+		GameManager.instance.UserExp = 25000;
+		if (clearedBefore != null) GameManager.instance.SetStageGrade(clearedBefore, 30, 2);
+		ResultManagerScript result = Result(30, 1, 0, 0.9f);
+		result.m_objPopUpManager = new GameObject("PopUpManager").AddComponent<PopUpManager>();
+		Engine.Step();
+
+		Assert.NotEqual(-1, GameManager.instance.GetStgageGrade(gun, 30));
+		Assert.True(((System.Collections.ArrayList)typeof(ResultManagerScript).GetField("m_arrPopUp",
+			System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(result)).Contains("SetComplete"));
+		Assert.Contains("at PopUpManager.CreatePopUp", Assert.Single(m_logged));
+		m_logged.Clear();
+		int gp = GameManager.instance.Gp;
+		GameObject popup = Child(null, "SetComplete", typeof(Animation), typeof(AudioSource));
+		Tree(popup, "Ok", "Facebook/Facebook/BonusIcon", "Facebook/Facebook/balloon/Text_Bonus", "Twitter/Twitter/BonusIcon",
+			"Twitter/Twitter/balloon/Text_Bonus", "Text_Supplies", "Text_Benefit", "UI_Item1", "UI_Item2", "UI_Item3");
+		popup.AddComponent<SetCompleteScript>();
+		popup.SendMessage("SetControl", result.gameObject);
+
+		Assert.Equal(gp + bonus, GameManager.instance.Gp);
+	}
+
 	// The hell wave's result (ResultBossRush) with its reward popup: 150 kills in the wave earn the
 	// 100-kill bonus, 500 GP, on top of the AK-47's (category 1) 1000 for the clear.
 	[Fact]
