@@ -21,7 +21,10 @@ namespace UnityEngine
 
 		// An object built to stand in for the prefab at path (kept under an inactive holder, so that its
 		// scripts do not run); Load gives it and Instantiate copies it.
-		public static void AddPrefab(string path, Object prefab) { s_Prefabs[path.ToLowerInvariant()] = prefab; }
+		public static void AddPrefab(string path, Object prefab) { s_Prefabs[Key(path)] = prefab; }
+
+		// Unity's asset paths: '/' between folders, any case.
+		static string Key(string path) { return path.Replace('\\', '/').ToLowerInvariant(); }
 
 		static Dictionary<string, List<string>> Index
 		{
@@ -33,8 +36,8 @@ namespace UnityEngine
 				if (!Directory.Exists(root)) return index;
 				foreach (string file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
 				{
-					string relative = Path.GetRelativePath(root, file).Replace('\\', '/');
-					string key = relative.Substring(0, relative.Length - Path.GetExtension(relative).Length).ToLowerInvariant();
+					string relative = Path.GetRelativePath(root, file);
+					string key = Key(relative.Substring(0, relative.Length - Path.GetExtension(relative).Length));
 					List<string> files;
 					if (!index.TryGetValue(key, out files)) index[key] = files = new List<string>();
 					files.Add(file);
@@ -47,10 +50,12 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			List<string> files;
+			if (path == null) return null;
+			string key = Key(path);
 			Object prefab;
-			if (path != null && s_Prefabs.TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out prefab) && systemTypeInstance.IsInstanceOfType(prefab)) return prefab;
-			if (path == null || !Index.TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out files)) return null;
+			if (s_Prefabs.TryGetValue(key, out prefab) && systemTypeInstance.IsInstanceOfType(prefab)) return prefab;
+			List<string> files;
+			if (!Index.TryGetValue(key, out files)) return null;
 			foreach (string file in files)
 			{
 				Object asset = Read(file);

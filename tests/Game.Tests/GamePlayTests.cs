@@ -341,7 +341,11 @@ public class GamePlayTests : EngineTest
 		gun.strReload = "reload";
 		Resources.AddPrefab("Game/Guns/AK-47", gun.gameObject);
 		foreach (string effect in new[] { "ZombieDamage1", "ZombieDamageHeadShot", "ZombieDamage2" })
-			Resources.AddPrefab("Game/" + effect, Child(Child(prefabs, effect, typeof(Animation)), "Effect", typeof(Animation)).transform.parent.gameObject);
+		{
+			GameObject hit = Child(prefabs, effect, typeof(Animation));
+			Child(hit, "Effect", typeof(Animation));
+			Resources.AddPrefab("Game/" + effect, hit);
+		}
 		GameObject crossHair = Child(prefabs, "CrossHair");
 		foreach (string arm in new[] { "left", "right", "up", "down" }) Child(crossHair, "CrossHair_" + arm);
 
