@@ -1,11 +1,12 @@
 // The start: does Unity's part for the game and no more. It builds the named scene as Unity would
 // load it (a main camera and the scene's root script objects), plus the persistent managers that
-// the game keeps across scenes, steps the frame loop, feeds the input given on the command line and
-// follows Application.LoadLevel through the same scene table. Scene layout, prefabs and art are not
+// the game keeps across scenes, steps the frame loop, feeds the input given on the command line (and
+// the app going to the background and back) and follows Application.LoadLevel through the same scene
+// table. Scene layout, prefabs and art are not
 // rebuilt: where a script needs them, the NullReferenceException is logged as Unity would.
 //
 //   dotnet run --project host -- [scene] [--frames N] [--click LABEL[@F]] [--touch X,Y[@F]]
-//                                [--key KEYCODE[@F]] [--alert LABEL]
+//                                [--key KEYCODE[@F]] [--alert LABEL] [--background F]
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,11 +20,11 @@ public static class Host
 	public static readonly Dictionary<string, KeyValuePair<string, Type[]>[]> Scenes =
 		new Dictionary<string, KeyValuePair<string, Type[]>[]>(StringComparer.OrdinalIgnoreCase)
 	{
-		{ "Select", Roots(MainCamera, typeof(SelectManagerScript)) },
+		{ "Select", Roots(MainCamera, new Type[] { typeof(SelectManagerScript), typeof(SelectStartScript) }) },
 		{ "Game1", Roots("ZombieManager", new Type[] { typeof(AudioSource), typeof(ZombieManagerScript) }, MainCamera, new Type[] { typeof(BlurEffect), typeof(FpsManagerScript), typeof(EndScript) }) },
 		{ "Result", Roots("ResultManager", new Type[] { typeof(AudioSource), typeof(Animation), typeof(ResultManagerScript) }) },
-		{ "ResultHellGate", Roots(MainCamera, new Type[] { typeof(Animation), typeof(ResultHellGateScript) }) },
-		{ "ResultBossRush", Roots(MainCamera, new Type[] { typeof(Animation), typeof(HellResultScript) }) },
+		{ "ResultHellGate", Roots("ResultHellGate", new Type[] { typeof(AudioSource), typeof(Animation), typeof(CameraFade), typeof(ResultHellGateScript) }) },
+		{ "ResultBossRush", Roots("HellResult", new Type[] { typeof(AudioSource), typeof(Animation), typeof(CameraFade), typeof(HellResultScript) }) },
 		{ "mission", Roots(MainCamera, typeof(MissionManagerScript)) },
 		{ "store", Roots(MainCamera, typeof(StoreCameraScript), "StoreManager", typeof(StoreManagerScript)) },
 		{ "Sim", Roots(MainCamera, typeof(SimManagerScript)) },
@@ -34,6 +35,13 @@ public static class Host
 
 	// The root name that stands for the scene's main camera.
 	const string MainCamera = "Main Camera";
+
+	// The values the game's scenes carry where a script's default is an editor switch, set before Awake.
+	static readonly Dictionary<Type, Action<Component>> SceneValues = new Dictionary<Type, Action<Component>>
+	{
+		{ typeof(ZombieManagerScript), c => ((ZombieManagerScript)c).isTest = false },	// play the chosen stage
+		{ typeof(SelectStartScript), c => ((Behaviour)c).enabled = false },				// SelectManagerScript enables it
+	};
 
 	static KeyValuePair<string, Type[]>[] Roots(params object[] pairs)
 	{
@@ -50,7 +58,7 @@ public static class Host
 		new GameObject("EventListener").AddComponent<EventListenerScript>();
 		new GameObject("BillingManager").AddComponent<BillingManager>();
 		new GameObject("TstoreManager").AddComponent<TstoreManager>();
-		new GameObject("gcmManager").AddComponent<gcmManager>();
+		UnityEngine.Object.DontDestroyOnLoad(new GameObject("gcmManager").AddComponent<gcmManager>());
 		LeaderBoardManager.instance.Init();
 		GameManager gm = GameManager.instance;
 		gm.InitIAB();
@@ -62,7 +70,7 @@ public static class Host
 			+ gm.GetArrSupply().Count + " supplies; GP " + gm.Gp + ", grenades " + gm.Grenade + ", total kills " + gm.TotalKill);
 	}
 
-	// Builds a scene as Unity loads it: its camera and root objects, Awake as each is added.
+	// Builds a scene as Unity loads it: its camera and root objects, each with its scene values, then Awake.
 	public static void BuildScene(string scene)
 	{
 		KeyValuePair<string, Type[]>[] roots;
@@ -79,7 +87,14 @@ public static class Host
 		foreach (KeyValuePair<string, Type[]> root in roots)
 		{
 			GameObject go = root.Key == MainCamera ? camera : new GameObject(root.Key);
-			foreach (Type t in root.Value) go.AddComponent(t);
+			go.SetActive(false);
+			foreach (Type t in root.Value)
+			{
+				Component c = go.AddComponent(t);
+				Action<Component> values;
+				if (SceneValues.TryGetValue(t, out values)) values(c);
+			}
+			go.SetActive(true);
 		}
 	}
 
@@ -101,6 +116,11 @@ public static class Host
 			{
 				case "--frames": frames = int.Parse(v); break;
 				case "--alert": EtceteraAndroid.NextAlertButton = v; break;
+				case "--background":
+					int back = int.Parse(v);
+					inputs.Add(new KeyValuePair<int, Action>(back, () => Engine.ApplicationPause(true)));
+					inputs.Add(new KeyValuePair<int, Action>(back + 1, () => Engine.ApplicationPause(false)));
+					break;
 				case "--click": inputs.Add(new KeyValuePair<int, Action>(at, () => GUI.QueueClick(v))); break;
 				case "--key": inputs.Add(new KeyValuePair<int, Action>(at, () => Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), v)))); break;
 				case "--touch":

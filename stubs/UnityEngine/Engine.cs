@@ -1,7 +1,8 @@
 // The frame loop of the engine stand-in (our own control surface, not a Unity type): the host and the
-// tests call Engine.Step to run frames, Engine.Reset to start clean. Each frame: Time advances, Start
-// (once, before the first Update), Update, coroutines, LateUpdate, OnGUI, then the objects
-// destroyed in the frame go, and a level asked for by Application.LoadLevel is loaded. A script
+// tests call Engine.Step to run frames, Engine.Reset to start clean, Engine.ApplicationPause to send the
+// app to the background and back. Each frame: Time advances, Start (once, before the first Update),
+// Update, coroutines, LateUpdate, OnGUI, then the objects destroyed in the frame go, and a level asked
+// for by Application.LoadLevel is loaded. A script
 // enabled or added from Update on first runs (Start, Update, LateUpdate, OnGUI) in the next frame.
 // Callbacks are found by reflection (private ones too); an exception in one is logged and the loop
 // goes on, as in Unity.
@@ -322,6 +323,13 @@ namespace UnityEngine
 		}
 
 		// Messages
+
+		// The app goes to the background (true) or comes back (false): OnApplicationPause to the scripts of the active objects.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (GameObject go in s_GameObjects.ToArray())
+				SendMessage(go, "OnApplicationPause", paused, true, SendMessageOptions.DontRequireReceiver);
+		}
 
 		// To each script of the object, if active, that has the method; an error if none has it and one is required.
 		internal static void SendMessage(GameObject target, string name, object value, bool hasValue, SendMessageOptions options)

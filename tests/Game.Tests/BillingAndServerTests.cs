@@ -325,12 +325,14 @@ public class BillingAndServerTests : EngineTest
 	}
 
 	// Issue 6: a device that the push service registers (the test's own call) is sent by gcmManager
-	// to the push server, which keeps it under the player's UUID.
+	// to the push server, which keeps it under the player's UUID; gcmManager is kept across scenes.
 	[Fact]
 	public void RegisteredDeviceIsSentToThePushServer()
 	{
 		StartServer();
 		Host.Boot();
+		Application.LoadLevel("Test");
+		Engine.Step();
 		SA_Singleton<GoogleCloudMessageService>.instance.RaiseRegistrationReceived("reg-1");
 		StepUntil(() => { lock (m_Server) return m_Server.PushRegistrations.ContainsKey(GameManager.instance.UUID); });
 
@@ -366,6 +368,7 @@ public class BillingAndServerTests : EngineTest
 	public void QuitAlertButtonReachesTheListener(string button, bool quits)
 	{
 		Host.Boot();
+		GameManager.instance.StartSelect = true;		// a later visit: the intro has played
 		Host.BuildScene("Select");
 		Engine.Step(2);
 		EtceteraAndroid.NextAlertButton = Language.Get(button);

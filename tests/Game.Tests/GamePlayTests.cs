@@ -444,20 +444,45 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(headShot * 0.01f, energy - headShot - raptor.Energy, 3);
 	}
 
-	// The HUD's pause button and the back key both pause the play: the menu takes over and the game
-	// stays stopped in the frames after (the menu doesn't take the same key as its own resume).
+	// The stage the player chose plays when Game1 loads as the host builds it (the scene's manager has
+	// its editor test switch, which plays stage 0, off): not the tutorial.
+	[Fact]
+	public void Game1PlaysTheChosenStage()
+	{
+		Engine.SceneLoader = Host.BuildScene;
+		GameManager.instance.Set = 3;
+		GameManager.instance.Stage = 5;
+		Application.LoadLevel("Game1");
+		Engine.Step(2);
+
+		Assert.Equal("Game1", Application.loadedLevelName);
+		Assert.Equal(5, GameManager.instance.Stage);
+		Assert.False(ZombieManagerScript.STAGE_TUTORIAL);
+	}
+
+	// The HUD's pause button, the back key and leaving the app mid-stage (on coming back) all pause the
+	// play: the menu takes over and the game stays stopped in the frames after (the menu doesn't take
+	// the same key as its own resume).
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void PauseButtonOrBackKeyPausesThePlayAndItStaysPaused(bool button)
+	[InlineData("button")]
+	[InlineData("back key")]
+	[InlineData("background")]
+	public void PauseButtonBackKeyOrLeavingTheAppPausesThePlayAndItStaysPaused(string how)
 	{
 		Play();
 		PauseScript pause = GameObject.Find("Pause").GetComponent<PauseScript>();
 		FpsManagerScript play = Camera.main.GetComponent<FpsManagerScript>();
 		Engine.Step(2);
 
-		if (button) Tap(PausePoint);
-		else Input.QueueKey(KeyCode.Escape);
+		if (how == "button") Tap(PausePoint);
+		else if (how == "back key") Input.QueueKey(KeyCode.Escape);
+		else
+		{
+			Engine.ApplicationPause(true);
+			Engine.Step();
+			Assert.True(play.enabled);
+			Engine.ApplicationPause(false);
+		}
 		Engine.Step(3);
 
 		Assert.True(pause.enabled);

@@ -130,9 +130,42 @@ public class GameSettingTests : EngineTest
 		Assert.Equal("세트", Language.Get("common_set"));
 	}
 
+	// The first visit: the select screen hands itself to SelectStartScript, which slides the pages in
+	// from the right after a short wait and hands the screen back (StartMenu), now as a later visit.
+	[Fact]
+	public void SelectScreen_FirstVisitSlidesThePagesInAndHandsTheScreenBack()
+	{
+		Host.BuildScene("Select");
+		SelectManagerScript select = Camera.main.GetComponent<SelectManagerScript>();
+		SelectStartScript start = Camera.main.GetComponent<SelectStartScript>();
+		start.m_objPageOne = new GameObject("PageOne");
+		select.m_objControlBar = Child(null, "ControlBar", typeof(UiBarUpDownScript));
+		BarScrollScript scroll = Child(null, "ControlBarScroll").AddComponent<BarScrollScript>();
+		scroll.m_arrTextScroll = scroll.m_arrOnBarScroll = new GameObject[0];
+		select.m_objControlBarScroll = scroll.gameObject;
+		select.m_arrSound = new[] { Child(null, "SoundOff", typeof(MeshRenderer)), Child(null, "SoundOn", typeof(MeshRenderer)) };
+		select.m_objControlWeaponPopUp = new GameObject("WeaponPopUp");
+		Child(Camera.main.gameObject, "Arrow_Left", typeof(Animation));
+		Child(Camera.main.gameObject, "Arrow_Right", typeof(Animation));
+		foreach (string seen in new[] { "INDICATE_SUPPLY", "INDICATE_HOTTIME", "INDICATE_DAILYQUEST" })
+			GameSetting.instance.SetIndicate(seen, true);	// no event popup (a prefab) opens after the intro
+		Engine.Step();
+
+		Assert.False(select.enabled);
+		Assert.True(start.enabled);
+		Assert.True(Camera.main.transform.position.x > 240f);
+
+		Engine.Step(90);
+		Assert.True(select.enabled);
+		Assert.False(start.enabled);
+		Assert.Equal(240f, Camera.main.transform.position.x, 3);
+		Assert.True(GameManager.instance.StartSelect);
+	}
+
 	[Fact]
 	public void SelectScreen_PagesFollowAMouseDragAndSpringBack()
 	{
+		GameManager.instance.StartSelect = true;		// a later visit: the intro has played
 		Host.BuildScene("Select");
 		// The select screen's camera shows one 480-unit page on the 960-pixel screen.
 		Camera.main.orthographic = true;

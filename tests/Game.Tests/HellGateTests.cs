@@ -81,7 +81,7 @@ public class HellGateTests : EngineTest
 		GameManager.instance.Gp = 100;   // no store badge (a prefab)
 		ZombieManagerScript.ResultGameData = new GameData { iCountZombieKill = kills };
 		Host.BuildScene("ResultHellGate");
-		GameObject root = Camera.main.gameObject;
+		GameObject root = GameObject.Find("ResultHellGate");
 		Tree(root, "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer", "back2/Level/UI_result_exp", "back2/Level/Text_Lv",
 			"back2/Level/UI_icon", "back2/Level/GradeParticle", "back2/Info/Text_NumKill", "back2/Info/Text_NumPlayCount",
 			"back2/Info/Text_NumBonusScore", "Bar_Upper/Score/Text_HellGateHighScore", "Bar_Upper/Score/Text_HellGateOver",
@@ -162,6 +162,31 @@ public class HellGateTests : EngineTest
 		Assert.Equal(new int[10], GameSetting.instance.TrophyData);
 		Assert.False(m_Reward.Shown);
 		Assert.Equal("3,500", Text(result, "Bar_Upper/Score/Text_HellGateOver"));
+	}
+
+	// A tap on Berserk opens the upgrade popup under the main camera, drawn and tappable, while the
+	// result hides itself behind it.
+	[Fact]
+	public void ResultHellGateBerserkTapOpensTheUpgradePopupDrawn()
+	{
+		ResultHellGateScript result = ResultHellGate(3500, 120);
+		GameSetting.instance.S_PRESCENE = "store";		// shown again: no popups of its own
+		Vector2 berserk = new Vector2(300f, 100f);
+		Button(result.gameObject, "Berserk", berserk, typeof(MeshRenderer));
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		Resources.AddPrefab("Common/Popup/HellGateUpgrade", Child(prefabs, "HellGateUpgrade", typeof(MeshRenderer), typeof(BoxCollider), typeof(MessageProbe)));
+		Engine.Step();
+
+		Tap(berserk);
+		Engine.Step(2);
+
+		GameObject popUp = Camera.main.transform.Find("HellGateUpgrade(Clone)").gameObject;
+		Assert.True(popUp.renderer.enabled);
+		Assert.True(popUp.collider.enabled);
+		Assert.Equal(new[] { "SetControl" }, popUp.GetComponent<MessageProbe>().Got);
+		Assert.False(result.enabled);
+		Assert.False(result.transform.Find("Berserk").renderer.enabled);
 	}
 
 	// ---------------------------------------------------------------- hell gate over

@@ -139,6 +139,39 @@ public class ScreenTests : EngineTest
 		Assert.Equal(100 + 30, GameManager.instance.Gp);
 	}
 
+	// Set 1's boss stage asks for a rating once its other popups are closed: a tap on the rate box's
+	// Rate opens the store page and, when the player comes back to the app, the box closes and the
+	// result pays the rate bonus (5 grenades) once.
+	[Fact]
+	public void ResultRateBoxClosesOnTheReturnFromRatingAndPaysTheBonus()
+	{
+		GameManager.instance.UserExp = 5000;
+		ResultManagerScript result = Result(10, 1, 0, 0.9f);
+		result.m_objPopUpManager = new GameObject("PopUpManager").AddComponent<PopUpManager>();
+		result.m_objFeedBonus = Tree(Child(null, "FeedBonus", typeof(Animation)), "Animation/Text_Message", "Animation/UI_Item");
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GameObject box = Child(prefabs, "RateBox", typeof(AudioSource), typeof(RatePopUpScript));
+		Child(box, "Rate", typeof(BoxCollider));		// at the box's centre, which PopUpManager puts at the screen's
+		Resources.AddPrefab("Common/PopUp/RateBox", box);
+		Engine.Step();
+		for (int i = 0; i < 5 && Camera.main.transform.Find("RateBox(Clone)") == null; i++) result.gameObject.SendMessage("SetPopUp");
+		Transform rate = Camera.main.transform.Find("RateBox(Clone)");
+		Assert.True(rate != null);
+		int grenades = GameManager.instance.Grenade;
+
+		Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		Engine.Step(2);
+		Engine.ApplicationPause(true);
+		Engine.Step();
+		Engine.ApplicationPause(false);
+		Engine.Step();
+
+		Assert.True(rate == null);
+		Assert.Equal(grenades + 5, GameManager.instance.Grenade);
+		Assert.True(GameManager.instance.CompleteRateBonus);
+	}
+
 	// All of the current group's objectives done: the medal popup opens and the group's GP reward
 	// (its first objective's, 300) is paid on top of the mission's 7 (at the last rank's +15%).
 	[Fact]
@@ -497,7 +530,7 @@ public class ScreenTests : EngineTest
 		reward.AddComponent<AudioSource>();
 		HellWaveRewardScript rewardScript = reward.AddComponent<HellWaveRewardScript>();
 		Host.BuildScene("ResultBossRush");
-		GameObject root = Tree(Camera.main.gameObject, "back1/Text_Score", "back2/Text1", "back2/Text2", "back2/Text3", "back2/Text4",
+		GameObject root = Tree(GameObject.Find("HellResult"), "back1/Text_Score", "back2/Text1", "back2/Text2", "back2/Text3", "back2/Text4",
 			"back2/Text5", "back2/Text_NumDuration", "back2/UI_bar_gp", "Bar_Upper/UI_result_exp", "Bar_Upper/Text_Lv", "Bar_Upper/UI_icon",
 			"Bar_Upper/Text_Killed", "Bar_Upper/Text_Wave", "Bar_Upper/GradeParticle", "Bar_Lower/Store/BadgePosition");
 		HellResultScript result = root.GetComponent<HellResultScript>();

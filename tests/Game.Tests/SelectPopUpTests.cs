@@ -550,7 +550,7 @@ public class SelectPopUpTests : EngineTest
 		Engine.Step();
 		GameManager.instance.RateReview = rated;
 
-		popUp.SendMessage("OnApplicationPause", false);
+		Engine.ApplicationPause(false);
 		Engine.Step();
 
 		Assert.Equal(rated ? new[] { "SetPopUp", "RateButtonClicked" } : new string[0], control.Got);

@@ -130,7 +130,7 @@ public class SocialAndPopUpTests : EngineTest
 		GameSetting.instance.S_PRESCENE = "store";
 		GameManager.instance.Gp = 100;   // no store badge (a prefab)
 		Host.BuildScene("ResultHellGate");
-		GameObject root = Tree(Camera.main.gameObject, "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer",
+		GameObject root = Tree(GameObject.Find("ResultHellGate"), "back1/TextRank/BarRankPrivate", "back1/TextRank/BarRankServer",
 			"back2/Level/UI_result_exp", "back2/Level/Text_Lv", "back2/Level/UI_icon", "back2/Info/Text_NumKill", "back2/Info/Text_NumPlayCount",
 			"back2/Info/Text_NumBonusScore", "Bar_Upper/Score/Text_HellGateHighScore", "Bar_Upper/Score/Text_HellGateOver",
 			"Bar_Upper/Score/Text_HellGateNew", "Bar_Upper/Trophy", "Bar_Upper/TrophyGlow/TrophyGlowA", "Bar_Upper/TrophyGlow/TrophyGlowB",
