@@ -2,8 +2,8 @@
 // load it (a main camera and the scene's root script objects), plus the persistent managers that
 // the game keeps across scenes, steps the frame loop, feeds the input given on the command line (and
 // the app going to the background and back) and follows Application.LoadLevel through the same scene
-// table. Scene layout, prefabs and art are not
-// rebuilt: where a script needs them, the NullReferenceException is logged as Unity would.
+// table. Scene layout, prefabs and art are not rebuilt: where a script needs them, the
+// NullReferenceException is logged as Unity would.
 //
 //   dotnet run --project host -- [scene] [--frames N] [--click LABEL[@F]] [--touch X,Y[@F]]
 //                                [--key KEYCODE[@F]] [--alert LABEL] [--background F]

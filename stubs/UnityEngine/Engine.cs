@@ -2,10 +2,9 @@
 // tests call Engine.Step to run frames, Engine.Reset to start clean, Engine.ApplicationPause to send the
 // app to the background and back. Each frame: Time advances, Start (once, before the first Update),
 // Update, coroutines, LateUpdate, OnGUI, then the objects destroyed in the frame go, and a level asked
-// for by Application.LoadLevel is loaded. A script
-// enabled or added from Update on first runs (Start, Update, LateUpdate, OnGUI) in the next frame.
-// Callbacks are found by reflection (private ones too); an exception in one is logged and the loop
-// goes on, as in Unity.
+// for by Application.LoadLevel is loaded. A script enabled or added from Update on first runs (Start,
+// Update, LateUpdate, OnGUI) in the next frame. Callbacks are found by reflection (private ones too);
+// an exception in one is logged and the loop goes on, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
