@@ -53,6 +53,14 @@ public abstract class EngineTest : IDisposable
 		return go;
 	}
 
+	// An inactive holder for the objects that stand in for prefabs, so that their scripts do not run.
+	protected static GameObject PrefabHolder()
+	{
+		GameObject go = new GameObject("Prefabs");
+		go.SetActive(false);
+		return go;
+	}
+
 	// A button as the game's tap handlers find it: an object named name with a BoxCollider (and the
 	// components given) under parent, in front of Camera.main at the screen point.
 	protected static GameObject Button(GameObject parent, string name, Vector2 screen, params Type[] components)

@@ -331,8 +331,7 @@ public class GamePlayTests : EngineTest
 		ZombieManagerScript manager = NewManager();
 		manager.enabled = false;
 		GameManager.instance.strGun = "AK-47";
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = PrefabHolder();
 		GunScript gun = Child(prefabs, "AK-47", typeof(AudioSource), typeof(GunScript)).GetComponent<GunScript>();
 		gun.objGun = Child(gun.gameObject, "Body", typeof(Animation));
 		gun.aniFire = Child(gun.gameObject, "Fire", typeof(Animation)).animation;
@@ -413,8 +412,7 @@ public class GamePlayTests : EngineTest
 	{
 		ZombieManagerScript manager = Play();
 		new GameObject("BossGuage");
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = PrefabHolder();
 		GameObject weakPoint = Child(prefabs, "WeakPoint", typeof(MeshRenderer), typeof(BoxCollider));
 		weakPoint.tag = "EnemyHead";
 		weakPoint.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 2f);	// stands out of the body
@@ -520,8 +518,7 @@ public class GamePlayTests : EngineTest
 		manager.isTest = false;
 		manager.m_objGameManager = player;
 		go.SetActive(true);
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = PrefabHolder();
 		foreach (string key in new List<string>(manager.m_arrRefZombie.Keys))
 			manager.m_arrRefZombie[key] = BuildZombie<ZombieScript>(prefabs.transform, 8f, z =>
 			{

@@ -173,8 +173,7 @@ public class HellGateTests : EngineTest
 		GameSetting.instance.S_PRESCENE = "store";		// shown again: no popups of its own
 		Vector2 berserk = new Vector2(300f, 100f);
 		Button(result.gameObject, "Berserk", berserk, typeof(MeshRenderer));
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = PrefabHolder();
 		Resources.AddPrefab("Common/Popup/HellGateUpgrade", Child(prefabs, "HellGateUpgrade", typeof(MeshRenderer), typeof(BoxCollider), typeof(MessageProbe)));
 		Engine.Step();
 

@@ -149,8 +149,7 @@ public class ScreenTests : EngineTest
 		ResultManagerScript result = Result(10, 1, 0, 0.9f);
 		result.m_objPopUpManager = new GameObject("PopUpManager").AddComponent<PopUpManager>();
 		result.m_objFeedBonus = Tree(Child(null, "FeedBonus", typeof(Animation)), "Animation/Text_Message", "Animation/UI_Item");
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = PrefabHolder();
 		GameObject box = Child(prefabs, "RateBox", typeof(AudioSource), typeof(RatePopUpScript));
 		Child(box, "Rate", typeof(BoxCollider));		// at the box's centre, which PopUpManager puts at the screen's
 		Resources.AddPrefab("Common/PopUp/RateBox", box);

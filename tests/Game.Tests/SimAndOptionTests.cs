@@ -17,8 +17,7 @@ public class SimAndOptionTests : EngineTest
 	public SimAndOptionTests()
 	{
 		Engine.SceneLoader = null;					// a scene change is only recorded
-		m_Prefabs = new GameObject("Prefabs");
-		m_Prefabs.SetActive(false);
+		m_Prefabs = PrefabHolder();
 		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioSource));
 		camera.tag = "MainCamera";
 	}
