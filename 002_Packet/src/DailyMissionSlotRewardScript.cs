@@ -49,7 +49,7 @@ public class DailyMissionSlotRewardScript : MonoBehaviour {
 			if(item.Purchase == true) {
 				/* 이미 구매했다면 GP */
 				GameManager.instance.Gp += 30000;
-				animation.Play("UI_dailymission_reward_10");
+				animation.Play("UI_dailymission_reward_30B");
 				text.SetText(Language.Get("popup_dailymission_success30"));
 				Destroy(m_objReward.transform.FindChild("Reward_30A").gameObject);
 			}else {
