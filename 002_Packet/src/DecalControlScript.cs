@@ -473,7 +473,7 @@ public class DecalControlScript : MonoBehaviour
 		}
 		
 		//현재 몇번째 웨이폰냐
-		m_iSelectSkin = Mathf.Abs((int)((m_vTarget.x-m_vRight.x)/SKIN_INTERVAL));
+		m_iSelectSkin = Mathf.Abs(Mathf.RoundToInt((m_vTarget.x-m_vRight.x)/SKIN_INTERVAL));
 		
 		//스크롤 준비 완료
 		m_fScrollSpeed = (Mathf.Abs(m_vTarget.x - m_objSkinSlotScroll.transform.localPosition.x))/0.15f;
