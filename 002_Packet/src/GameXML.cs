@@ -24,6 +24,7 @@ public class GameXML : MonoBehaviour
 		else
 		{
 			Debug.Log (_FileLocation+"/!!!!");
+			xmldoc.Load(_FileLocation+"/"+_FileName);
 		}
 	}
 	
@@ -53,7 +54,7 @@ public class GameXML : MonoBehaviour
 		XmlAttribute bookAttribute = xmldoc.CreateAttribute("ID");
 		bookAttribute.Value="005";
 		newBook.SetAttributeNode(bookAttribute);
-		XmlElement bookTitle = xmldoc.CreateElement("Book");
+		XmlElement bookTitle = xmldoc.CreateElement("Title");
 		bookTitle.InnerText="Peter";
 		newBook.AppendChild(bookTitle);
 		XmlElement bookPubisher = xmldoc.CreateElement("Publisher");
@@ -62,7 +63,7 @@ public class GameXML : MonoBehaviour
 		// The new Book goes before the root's last child; when the root has no children,
 		// InsertBefore with a null reference appends it.
 		xmldoc.DocumentElement.InsertBefore(newBook, xmldoc.DocumentElement.LastChild);
-		xmldoc.Save(fsxml);
+		xmldoc.Save(_FileLocation+"/"+_FileName);
 	}
 	
 }
