@@ -521,10 +521,10 @@ public class GunScript : CommonGunsScript
     /// </summary>
     private void HellRefresh()
     {
-        m_iShellCount = m_CurrentdataGun.iBullet;
+        m_iShellCount = m_bReloadFree ? m_CurrentdataGun.iTotalBullet : m_CurrentdataGun.iBullet;
 
         if (m_txtShellCount)
-            m_txtShellCount.text = m_CurrentdataGun.iBullet.ToString();
+            m_txtShellCount.text = m_iShellCount.ToString();
 
         ChangeTotalShell(m_CurrentdataGun.iTotalBullet);
 

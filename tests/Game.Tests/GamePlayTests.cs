@@ -442,6 +442,28 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(headShot * 0.01f, energy - headShot - raptor.Energy, 3);
 	}
 
+	// With free reloads bought and equipped the whole reserve sits in the magazine, and a hell gate
+	// wave's refill fills it with the whole reserve again, not with one magazine.
+	[Fact]
+	public void HellGateRefillWithFreeReloadsFillsTheMagazineWithTheWholeReserve()
+	{
+		SItem reloadFree = GameManager.instance.ItemData[2];
+		GameSetting.instance.CAN_ITEM = true;			// the store's billing is supported
+		reloadFree.Purchased = true;
+		reloadFree.Equip = true;
+		Play();
+		Engine.Step(30);
+		TextMesh shells = GameObject.Find("txtShell").GetComponent<TextMesh>();
+		string full = shells.text;
+		Tap(FireHalf);
+		Engine.Step(2);
+		Assert.NotEqual(full, shells.text);
+
+		Camera.main.SendMessage("HellRefresh");			// as the zombie manager does between waves
+
+		Assert.Equal(full, shells.text);
+	}
+
 	// The stage the player chose plays when Game1 loads as the host builds it (the scene's manager has
 	// its editor test switch, which plays stage 0, off): not the tutorial.
 	[Fact]
