@@ -542,7 +542,7 @@ public class GunDataScript
                     }
                     else if (xmlReader.tagName == "damage" && xmlReader.isOpeningTag)
                     {
-                        gData.fDamage = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fDamage = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "bullet" && xmlReader.isOpeningTag)
                     {
@@ -554,15 +554,15 @@ public class GunDataScript
                     }
                     else if (xmlReader.tagName == "shootingspeed" && xmlReader.isOpeningTag)
                     {
-                        gData.Speed = (float)Convert.ToDouble(xmlReader.content);
+                        gData.Speed = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "duration" && xmlReader.isOpeningTag)
                     {
-                        gData.fDuration = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fDuration = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "UpgradeDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.fUpgradeDamage = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fUpgradeDamage = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "UpgradeBullet" && xmlReader.isOpeningTag)
                     {
@@ -570,11 +570,11 @@ public class GunDataScript
                     }
                     else if (xmlReader.tagName == "UpgradeSpeed" && xmlReader.isOpeningTag)
                     {
-                        gData.fUpgradeShootingSpeed = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fUpgradeShootingSpeed = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "UpgradeDuration" && xmlReader.isOpeningTag)
                     {
-                        gData.fUpgradeDuration = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fUpgradeDuration = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "UpgradeTotalBullet" && xmlReader.isOpeningTag)
                     {
@@ -586,7 +586,7 @@ public class GunDataScript
                     }
                     else if (xmlReader.tagName == "CashPrice" && xmlReader.isOpeningTag)
                     {
-                        gData.fCashPrice = (float)Convert.ToDouble(xmlReader.content);
+                        gData.fCashPrice = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "ItemNumber" && xmlReader.isOpeningTag)
                     {
@@ -594,63 +594,63 @@ public class GunDataScript
                     }
                     else if (xmlReader.tagName == "NormalHp" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[1, 0] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[1, 0] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "NormalRate" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[1, 1] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[1, 1] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "NormalDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[1, 2] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[1, 2] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "RareHp" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[2, 0] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[2, 0] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "RareRate" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[2, 1] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[2, 1] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "RareDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[2, 2] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[2, 2] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "SuperRareHp" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[3, 0] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[3, 0] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "SuperRareRate" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[3, 1] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[3, 1] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "SuperRareDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[3, 2] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[3, 2] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "EpicHp" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[4, 0] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[4, 0] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "EpicRate" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[4, 1] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[4, 1] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "EpicDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[4, 2] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[4, 2] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "LegendaryHp" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[5, 0] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[5, 0] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "LegendaryRate" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[5, 1] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[5, 1] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == "LegendaryDamage" && xmlReader.isOpeningTag)
                     {
-                        gData.arrSkinData[5, 2] = (float)Convert.ToDouble(xmlReader.content);
+                        gData.arrSkinData[5, 2] = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xmlReader.tagName == Key && xmlReader.isOpeningTag)
                     {

@@ -266,7 +266,7 @@ public class ItemDataScript
                     }
                     else if (xmlReader.tagName == "rate" && xmlReader.isOpeningTag)
                     {
-                        sItem.fRate = (float)Convert.ToDouble(xmlReader.content);
+                        sItem.fRate = (float)Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 // Loading resets ownership of every item except types 12, 16 and 17.

@@ -118,11 +118,11 @@ public class LevelDataScript
 					}
 					else if (xmlReader.tagName == "PlusExp" && xmlReader.isOpeningTag)
 					{
-						sData.fPlusExp = (float)System.Convert.ToDouble(xmlReader.content);
+						sData.fPlusExp = (float)System.Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (xmlReader.tagName == "PlusHealth" && xmlReader.isOpeningTag)
 					{
-						sData.fPlusHealth = (float)System.Convert.ToDouble(xmlReader.content);
+						sData.fPlusHealth = (float)System.Convert.ToDouble(xmlReader.content, System.Globalization.CultureInfo.InvariantCulture);
 					}
 				}
 				arrLevelData.Add(sData);

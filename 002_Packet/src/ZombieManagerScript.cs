@@ -876,7 +876,7 @@ public class ZombieManagerScript : MonoBehaviour
 						
 						if(reader.tagName == "ZombieRate" && reader.isOpeningTag)
 						{
-							fZombieRate = (float)Convert.ToDouble( reader.content );
+							fZombieRate = (float)Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 						}
 					}
 				}
@@ -2247,7 +2247,7 @@ public class ZombieManagerScript : MonoBehaviour
 					if(reader.tagName == "Time" && reader.isOpeningTag)				// 시간
 					{
 						
-						Zdata.fTime = ( float )Convert.ToDouble( reader.content );
+						Zdata.fTime = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 						
 						int iStage = iCntHellWave - 1;
 						int iLvStage = iStage;
@@ -2284,13 +2284,13 @@ public class ZombieManagerScript : MonoBehaviour
 					if(reader.tagName == "PosX" && reader.isOpeningTag)				// X좌표
 					{
 						
-						Zdata.fPosX = ( float )Convert.ToDouble( reader.content );
+						Zdata.fPosX = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					if(reader.tagName == "Speed" && reader.isOpeningTag)			// 속도
 					{
 						
-						Zdata.fSpeed = ( float )Convert.ToDouble( reader.content );
+						Zdata.fSpeed = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 						
 						int iStage = iCntHellWave - 1;
 						int iLvStage = iStage;
@@ -2331,19 +2331,19 @@ public class ZombieManagerScript : MonoBehaviour
 					if(reader.tagName == "PosZ" && reader.isOpeningTag)				// 좌표로 가는 위치
 					{
 						
-						Zdata.fPosZ = ( float )Convert.ToDouble( reader.content );
+						Zdata.fPosZ = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					if(reader.tagName == "AttackTime" && reader.isOpeningTag)		// 공격 주기
 					{
 						
-						Zdata.fAttackTime = ( float )Convert.ToDouble( reader.content );
+						Zdata.fAttackTime = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					//하드코딩
 					if(reader.tagName == "FlyHeight" && reader.isOpeningTag)
 					{
-						Zdata.fFlyHeight = ( float )Convert.ToDouble( reader.content );
+						Zdata.fFlyHeight = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 				}
 				// 딕셔너리에 미리 받아 놓음.
@@ -2480,7 +2480,7 @@ public class ZombieManagerScript : MonoBehaviour
 					
 					if(reader.tagName == "Time" && reader.isOpeningTag)				// 시간
 					{
-						Zdata.fTime = ( float )Convert.ToDouble( reader.content );
+						Zdata.fTime = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 						
 						if(GameMode != GAMEMODE.GAME_MISSION)
 						{
@@ -2531,12 +2531,12 @@ public class ZombieManagerScript : MonoBehaviour
 					
 					if(reader.tagName == "PosX" && reader.isOpeningTag)				// X좌표
 					{
-						Zdata.fPosX = ( float )Convert.ToDouble( reader.content );
+						Zdata.fPosX = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					if(reader.tagName == "Speed" && reader.isOpeningTag)			// 속도
 					{
-						Zdata.fSpeed = ( float )Convert.ToDouble( reader.content );
+						Zdata.fSpeed = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 						
 						if(GameMode != GAMEMODE.GAME_MISSION)
 						{
@@ -2590,18 +2590,18 @@ public class ZombieManagerScript : MonoBehaviour
 					
 					if(reader.tagName == "PosZ" && reader.isOpeningTag)				// 좌표로 가는 위치
 					{
-						Zdata.fPosZ = ( float )Convert.ToDouble( reader.content );
+						Zdata.fPosZ = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					if(reader.tagName == "AttackTime" && reader.isOpeningTag)		// 공격 주기
 					{
-						Zdata.fAttackTime = (float)Convert.ToDouble( reader.content );
+						Zdata.fAttackTime = (float)Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					
 					//하드코딩
 					if(reader.tagName == "FlyHeight" && reader.isOpeningTag)
 					{
-						Zdata.fFlyHeight = ( float )Convert.ToDouble( reader.content );
+						Zdata.fFlyHeight = ( float )Convert.ToDouble( reader.content, System.Globalization.CultureInfo.InvariantCulture );
 					}
 				}
 				

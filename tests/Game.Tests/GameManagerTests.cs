@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,22 @@ public class GameManagerTests : EngineTest
 		Assert.Equal(300, gm.GetTwitterBonus().m_iBonus_Gp);
 		Assert.Equal(1000, gm.GetRewardData("gp").m_iCount);
 		Assert.NotEmpty(gm.m_DataFacebookmessage.GetFacebookMessage((int)FEEDMESSAGE.FEED_GUNLEVEL, "1"));
+	}
+
+	// The tables write their decimals with a dot, whatever the phone's language writes them with.
+	[Fact]
+	public void Start_ReadsTheTablesDecimalsInAnyCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(0.15f, Restart().GetGunData("AK-47").Speed);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
