@@ -10,14 +10,14 @@ public class MoveSpeedChangeScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Reset in Start rather than OnStart, so a second OnStart does not re-arm the speed
-        // change.
+        // Starts with the speed change armed; OnStart arms it again on reuse.
         m_bSpeedChange = false;
     }
 
     void OnStart()
     {
         m_vecFirstPos = transform.position;
+        m_bSpeedChange = false;
 
         // The end line must be known before SetSpeed works out the speed.
         ZombieScript tScript = GetComponent("ZombieScript") as ZombieScript;
