@@ -27,6 +27,7 @@ public class MoveWarpScript : MonoBehaviour
 
         bEnd = false;
         m_fWarpTime = 0;
+        m_vecWarp = transform.position;
 
         // The hidden position that keeps marching forward while the visible body jumps between
         // snapshots.
@@ -103,7 +104,7 @@ public class MoveWarpScript : MonoBehaviour
         }
         else if (m_fTargetWarpTime > m_fWarpTime) //나타남..
         {
-            SendMessage("SetAlpha", 255);
+            SendMessage("SetAlpha", 0f);
         }
     }
 
