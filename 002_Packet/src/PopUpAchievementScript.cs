@@ -111,7 +111,7 @@ public class PopUpAchievementScript : MonoBehaviour
                 }
             }
 
-            if (touch.phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Moved)
             {
                 m_vTouch = touch.deltaPosition;
             }

@@ -624,7 +624,8 @@ public class HellGateTests : EngineTest
 		Assert.Equal(2, GameManager.instance.GetCurrentGroupNum(0));
 	}
 
-	// The achievements list: every tier of the seven kinds, the ones won lit, with the count won.
+	// The achievements list: every tier of the seven kinds, the ones won lit, with the count won; a drag
+	// scrolls it.
 	[Fact]
 	public void AchievementListShowsEveryTierAndHowManyAreWon()
 	{
@@ -650,6 +651,11 @@ public class HellGateTests : EngineTest
 		int hellWave = 2 * (7 + 6 + 10);
 		Assert.Equal("30 " + Language.Get("achieve_hellkill"), rows.GetChild(hellWave).GetComponent<ExText>()._text);
 		Assert.Equal(won, rows.GetChild(hellWave + 1).GetComponent<Sprite>().color);
+
+		Input.QueueTouch(new Vector2(400f, 100f), TouchPhase.Began);		// a drag up scrolls the list
+		Input.QueueTouch(new Vector2(400f, 140f), TouchPhase.Moved);
+		Engine.Step(2);
+		Assert.True(rows.localPosition.y > 0f, "scrolled to " + rows.localPosition.y);
 
 		PressEscape();
 		Assert.Equal(new[] { "SetPopUp" }, select.Calls);
