@@ -89,6 +89,11 @@ public class PopUpMedalScript : CommonSocialFeedScript
 			animation.Play();
 			
 			transform.localPosition = m_firstPostion;
+			
+			if(null == m_objMedal)
+			{
+				SetTitle();
+			}
 		
 			// 레벨 업			
 			audio.clip = m_sndLevelUp;
@@ -118,6 +123,7 @@ public class PopUpMedalScript : CommonSocialFeedScript
 		// because SetTitle creates a new one.
 		SetScript(false);
 		Destroy(m_objMedal);
+		m_objMedal = null;
 		
 		// Objective data and the medal state are reloaded after closing, so the next display
 		// reflects the new progress.
