@@ -4,6 +4,7 @@ using System.Collections;
 public class PopUpObjectiveScript : MonoBehaviour
 {
 	private GameObject m_objControl;
+	private GameObject m_objMedal;
 	
 	public AudioClip m_sndBack;							//	팝업 ON
 	public AudioClip m_sndSelect;      					//	선택
@@ -61,7 +62,12 @@ public class PopUpObjectiveScript : MonoBehaviour
 		int iSetNum = iSet + 1;
 		int iObjective = iCurrentObjective + 1;
 		
+		if(null != m_objMedal)
+		{
+			Destroy(m_objMedal);
+		}
 		GameObject objMedal = (GameObject)Instantiate(Resources.Load("Common/Medal/Medal" + iSetNum + "_" + iObjective));
+		m_objMedal = objMedal;
 		objMedal.transform.parent = objMain.transform.FindChild("MedalPosition").transform;
 		objMedal.transform.localScale = new Vector3(1.0f, 1.0f);
 		objMedal.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
