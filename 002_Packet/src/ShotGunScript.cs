@@ -66,6 +66,7 @@ public class ShotGunScript : GunScript
         #region Raycast to Damage
 
         RaycastHit hit;
+        ArrayList arrItemTaken = new ArrayList();
 
         for (int i = 0; i < arrVec.Length;++i)
         {
@@ -107,15 +108,17 @@ public class ShotGunScript : GunScript
 
                     m_fAccuracyFire += 1.0f;
                 }
-                else if (hit.collider.CompareTag("ItemHp"))
+                else if (hit.collider.CompareTag("ItemHp") && !arrItemTaken.Contains(col))
                 {
                     col.SendMessage("Damage", gameObject);
+                    arrItemTaken.Add(col);
 
                     m_fAccuracyFire += 1.0f;
                 }
-                else if (hit.collider.CompareTag("ItemShell"))
+                else if (hit.collider.CompareTag("ItemShell") && !arrItemTaken.Contains(col))
                 {
                     Destroy(col);
+                    arrItemTaken.Add(col);
 
                     // For example a 30-round gun adds 60 to the reserve, or 30 in Hell Gate mode.
                     int TempTotalCount = m_iShellTotalCount;
