@@ -58,17 +58,28 @@ namespace Wc2l
 					LanguageCode code = l10n.ToLanguageCode(l10n.CurLanguage);
 					print("code : " + code);
 					print("name : " + kXmlDoc.nodes[1].childNodes[0].childNodes[0].name);
-					int num = 1;
-					// Scans nodes from index 1 until a node named after the current language code
-					// is found; if none matches, indexing runs past the end and throws.
-					do
+					var langNodes = kXmlDoc.nodes[1].childNodes[0].childNodes;
+					int num = 0;
+					// Scans the language nodes under node 1 until one named after the current
+					// language code is found; if none matches, the English node is used.
+					while (num < langNodes.Count && langNodes[num].name != code.ToString())
 					{
-						print("a : " + kXmlDoc.nodes[num].childNodes[0].childNodes[0].name);
+						print("a : " + langNodes[num].name);
 						num++;
 					}
-					while (kXmlDoc.nodes[num].childNodes[0].childNodes[0].name != code.ToString());
-					// The table is taken from node 1 using the found index as a child position.
-					l10n.SetLocalizingTable(kXmlDoc.nodes[1].childNodes[0].childNodes[num]);
+					if (num >= langNodes.Count)
+					{
+						num = 0;
+						while (num < langNodes.Count && langNodes[num].name != LanguageCode.EN.ToString())
+						{
+							num++;
+						}
+					}
+					// The table is taken from the matching language node under node 1.
+					if (num < langNodes.Count)
+					{
+						l10n.SetLocalizingTable(langNodes[num]);
+					}
 					getWww = new WWW("http://l10n.example/WCLead.html");
 					yield return getWww;
 					if (string.IsNullOrEmpty(getWww.error))
