@@ -340,7 +340,7 @@ public class ZombieBossCreatureSpecialScript : ZombieScript
 
 	public override void ProcessDie(bool bHead)
 	{
-        if (0f > Energy && !m_bDie)
+        if (0f >= Energy && !m_bDie)
 		{
 			Energy = 0f;
 			SetGauge();
@@ -548,11 +548,11 @@ public class ZombieBossCreatureSpecialScript : ZombieScript
 	void TargetView(float fWaitTime)
 	{
 		// Countdown icons disappear in order as the wait elapses. For example, with a 3 s wait and
-		// 4 renderers, at 1.5 s iCount is 2, so indices 0 to 2 are hidden.
+		// 4 renderers, at 1.5 s iCount is 2, so indices 0 and 1 are hidden.
 		int iCount = (int)((m_fTime / fWaitTime) * m_arrTargetTimer.Length);
 		for (int i = 0; i < m_arrTargetTimer.Length; ++i)
 		{
-			if (iCount >= i && m_arrTargetTimer[i].enabled)
+			if (iCount > i && m_arrTargetTimer[i].enabled)
 			{
 				m_arrTargetTimer[i].enabled = false;
 			}

@@ -377,8 +377,8 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 	//몬스터가 죽을때
 	public override void ProcessDie(bool bHead)
 	{	
-		// Death only runs once, and only after energy has gone below zero.
-		if(0.0F > Energy && false == m_bDie)
+		// Death only runs once, and only after energy has reached zero.
+		if(0.0F >= Energy && false == m_bDie)
 		{
 			Energy = 0.0F;
 			

@@ -357,7 +357,7 @@ public class ZombieBossRaptorSpecialScript : ZombieScript
     public override void ProcessDie(bool bHead)
     {
         // The m_bDie check makes the death sequence run only once.
-        if (0 > Energy && !m_bDie)
+        if (0 >= Energy && !m_bDie)
         {
             Energy = 0;
             SetGauge();

@@ -412,7 +412,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	public override void ProcessDie(bool bHead)
 	{
 		// The m_bDie check makes this run once even though Damage and HeadShot can both reach it.
-		if (0f > this.Energy && !this.m_bDie)
+		if (0f >= this.Energy && !this.m_bDie)
 		{
 			this.Energy = 0f;
 			this.SetGauge();

@@ -215,22 +215,25 @@ public class BossTests : EngineTest
 		Assert.Empty(m_errors);
 	}
 
-	// A head shot through the open weak point that takes the boss's last energy kills it: the gauge
-	// empties, the boss leaves the hit layer, every shown zombie dies with it, and once its death
-	// animation has played both kills are reported and the boss is removed.
+	// A head shot through the open weak point that takes the boss's last energy, or exactly all of it,
+	// kills it: the gauge empties, the boss leaves the hit layer, every shown zombie dies with it, and
+	// once its death animation has played both kills are reported and the boss is removed.
 	[Theory]
-	[InlineData("Big", "Zombie_fat_die")]
-	[InlineData("Creature", "Zombie_creature_die1")]
-	[InlineData("Raptor", "Zombie_raptor_die")]
-	[InlineData("UltraBig", "Zombie_big_die")]
-	public void BossKilledThroughItsWeakPointTakesTheShownZombiesWithItAndIsReported(string kind, string deathAnimation)
+	[InlineData("Big", "Zombie_fat_die", false)]
+	[InlineData("Creature", "Zombie_creature_die1", false)]
+	[InlineData("Raptor", "Zombie_raptor_die", false)]
+	[InlineData("UltraBig", "Zombie_big_die", false)]
+	[InlineData("Creature", "Zombie_creature_die1", true)]
+	[InlineData("Raptor", "Zombie_raptor_die", true)]
+	[InlineData("UltraBig", "Zombie_big_die", true)]
+	public void BossKilledThroughItsWeakPointTakesTheShownZombiesWithItAndIsReported(string kind, string deathAnimation, bool exactly)
 	{
 		Scene();
 		ZombieScript minion = Minion(6f);
 		ZombieScript boss = Boss(kind, p => ((dynamic)p).ArrEnergy = new float[] { 20f, 20f, 20f });
 		Assert.True(StepUntil(() => Open(boss), 30f));
 
-		GunHeadShot(boss, 30f);
+		GunHeadShot(boss, exactly ? boss.Energy : 30f);
 
 		Assert.True(boss.GetDead());
 		Assert.True(boss.animation.IsPlaying(deathAnimation));
@@ -289,6 +292,8 @@ public class BossTests : EngineTest
 		float maxY = 0f;
 		Assert.True(StepUntil(() => { maxY = Mathf.Max(maxY, boss.transform.position.y); return Open(boss); }, 30f));
 		Assert.True(maxY > 0.3f, "hopped: " + maxY);
+		Engine.Step(10);
+		Assert.True(boss.transform.Find("WeakPoint(Clone)").renderer.enabled);		// drawn until its wait runs out
 
 		float leap = 0f;
 		Assert.True(StepUntil(() => { leap = Mathf.Max(leap, boss.transform.position.y); return boss.animation.IsPlaying(strike); }, 6f));
