@@ -678,13 +678,13 @@ public class ZombieBossBigSpecialScript : ZombieScript {
     private void TargetView()
     {
         // Maps elapsed wait time onto the timer renderers: with 10 renderers and a 2 s wait, at
-        // 0.5 s iTarget is 2, so renderers 0 to 2 are hidden. Once m_fTime passes the wait, every
+        // 0.5 s iTarget is 2, so renderers 0 and 1 are hidden. Once m_fTime passes the wait, every
         // renderer is off.
         int iTarget = (int)(m_fTime / m_fAttackWaitTime * m_arrTargetTimer.Length);
 
         for (int i = 0; i < m_arrTargetTimer.Length; ++i)
         {
-            if (iTarget >= i &&
+            if (iTarget > i &&
                 true == m_arrTargetTimer[i].enabled)
             {
                 m_arrTargetTimer[i].enabled = false;

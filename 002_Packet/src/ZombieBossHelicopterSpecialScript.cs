@@ -700,7 +700,7 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 		int iMax = (int)((m_fTime/m_fAttackWaitTime) * m_arrTargetTimer.Length);
 		for(int i=0; i < m_arrTargetTimer.Length; i++)
 		{
-			if(iMax >= i && true == m_arrTargetTimer[i].enabled)
+			if(iMax > i && true == m_arrTargetTimer[i].enabled)
 			{
 				m_arrTargetTimer[i].enabled = false;
 			}

@@ -560,13 +560,13 @@ public class ZombieBossRaptorSpecialScript : ZombieScript
     void TargetView(float fWaitTime)
     {
         // Counts how many timer pieces should be gone by now; at half the wait with 8 pieces,
-        // iShowSize is 4, so pieces 0 to 4 are hidden. The count uses m_fTime, which TargetShow
+        // iShowSize is 4, so pieces 0 to 3 are hidden. The count uses m_fTime, which TargetShow
         // resets to 0.
         int iShowSize = (int)((m_fTime / fWaitTime) * m_arrTargetTimer.Length);
 
         for (int i = 0; i < m_arrTargetTimer.Length; i++)
         {
-            if (iShowSize >= i)
+            if (iShowSize > i)
             {
                 if(m_arrTargetTimer[i].enabled)
                 {

@@ -565,11 +565,11 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	private void TargetView(float fWaitTime)
 	{
 		// Number of timer pieces that should be gone by now; e.g. with 4 pieces, 2 s wait and 1 s
-		// elapsed, pieces 0..2 are turned off.
+		// elapsed, pieces 0 and 1 are turned off.
 		int num = (int)(this.m_fTime / fWaitTime * (float)this.m_arrTargetTimer.Length);
 		for (int i = 0; i < this.m_arrTargetTimer.Length; i++)
 		{
-			if (num >= i)
+			if (num > i)
 			{
 				if (this.m_arrTargetTimer[i].enabled)
 				{
