@@ -2112,7 +2112,7 @@ public class ZombieManagerScript : MonoBehaviour
 			if(0 == arrTemp.Count)
 			{
 				m_arrZombieList.Remove( arrTemp );
-				i -= i;
+				i--;
 			}
 		}
 		
@@ -2154,7 +2154,7 @@ public class ZombieManagerScript : MonoBehaviour
 			if(0 == arrTemp.Count)
 			{
 				m_arrZombieList.Remove( arrTemp );
-				i -= i;
+				i--;
 			}
 		}
 		
@@ -2375,7 +2375,7 @@ public class ZombieManagerScript : MonoBehaviour
 			if(0 == arrTemp.Count)
 			{
 				m_arrHellGateNextZombieList.Remove( arrTemp );
-				i -= i;
+				i--;
 			}
 		}
 		
