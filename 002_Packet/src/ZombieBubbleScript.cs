@@ -35,15 +35,15 @@ public class ZombieBubbleScript : ZombieScript
         {
             Vector3 offset = this.m_sprite.offset;
             float num = Mathf.Abs(offset.x);
-            num -= Time.deltaTime * this.m_fDamageMoveDecrease;
+            num = Mathf.Max(0f, num - Time.deltaTime * this.m_fDamageMoveDecrease);
             if (0f < offset.x)
             {
                 num *= -1f;
             }
             offset.x = num;
             this.m_sprite.SetOffset(offset);
-            // Ends the shake once the offset has decayed inside ±m_fDamageMoveEnd.
-            if (this.m_fDamageMoveEnd > offset.x & -this.m_fDamageMoveEnd < offset.x)
+            // Ends the shake once the offset has decayed inside ±m_fDamageMoveEnd or stopped at zero.
+            if (0f == offset.x || (this.m_fDamageMoveEnd > offset.x & -this.m_fDamageMoveEnd < offset.x))
             {
                 this.EndDamageView();
             }

@@ -721,7 +721,7 @@ public class ZombieScript : MonoBehaviour
 			float fMove	= Mathf.Abs(vOffset.x);
 			// The offset shrinks in size each frame and flips sign, so the sprite shakes left and
 			// right while settling.
-			fMove		-= Time.deltaTime * m_fDamageMoveDecrease;
+			fMove		= Mathf.Max(0.0f, fMove - Time.deltaTime * m_fDamageMoveDecrease);
 			
 			if(0 < vOffset.x)
 				fMove		*= -1;
@@ -730,8 +730,8 @@ public class ZombieScript : MonoBehaviour
 			m_sprite.SetOffset(vOffset);
 			m_sprite.SetColor(Color.red);
 			// Ends once the offset is inside plus or minus m_fDamageMoveEnd; if the decrease
-			// overshoots past zero, the flip keeps it within range and it ends the next frame.
-			if(m_fDamageMoveEnd > vOffset.x && -m_fDamageMoveEnd < vOffset.x)
+			// would overshoot past zero, the offset stops at zero and it ends this frame.
+			if(0 == vOffset.x || (m_fDamageMoveEnd > vOffset.x && -m_fDamageMoveEnd < vOffset.x))
 			{
 				EndDamageView();
 			}
