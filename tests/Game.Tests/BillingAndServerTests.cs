@@ -9,7 +9,7 @@ using Encription;
 using UnityEngine;
 using Xunit;
 
-// Billing, the game's servers and the plug-in listeners (issues 4, 5, 6).
+// Billing, the game's servers and the plug-in listeners.
 public class BillingAndServerTests : EngineTest
 {
 	server::GameServer m_Server;
@@ -90,7 +90,7 @@ public class BillingAndServerTests : EngineTest
 			originalJson = "{\"orderId\":\"GPA.1\",\"productId\":\"" + productId + "\",\"purchaseToken\":\"token\"}" };
 	}
 
-	// Issue 4: the purchase check of Google Play data (SHA1 with RSA, the key as Base64 SubjectPublicKeyInfo).
+	// The purchase check of Google Play data (SHA1 with RSA, the key as Base64 SubjectPublicKeyInfo).
 	[Fact]
 	public void GoogleSignatureVerifyAcceptsItsKeysSignatureOnlyOnTheSignedData()
 	{
@@ -107,7 +107,7 @@ public class BillingAndServerTests : EngineTest
 		}
 	}
 
-	// Issue 4: the Score packet's JSON as the server reads the request and the game reads the answer.
+	// The Score packet's JSON as the server reads the request and the game reads the answer.
 	[Fact]
 	public void ScorePacketReadsBackOnBothSides()
 	{
@@ -122,7 +122,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal("OK", sent.result_msg);
 	}
 
-	// Issue 4: the Ranking packet: request fields, and the answer's header, own row, top rows and rows around the player.
+	// The Ranking packet: request fields, and the answer's header, own row, top rows and rows around the player.
 	[Fact]
 	public void RankingPacketReadsBackOnBothSides()
 	{
@@ -144,7 +144,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(new[] { "b", "me", "c" }, Array.ConvertAll(sent.rankings_by_My.ToArray(), o => ((Packet.Ranking.Obj)o).nick));
 	}
 
-	// Issue 5: a tap on the GP store's first buy button opens an order for its product, which then ends
+	// A tap on the GP store's first buy button opens an order for its product, which then ends
 	// unpaid in the Google plug-in; nothing is granted.
 	[Fact]
 	public void GpStoreBuyTapEndsUnpaidAndGrantsNothing()
@@ -176,7 +176,7 @@ public class BillingAndServerTests : EngineTest
 		AssertNothingGranted(blitTime);
 	}
 
-	// Issue 5: a T store confirmation goes to the server's receipt check, which refuses: no grant.
+	// A T store confirmation goes to the server's receipt check, which refuses: no grant.
 	[Fact]
 	public void StorePurchaseWithRefusedReceiptGrantsNothing()
 	{
@@ -191,7 +191,7 @@ public class BillingAndServerTests : EngineTest
 		AssertNothingGranted(blitTime);
 	}
 
-	// Issue 5: the grant rules of the listener, reached by the test's own success call.
+	// The grant rules of the listener, reached by the test's own success call.
 	[Fact]
 	public void PurchaseSuccessGrantsThroughTheListener()
 	{
@@ -206,7 +206,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(new[] { "gz.bullettime5", "gz.ironbullet" }, m_Viewed);
 	}
 
-	// Issues 5 and 6: an order opened on the server, then a Google success raised by the test; the
+	// An order opened on the server, then a Google success raised by the test; the
 	// server's receipt check refuses, so nothing is granted.
 	[Fact]
 	public void GooglePurchaseWithRefusedReceiptGrantsNothing()
@@ -229,7 +229,7 @@ public class BillingAndServerTests : EngineTest
 		AssertNothingGranted(blitTime);
 	}
 
-	// Issue 6: the receipt check of another market comes back refused to its callback.
+	// The receipt check of another market comes back refused to its callback.
 	[Fact]
 	public void ReceiptCheckIsRefused()
 	{
@@ -246,7 +246,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(gp, GameManager.instance.Gp);
 	}
 
-	// Issue 6: the rank view posts the player's score, then shows the ranking with the player marked.
+	// The rank view posts the player's score, then shows the ranking with the player marked.
 	[Fact]
 	public void RankViewShowsThePostedScoreInTheRanking()
 	{
@@ -280,7 +280,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Same(view.arrRankList[9].transform, view.tMyrankGuide.parent);
 	}
 
-	// Issue 6: the packets' own request (HttpWebRequest) posts a score to the local server and reads it back in a ranking.
+	// The packets' own request (HttpWebRequest) posts a score to the local server and reads it back in a ranking.
 	[Fact]
 	public void ScorePacketPostedComesBackInRankingPacket()
 	{
@@ -297,7 +297,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Equal(2, ranking.rankings_by_Top.Count);
 	}
 
-	// Issue 6: the select screen's update news: a notice the server holds reaches the news popup
+	// The select screen's update news: a notice the server holds reaches the news popup
 	// and the options' title; with nothing held, there is nothing new.
 	[Theory]
 	[InlineData(true)]
@@ -324,7 +324,7 @@ public class BillingAndServerTests : EngineTest
 		then();
 	}
 
-	// Issue 6: a device that the push service registers (the test's own call) is sent by gcmManager
+	// A device that the push service registers (the test's own call) is sent by gcmManager
 	// to the push server, which keeps it under the player's UUID; gcmManager is kept across scenes.
 	[Fact]
 	public void RegisteredDeviceIsSentToThePushServer()
@@ -339,7 +339,7 @@ public class BillingAndServerTests : EngineTest
 		lock (m_Server) Assert.Equal("reg-1", m_Server.PushRegistrations[GameManager.instance.UUID]);
 	}
 
-	// Issue 6: with no server setting the order, the receipt check and the ranking end at once in their error branches.
+	// With no server setting the order, the receipt check and the ranking end at once in their error branches.
 	[Fact]
 	public void WithNoServerSettingTheNetworkJobsEndInTheirErrorBranches()
 	{
@@ -361,7 +361,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.Null(view.arrRankList[0].transform.Find("Text_Rank").GetComponent<TextMesh>().text);
 	}
 
-	// Issue 5: the select screen's quit alert; the button chosen reaches the game's listener, which quits only on "yes".
+	// The select screen's quit alert; the button chosen reaches the game's listener, which quits only on "yes".
 	[Theory]
 	[InlineData("popup_quityes", true)]
 	[InlineData("popup_quitno", false)]

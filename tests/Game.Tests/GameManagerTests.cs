@@ -4,7 +4,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// GameManager's data jobs (issue 8) and its tables and profile as the screens call them (issue 4).
+// GameManager's data jobs and its tables and profile as the screens call them.
 public class GameManagerTests : EngineTest
 {
 	// A restarted game: the stored prefs are read again and the game's singletons are built anew.

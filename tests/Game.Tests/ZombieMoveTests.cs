@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the zombie moves. A zombie is built as its prefab would be (ZombieScript with its sprite,
+// The zombie moves. A zombie is built as its prefab would be (ZombieScript with its sprite,
 // animation and audio, the move kind and time in m_iTempMove / m_fTempSpeed), then sent SetMove as
 // ZombieManagerScript.CreateZombie sends it; the move component that SetMove adds runs in the frame loop.
 public class ZombieMoveTests : EngineTest
