@@ -159,12 +159,12 @@ public class SelectManagerScript : MonoBehaviour
 	{
 		if (!GameManager.instance.StartSelect)
 		{
-			SelectStartScript selectStartScript = GetComponent("SelectStartScript") as SelectStartScript;
-			selectStartScript.enabled = true;
-			selectStartScript.SendMessage("SetRightX", MAX_RIGHT_X);
-			selectStartScript.SendMessage("OnEnable");
-			SelectManagerScript selectManagerScript = GetComponent("SelectManagerScript") as SelectManagerScript;
-			selectManagerScript.enabled = false;
+			SelectStartScript sSelectStart = GetComponent("SelectStartScript") as SelectStartScript;
+			sSelectStart.enabled = true;
+			sSelectStart.SendMessage("SetRightX", MAX_RIGHT_X);
+			sSelectStart.SendMessage("OnEnable");
+			SelectManagerScript sSelectManager = GetComponent("SelectManagerScript") as SelectManagerScript;
+			sSelectManager.enabled = false;
 			GameManager.instance.StartSelect = true;
 			m_objControlBar.SendMessage("SetMove", true);
 			m_objControlBarScroll.SendMessage("SetNum", -1);
@@ -172,7 +172,7 @@ public class SelectManagerScript : MonoBehaviour
 		}
 		else
 		{
-			base.transform.position = m_vLastPosition;
+			transform.position = m_vLastPosition;
 			// The bar moves only on page 0 or 6, the same rule as MoveScorll.
 			if (m_iObjective == 0 || m_iObjective == 6)
 			{
@@ -204,26 +204,26 @@ public class SelectManagerScript : MonoBehaviour
 			}
 			if (GameSetting.instance.DataTrans)
 			{
-				GameObject obj2 = GameObject.Find("DataTrans_Touch").gameObject;
-				GameManager.instance.SetView(obj2, false);
+				GameObject objTransTouch = GameObject.Find("DataTrans_Touch").gameObject;
+				GameManager.instance.SetView(objTransTouch, false);
 			}
 		}
-		GameObject obj3 = GameObject.Find("title_leaderboards").gameObject;
-		GameManager.instance.SetView(obj3, false);
-		GameObject obj4 = GameObject.Find("title_leaderboards_back").gameObject;
-		GameManager.instance.SetView(obj4, false);
-		GameObject obj5 = GameObject.Find("DataTrans").gameObject;
-		GameManager.instance.SetView(obj5, false);
-		GameObject obj6 = GameObject.Find("DataTrans_back").gameObject;
-		GameManager.instance.SetView(obj6, false);
-		GameObject obj7 = GameObject.Find("DataTrans_Touch").gameObject;
-		GameManager.instance.SetView(obj7, false);
+		GameObject objLeaderboards = GameObject.Find("title_leaderboards").gameObject;
+		GameManager.instance.SetView(objLeaderboards, false);
+		GameObject objLeaderboardsBack = GameObject.Find("title_leaderboards_back").gameObject;
+		GameManager.instance.SetView(objLeaderboardsBack, false);
+		GameObject objDataTrans = GameObject.Find("DataTrans").gameObject;
+		GameManager.instance.SetView(objDataTrans, false);
+		GameObject objDataTransBack = GameObject.Find("DataTrans_back").gameObject;
+		GameManager.instance.SetView(objDataTransBack, false);
+		GameObject objDataTransTouch = GameObject.Find("DataTrans_Touch").gameObject;
+		GameManager.instance.SetView(objDataTransTouch, false);
 		GunData gunData = GameManager.instance.GetGunData("Vector");
-		GunData gunData2 = GameManager.instance.GetGunData("AK-47_Camouflage");
+		GunData gunDataCamouflage = GameManager.instance.GetGunData("AK-47_Camouflage");
 		if (!GameSetting.instance.CanIndicate("INDICATE_TROPHY"))
 		{
-			GameObject obj8 = GameObject.Find("TouchTrophy").gameObject;
-			GameManager.instance.SetView(obj8, false);
+			GameObject objTrophy = GameObject.Find("TouchTrophy").gameObject;
+			GameManager.instance.SetView(objTrophy, false);
 		}
 		// The "new" badges stay hidden once the indicator was used or the gun is already bought.
 		if (!GameSetting.instance.CanIndicate("INDICATE_AK47CAMOU"))
@@ -231,7 +231,7 @@ public class SelectManagerScript : MonoBehaviour
 			GameManager.instance.SetView(GameObject.Find("AK-47_camou_New").gameObject, false);
 			GameManager.instance.SetView(GameObject.Find("AK-47_camou_New2").gameObject, false);
 		}
-		else if (gunData2.Purchase)
+		else if (gunDataCamouflage.Purchase)
 		{
 			GameManager.instance.SetView(GameObject.Find("AK-47_camou_New").gameObject, false);
 			GameManager.instance.SetView(GameObject.Find("AK-47_camou_New2").gameObject, false);
@@ -248,18 +248,18 @@ public class SelectManagerScript : MonoBehaviour
 		}
 		if (!GameSetting.instance.CanIndicate("INDICATE_TROPHY"))
 		{
-			GameObject obj9 = GameObject.Find("TouchTrophy").gameObject;
-			GameManager.instance.SetView(obj9, false);
+			GameObject objTouchTrophy = GameObject.Find("TouchTrophy").gameObject;
+			GameManager.instance.SetView(objTouchTrophy, false);
 		}
-		GameObject obj10 = GameObject.Find("iGun").gameObject;
-		GameManager.instance.SetView(obj10, false);
-		GameObject obj11 = GameObject.Find("btnHotTime").gameObject;
-		GameManager.instance.SetView(obj11, false);
+		GameObject objIGun = GameObject.Find("iGun").gameObject;
+		GameManager.instance.SetView(objIGun, false);
+		GameObject objHotTime = GameObject.Find("btnHotTime").gameObject;
+		GameManager.instance.SetView(objHotTime, false);
 	}
 
 	private void Start()
 	{
-		GameSetting.instance.FadeIn(base.gameObject);
+		GameSetting.instance.FadeIn(gameObject);
 		m_eSelectState = SelectState.SelectMenu;
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
@@ -312,7 +312,7 @@ public class SelectManagerScript : MonoBehaviour
 			if (wwwTexture.error == null)
 			{
 				GameObject oSelectAD = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Common/PopUp/UI_AppAD"));
-				oSelectAD.SendMessage("SetControl", base.gameObject);
+				oSelectAD.SendMessage("SetControl", gameObject);
 				GameObject objTexture = oSelectAD.transform.FindChild("TextureAppAD").gameObject;
 				objTexture.renderer.material.mainTexture = wwwTexture.texture;
 				WWW wwwText = new WWW(strAdress + "notice" + strMarket + "ADText.xml");
@@ -450,10 +450,10 @@ public class SelectManagerScript : MonoBehaviour
 	{
 		if (!m_bScroll)
 		{
-			float f = m_vBasic.x - base.transform.position.x;
-			float num = Mathf.Abs(f);
+			float f = m_vBasic.x - transform.position.x;
+			float fDist = Mathf.Abs(f);
 			m_bScroll = true;
-			m_fScrollSpeed = num / fTime;
+			m_fScrollSpeed = fDist / fTime;
 		}
 	}
 
@@ -461,16 +461,16 @@ public class SelectManagerScript : MonoBehaviour
 	{
 		if (m_bScroll)
 		{
-			Vector3 vector = base.transform.position;
-			vector.x += m_fScrollSpeed * Time.deltaTime * (float)m_iDir;
+			Vector3 vPos = transform.position;
+			vPos.x += m_fScrollSpeed * Time.deltaTime * (float)m_iDir;
 			// The check depends on direction. Moving right it stops once x reaches the target, and
 			// moving left once x falls to it. The snap to m_vBasic.x removes the overshoot from
 			// the last frame's step. If m_iDir does not point toward the target, the scroll never
 			// ends.
-			if (((m_iDir <= 0) ? (vector.x <= m_vBasic.x) : (vector.x >= m_vBasic.x)) ? true : false)
+			if (((m_iDir <= 0) ? (vPos.x <= m_vBasic.x) : (vPos.x >= m_vBasic.x)) ? true : false)
 			{
 				m_bScroll = false;
-				vector.x = m_vBasic.x;
+				vPos.x = m_vBasic.x;
 				// The notice animation plays only when the scroll ends on page 6 and is stopped on
 				// every other page.
 				if (m_iObjective == 6)
@@ -482,7 +482,7 @@ public class SelectManagerScript : MonoBehaviour
 					m_objUpdateNotice.SendMessage("Stop");
 				}
 			}
-			base.transform.position = vector;
+			transform.position = vPos;
 		}
 	}
 
@@ -500,24 +500,24 @@ public class SelectManagerScript : MonoBehaviour
 	{
 		if (0 < m_arrPopUp.Count)
 		{
-			POPUP_CATEGORY pOPUP_CATEGORY = (POPUP_CATEGORY)(int)m_arrPopUp[0];
+			POPUP_CATEGORY ePopUp = (POPUP_CATEGORY)(int)m_arrPopUp[0];
 			m_arrPopUp.RemoveAt(0);
-			if (pOPUP_CATEGORY == POPUP_CATEGORY.POPUP_EVENTSUPPLY)
+			if (ePopUp == POPUP_CATEGORY.POPUP_EVENTSUPPLY)
 			{
 				SetScript(false);
-				m_objPopUpManager.CreatePopUp(pOPUP_CATEGORY, base.gameObject, string.Empty);
+				m_objPopUpManager.CreatePopUp(ePopUp, gameObject, string.Empty);
 				GameSetting.instance.SetIndicate("INDICATE_SUPPLY", true);
 			}
-			if (pOPUP_CATEGORY == POPUP_CATEGORY.POPUP_EVENTHOTTIME)
+			if (ePopUp == POPUP_CATEGORY.POPUP_EVENTHOTTIME)
 			{
 				SetScript(false);
-				m_objPopUpManager.CreatePopUp(pOPUP_CATEGORY, base.gameObject, string.Empty);
+				m_objPopUpManager.CreatePopUp(ePopUp, gameObject, string.Empty);
 				GameSetting.instance.SetIndicate("INDICATE_HOTTIME", true);
 			}
-			if (pOPUP_CATEGORY == POPUP_CATEGORY.POPUP_DAILYQUEST)
+			if (ePopUp == POPUP_CATEGORY.POPUP_DAILYQUEST)
 			{
 				SetScript(false);
-				m_objPopUpManager.CreatePopUp(pOPUP_CATEGORY, base.gameObject, string.Empty);
+				m_objPopUpManager.CreatePopUp(ePopUp, gameObject, string.Empty);
 				GameSetting.instance.SetIndicate("INDICATE_DAILYQUEST", true);
 			}
 		}
@@ -550,8 +550,8 @@ public class SelectManagerScript : MonoBehaviour
 	/// </summary>
 	private void SetScript(bool bOn)
 	{
-		SelectManagerScript selectManagerScript = GetComponent("SelectManagerScript") as SelectManagerScript;
-		selectManagerScript.enabled = bOn;
+		SelectManagerScript sSelectManager = GetComponent("SelectManagerScript") as SelectManagerScript;
+		sSelectManager.enabled = bOn;
 		if (bOn)
 		{
 			if (GameSetting.instance.CanIndicate("INDICATE_SUPPLY"))
@@ -575,7 +575,7 @@ public class SelectManagerScript : MonoBehaviour
 
 	private void StarNextLevel(string strNextScene)
 	{
-		StartCoroutine(GameSetting.instance.NextLevel(base.gameObject, strNextScene));
+		StartCoroutine(GameSetting.instance.NextLevel(gameObject, strNextScene));
 	}
 
 	private void OnStart()
@@ -597,7 +597,7 @@ public class SelectManagerScript : MonoBehaviour
 	/// </summary>
 	private void ObjectiveUnLock()
 	{
-		int num = GameManager.instance.GetGunPurchaseCount(GameManager.instance.Set - 1);
+		int iPurchaseCount = GameManager.instance.GetGunPurchaseCount(GameManager.instance.Set - 1);
 		for (int i = 0; i < 4; i++)
 		{
 			ArrayList arrayObjective = GameManager.instance.GetArrayObjective(GameManager.instance.Set - 1, i);
@@ -612,7 +612,7 @@ public class SelectManagerScript : MonoBehaviour
 				{
 					continue;
 				}
-				if (objectiveData.iValue1 <= num)
+				if (objectiveData.iValue1 <= iPurchaseCount)
 				{
 					objectiveData.Success = true;
 					m_objObjective.SendMessage("NotificationObjective", Language.Get(objectiveData.AddressStr));
@@ -625,20 +625,20 @@ public class SelectManagerScript : MonoBehaviour
 
 	private void ObjectiveAllUnlock()
 	{
-		ArrayList[] array = GameManager.instance.TotalObjective();
-		int num = 0;
-		// num is cumulative, so objectives in set i are compared with guns bought in sets 0..i
+		ArrayList[] arrTotal = GameManager.instance.TotalObjective();
+		int iPurchaseCount = 0;
+		// iPurchaseCount is cumulative, so objectives in set i are compared with guns bought in sets 0..i
 		// rather than in set i alone.
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < arrTotal.Length; i++)
 		{
-			num += GameManager.instance.GetGunPurchaseCount(i);
-			ArrayList arrayList = array[i];
-			for (int j = 0; j < arrayList.Count; j++)
+			iPurchaseCount += GameManager.instance.GetGunPurchaseCount(i);
+			ArrayList arrSet = arrTotal[i];
+			for (int j = 0; j < arrSet.Count; j++)
 			{
-				ArrayList arrayList2 = (ArrayList)arrayList[j];
-				for (int k = 0; k < arrayList2.Count; k++)
+				ArrayList arrGroup = (ArrayList)arrSet[j];
+				for (int k = 0; k < arrGroup.Count; k++)
 				{
-					ObjectiveData objectiveData = (ObjectiveData)arrayList2[k];
+					ObjectiveData objectiveData = (ObjectiveData)arrGroup[k];
 					if (objectiveData.iKind != 8)
 					{
 						continue;
@@ -647,7 +647,7 @@ public class SelectManagerScript : MonoBehaviour
 					{
 						continue;
 					}
-					if (objectiveData.iValue1 <= num)
+					if (objectiveData.iValue1 <= iPurchaseCount)
 					{
 						objectiveData.Success = true;
 						m_objObjective.SendMessage("NotificationObjective", Language.Get(objectiveData.AddressStr));
@@ -656,10 +656,10 @@ public class SelectManagerScript : MonoBehaviour
 			}
 		}
 		// Only a positive result from ReportGunCollect posts an achievement notice.
-		int num2 = GameManager.instance.ReportGunCollect(num);
-		if (0 < num2)
+		int iCollect = GameManager.instance.ReportGunCollect(iPurchaseCount);
+		if (0 < iCollect)
 		{
-			m_objObjective.SendMessage("NotificationAchievement", num2.ToString() + " " + Language.Get("achieve_guncollect"));
+			m_objObjective.SendMessage("NotificationAchievement", iCollect.ToString() + " " + Language.Get("achieve_guncollect"));
 		}
 	}
 
@@ -670,34 +670,34 @@ public class SelectManagerScript : MonoBehaviour
 	/// </summary>
 	private void SetObjective()
 	{
-		bool flag = true;
+		bool bAllSuccess = true;
 		ArrayList arrayObjective = GameManager.instance.GetArrayObjective(GameManager.instance.Set - 1, -1);
 		for (int i = 0; i < arrayObjective.Count; i++)
 		{
 			ObjectiveData objectiveData = (ObjectiveData)arrayObjective[i];
 			if (!objectiveData.Success)
 			{
-				flag = false;
+				bAllSuccess = false;
 			}
 		}
-		if (flag)
+		if (bAllSuccess)
 		{
-			int num = GameManager.instance.Set - 1;
-			int currentGroupNum = GameManager.instance.GetCurrentGroupNum(num);
-			if (!GameManager.instance.HasMedal(num, currentGroupNum))
+			int iSet = GameManager.instance.Set - 1;
+			int currentGroupNum = GameManager.instance.GetCurrentGroupNum(iSet);
+			if (!GameManager.instance.HasMedal(iSet, currentGroupNum))
 			{
-				m_objPopUpMedal.SendMessage("SetControl", base.gameObject);
+				m_objPopUpMedal.SendMessage("SetControl", gameObject);
 				m_objPopUpMedal.SendMessage("SetScript", true);
 				// Input stays off while the medal popup is open.
 				SetScript(false);
-				ObjectiveData objectiveData2 = (ObjectiveData)arrayObjective[0];
-				if (0 < objectiveData2.iGp)
+				ObjectiveData sFirstObjective = (ObjectiveData)arrayObjective[0];
+				if (0 < sFirstObjective.iGp)
 				{
-					GameManager.instance.Gp += objectiveData2.iGp;
+					GameManager.instance.Gp += sFirstObjective.iGp;
 				}
-				else if (0 < objectiveData2.iExp)
+				else if (0 < sFirstObjective.iExp)
 				{
-					GameManager.instance.UserExp += objectiveData2.iExp;
+					GameManager.instance.UserExp += sFirstObjective.iExp;
 				}
 			}
 		}
@@ -715,10 +715,10 @@ public class SelectManagerScript : MonoBehaviour
 		GameManager.instance.Set = m_iObjective;
 		m_vLastPosition = m_vBasic;
 		GunData gunData = GameManager.instance.GetGunData(name);
-		int num = 1;
+		int iPrevPurchaseCount = 1;
 		if (gunData.iCategory != 1)
 		{
-			num = GameManager.instance.GetGunPurchaseCount(gunData.iCategory - 2);
+			iPrevPurchaseCount = GameManager.instance.GetGunPurchaseCount(gunData.iCategory - 2);
 		}
 		SItem item = GameManager.instance.GetItem(17, m_iObjective);
 		bool purchased = item.Purchased;
@@ -728,24 +728,24 @@ public class SelectManagerScript : MonoBehaviour
 		}
 		else if (!purchased)
 		{
-			if (1 > num)
+			if (1 > iPrevPurchaseCount)
 			{
-				base.audio.clip = m_sndSelect;
-				base.audio.Play();
-				int num2 = gunData.iCategory - 1;
+				audio.clip = m_sndSelect;
+				audio.Play();
+				int iPrevSet = gunData.iCategory - 1;
 				// The number shown is the set that must be bought into first, one less than the
 				// gun's category.
-				string text = Language.Get("popup_text01") + " " + (num2).ToString() + Language.Get("popup_text02");
-				m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_SETUNLOCK, base.gameObject, text);
+				string strMessage = Language.Get("popup_text01") + " " + (iPrevSet).ToString() + Language.Get("popup_text02");
+				m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_SETUNLOCK, gameObject, strMessage);
 				SetScript(false);
 			}
 			else if (!GameManager.instance.CompleteLevel(gunData))
 			{
-				base.audio.clip = m_sndSelect;
-				base.audio.Play();
+				audio.clip = m_sndSelect;
+				audio.Play();
 				// Difficulty 2 uses a different locked message from all other difficulties.
-				string text2 = (gunData.iDifficulty != 2) ? "popup_text06" : "popup_text05";
-				m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_SETUNLOCK, base.gameObject, Language.Get(text2));
+				string strKey = (gunData.iDifficulty != 2) ? "popup_text06" : "popup_text05";
+				m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_SETUNLOCK, gameObject, Language.Get(strKey));
 				SetScript(false);
 			}
 			else
@@ -770,104 +770,104 @@ public class SelectManagerScript : MonoBehaviour
 	private void PressedStore()
 	{
 		StarNextLevel("Store");
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 	}
 
 	private void PressedHellGate()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		if (!GameSetting.instance.CanHellGate())
 		{
-			m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_HELLGATEUNLOCK, base.gameObject, string.Empty);
+			m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_HELLGATEUNLOCK, gameObject, string.Empty);
 			SetScript(false);
 		}
 		else
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Select/Gun_CheckList_UI"));
-			gameObject.transform.parent = Camera.main.transform;
-			gameObject.transform.localPosition = new Vector3(0f, 0f, 20f);
-			gameObject.SendMessage("SetControl", base.gameObject);
+			GameObject objCheckList = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Select/Gun_CheckList_UI"));
+			objCheckList.transform.parent = Camera.main.transform;
+			objCheckList.transform.localPosition = new Vector3(0f, 0f, 20f);
+			objCheckList.SendMessage("SetControl", gameObject);
 			SetScript(false);
 		}
 	}
 
 	private void PressedThropy()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		GameSetting.instance.SetIndicate("INDICATE_TROPHY", true);
 		GameObject obj = GameObject.Find("TouchTrophy").gameObject;
 		GameManager.instance.SetView(obj, false);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Common/PopUp/TrophyListPopUp"));
-		gameObject.transform.parent = Camera.main.transform;
-		gameObject.transform.localPosition = new Vector3(0f, 0f, 10f);
-		gameObject.SendMessage("SetControl", base.gameObject);
+		GameObject objTrophyList = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Common/PopUp/TrophyListPopUp"));
+		objTrophyList.transform.parent = Camera.main.transform;
+		objTrophyList.transform.localPosition = new Vector3(0f, 0f, 10f);
+		objTrophyList.SendMessage("SetControl", gameObject);
 		SetScript(false);
 	}
 
 	private void PressedHellGateMove()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		m_iObjective = 6;
 		m_objControlBarScroll.SendMessage("SetNum", m_iObjective);
 		// Page 6 sits six screen widths right of home. The scroll takes 0.6 s, slower than a
 		// swipe's 0.15 s.
-		Vector3 vector = m_vBasic;
-		vector.x = FIRST_POSITION.x + (float)GameSetting.SCREEN_WIDTH * 6f;
-		m_vBasic = vector;
+		Vector3 vTarget = m_vBasic;
+		vTarget.x = FIRST_POSITION.x + (float)GameSetting.SCREEN_WIDTH * 6f;
+		m_vBasic = vTarget;
 		m_iDir = 1;
 		Scroll(0.6f);
 	}
 
 	private void PressedStat()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		SetScript(false);
 		m_objControlBar.SendMessage("PressedStat");
 	}
 
 	private void PressedOption()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		SetScript(false);
 		m_objControlBar.SendMessage("SetScript", false);
-		m_objOption.SendMessage("CreateView", base.gameObject);
+		m_objOption.SendMessage("CreateView", gameObject);
 	}
 
 	private void PressedAchievement()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		m_objPopUpAchievement = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Common/PopUp/Achievementspopup"));
 		m_objPopUpAchievement.transform.parent = Camera.main.transform;
 		m_objPopUpAchievement.transform.localPosition = new Vector3(0f, 0f, 10f);
-		m_objPopUpAchievement.SendMessage("SetControl", base.gameObject);
+		m_objPopUpAchievement.SendMessage("SetControl", gameObject);
 		SetScript(false);
 	}
 
 	private void PressedGacha()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		SetScript(false);
-		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_GACHA, base.gameObject, string.Empty);
+		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_GACHA, gameObject, string.Empty);
 	}
 
 	private void PressedLeaderBoard()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 	}
 
 	private void PressedDataTrans()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		GameObject obj = GameObject.Find("DataTrans_Touch").gameObject;
 		GameManager.instance.SetView(obj, false);
 	}
@@ -879,14 +879,14 @@ public class SelectManagerScript : MonoBehaviour
 
 	private void PressedHome()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		m_iObjective = 0;
 		m_objControlBarScroll.SendMessage("SetNum", m_iObjective);
-		Vector3 vector = m_vBasic;
+		Vector3 vTarget = m_vBasic;
 		// The home page is index 0 at FIRST_POSITION.x, reached by scrolling left.
-		vector.x = FIRST_POSITION.x;
-		m_vBasic = vector;
+		vTarget.x = FIRST_POSITION.x;
+		m_vBasic = vTarget;
 		m_iDir = -1;
 		Scroll(0.6f);
 		SetArrowView();
@@ -894,17 +894,17 @@ public class SelectManagerScript : MonoBehaviour
 
 	private void PressedUISimOption()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		GameManager.instance.m_bSelectOption = GameManager.EOption.Option_General;
 		SetScript(false);
-		m_objOption.SendMessage("CreateView", base.gameObject);
+		m_objOption.SendMessage("CreateView", gameObject);
 	}
 
 	private void PressedSound()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		GameManager.instance.SoundOnOFF = !GameManager.instance.SoundOnOFF;
 		SetButton(m_arrSound, GameManager.instance.SoundOnOFF);
 	}
@@ -912,15 +912,15 @@ public class SelectManagerScript : MonoBehaviour
 	private void EventBudda()
 	{
 		SetScript(false);
-		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTBUDDA, base.gameObject, string.Empty);
+		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTBUDDA, gameObject, string.Empty);
 	}
 
 	private void PressedDailyQuest()
 	{
-		base.audio.clip = m_sndSelect;
-		base.audio.Play();
+		audio.clip = m_sndSelect;
+		audio.Play();
 		SetScript(false);
-		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_DAILYQUEST, base.gameObject, string.Empty);
+		m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_DAILYQUEST, gameObject, string.Empty);
 	}
 
 	private void PressedWebFacebook()
@@ -950,18 +950,18 @@ public class SelectManagerScript : MonoBehaviour
 					// Converts the screen-space drag into a world-space x offset. The subtraction
 					// is ordered so the pages follow the finger. The result is then clamped to the
 					// page range.
-					Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f)) - Camera.main.ScreenToWorldPoint(new Vector3(m_fDeltaX, 0f, 0f));
-					Vector3 vector2 = m_vBasic;
-					vector2.x += vector.x;
-					if (MAX_LEFT_X > vector2.x)
+					Vector3 vDrag = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f)) - Camera.main.ScreenToWorldPoint(new Vector3(m_fDeltaX, 0f, 0f));
+					Vector3 vPos = m_vBasic;
+					vPos.x += vDrag.x;
+					if (MAX_LEFT_X > vPos.x)
 					{
-						vector2.x = MAX_LEFT_X;
+						vPos.x = MAX_LEFT_X;
 					}
-					if (MAX_RIGHT_X < vector2.x)
+					if (MAX_RIGHT_X < vPos.x)
 					{
-						vector2.x = MAX_RIGHT_X;
+						vPos.x = MAX_RIGHT_X;
 					}
-					base.transform.position = vector2;
+					transform.position = vPos;
 				}
 				else
 				{
@@ -982,10 +982,10 @@ public class SelectManagerScript : MonoBehaviour
 					// A touch that was never tracked neither taps nor scrolls.
 					return;
 				}
-				float f = base.transform.position.x - m_vBasic.x;
+				float f = transform.position.x - m_vBasic.x;
 				// A tap counts only if the content moved less than 6 world units from its resting
 				// position. Anything larger is handled as a swipe below.
-				if (6f > Mathf.Abs(f) && 6f > Mathf.Abs(base.transform.position.y - m_vBasic.y))
+				if (6f > Mathf.Abs(f) && 6f > Mathf.Abs(transform.position.y - m_vBasic.y))
 				{
 					RaycastHit hitInfo;
 					Ray ray = Camera.main.ScreenPointToRay(touch.position);
@@ -1065,9 +1065,9 @@ public class SelectManagerScript : MonoBehaviour
 						if ("btnHotTime" == name)
 						{
 							SetScript(false);
-							base.audio.clip = m_sndSelect;
-							base.audio.Play();
-							m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTHOTTIME, base.gameObject, string.Empty);
+							audio.clip = m_sndSelect;
+							audio.Play();
+							m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTHOTTIME, gameObject, string.Empty);
 						}
 						if ("btnRemoveAD" == name)
 						{
@@ -1078,9 +1078,9 @@ public class SelectManagerScript : MonoBehaviour
 						if ("btnUpdateNews" == name)
 						{
 							SetScript(false);
-							base.audio.clip = m_sndSelect;
-							base.audio.Play();
-							m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTUPDATENEWS, base.gameObject, string.Empty);
+							audio.clip = m_sndSelect;
+							audio.Play();
+							m_objPopUpManager.CreatePopUp(POPUP_CATEGORY.POPUP_EVENTUPDATENEWS, gameObject, string.Empty);
 						}
 						if ("Arrow_Left" == name)
 						{
@@ -1095,22 +1095,22 @@ public class SelectManagerScript : MonoBehaviour
 						return;
 					}
 				}
-				m_vBasic.y = base.transform.position.y;
-				float num = Mathf.Abs(f);
+				m_vBasic.y = transform.position.y;
+				float fDist = Mathf.Abs(f);
 				// The page changes if the drag passes half a screen, or on a quick flick: more
 				// than 80 units within 0.8 s of touch-down. Otherwise the direction points back
 				// toward m_vBasic and the content springs back to the current page.
-				if (num > (float)GameSetting.SCREEN_WIDTH / 2f)
+				if (fDist > (float)GameSetting.SCREEN_WIDTH / 2f)
 				{
 					MoveScorll(f);
 				}
-				else if (m_fTime < m_fTouchTime + 0.8f && num > 80f)
+				else if (m_fTime < m_fTouchTime + 0.8f && fDist > 80f)
 				{
 					MoveScorll(f);
 				}
 				else
 				{
-					m_iDir = ((!(m_vBasic.x <= base.transform.position.x)) ? 1 : (-1));
+					m_iDir = ((!(m_vBasic.x <= transform.position.x)) ? 1 : (-1));
 				}
 				Scroll(0.15f);
 			}
@@ -1125,7 +1125,7 @@ public class SelectManagerScript : MonoBehaviour
 	{
 		// The ad is shown only while the transform sits exactly on the home position. Any drag or
 		// scroll offset hides it again.
-		if (FIRST_POSITION == base.transform.position)
+		if (FIRST_POSITION == transform.position)
 		{
 			GameSetting.instance.ViewAdPopCorn(POPICORN_X, POPICORN_Y);
 		}
@@ -1157,16 +1157,16 @@ public class SelectManagerScript : MonoBehaviour
 		{
 			m_objControlBar.SendMessage("SetSetNum", m_iObjective);
 		}
-		Vector3 vector = m_vBasic + new Vector3((float)GameSetting.SCREEN_WIDTH * (float)m_iDir, 0f);
-		if (MAX_LEFT_X > vector.x)
+		Vector3 vTarget = m_vBasic + new Vector3((float)GameSetting.SCREEN_WIDTH * (float)m_iDir, 0f);
+		if (MAX_LEFT_X > vTarget.x)
 		{
-			vector.x = MAX_LEFT_X;
+			vTarget.x = MAX_LEFT_X;
 		}
-		if (MAX_RIGHT_X < vector.x)
+		if (MAX_RIGHT_X < vTarget.x)
 		{
-			vector.x = MAX_RIGHT_X;
+			vTarget.x = MAX_RIGHT_X;
 		}
-		m_vBasic = vector;
+		m_vBasic = vTarget;
 		// The control bar may move only on the home page (0) and page 6. Pages 1 to 5 keep it
 		// fixed. ArrowMove and InitPosition follow the same rule.
 		if (m_iObjective == 0)
@@ -1208,16 +1208,16 @@ public class SelectManagerScript : MonoBehaviour
 	private void SetZooZooBubblePopUp()
 	{
 		GameManager.instance.CompleteRateBonus = true;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(m_objFeedBonus);
-		ExText component = gameObject.transform.FindChild("Animation").transform.FindChild("Text_Message").GetComponent<ExText>();
-		GameObject gameObject2 = gameObject.transform.FindChild("Animation").transform.FindChild("UI_Item").gameObject;
-		string text = "Textures/Supply/UI_supplies_03";
-		component.SetText("20000 GP");
-		Texture2D mainTexture = (Texture2D)Resources.Load(text);
-		gameObject2.renderer.material.mainTexture = mainTexture;
-		gameObject.animation.Play("FeedBonus");
+		GameObject objBonus = (GameObject)UnityEngine.Object.Instantiate(m_objFeedBonus);
+		ExText txtMessage = objBonus.transform.FindChild("Animation").transform.FindChild("Text_Message").GetComponent<ExText>();
+		GameObject objItem = objBonus.transform.FindChild("Animation").transform.FindChild("UI_Item").gameObject;
+		string strTexture = "Textures/Supply/UI_supplies_03";
+		txtMessage.SetText("20000 GP");
+		Texture2D mainTexture = (Texture2D)Resources.Load(strTexture);
+		objItem.renderer.material.mainTexture = mainTexture;
+		objBonus.animation.Play("FeedBonus");
 		GameManager.instance.Gp += 20000;
-		UnityEngine.Object.Destroy(gameObject, 2f);
+		UnityEngine.Object.Destroy(objBonus, 2f);
 	}
 
 	/// <summary>
@@ -1231,9 +1231,9 @@ public class SelectManagerScript : MonoBehaviour
 		{
 			m_iDir = iDir;
 			m_iObjective += iDir;
-			Vector3 vector = m_vBasic;
-			vector.x = FIRST_POSITION.x + (float)GameSetting.SCREEN_WIDTH * (float)m_iObjective;
-			m_vBasic = vector;
+			Vector3 vTarget = m_vBasic;
+			vTarget.x = FIRST_POSITION.x + (float)GameSetting.SCREEN_WIDTH * (float)m_iObjective;
+			m_vBasic = vTarget;
 			m_objControlBarScroll.SendMessage("SetNum", m_iObjective);
 			if (m_iObjective != 0)
 			{
@@ -1258,10 +1258,10 @@ public class SelectManagerScript : MonoBehaviour
 
 	private void SetArrowView(bool bSetView = true)
 	{
-		GameObject gameObject = base.transform.FindChild("Arrow_Left").gameObject;
-		GameObject gameObject2 = base.transform.FindChild("Arrow_Right").gameObject;
-		bool flag = false;
-		bool flag2 = false;
+		GameObject objArrowLeft = transform.FindChild("Arrow_Left").gameObject;
+		GameObject objArrowRight = transform.FindChild("Arrow_Right").gameObject;
+		bool bLeftPlay = false;
+		bool bRightPlay = false;
 		// Sets 1 to 5 are scanned. The left arrow animates when a playable set other than set 1
 		// lies before the current page. The right arrow animates when a later playable set has at
 		// least one gun bought in the set before it (index i - 2). On the home page neither
@@ -1271,14 +1271,14 @@ public class SelectManagerScript : MonoBehaviour
 			bool setPlayState = GameManager.instance.GetSetPlayState(i);
 			if (m_iObjective == 0)
 			{
-				flag = false;
-				flag2 = false;
+				bLeftPlay = false;
+				bRightPlay = false;
 			}
 			else if (i < m_iObjective)
 			{
 				if (setPlayState && i != 1)
 				{
-					flag = true;
+					bLeftPlay = true;
 				}
 			}
 			else
@@ -1290,47 +1290,47 @@ public class SelectManagerScript : MonoBehaviour
 				int gunPurchaseCount = GameManager.instance.GetGunPurchaseCount(i - 2);
 				if (setPlayState && 1 <= gunPurchaseCount)
 				{
-					flag2 = true;
+					bRightPlay = true;
 				}
 			}
 		}
-		if (flag)
+		if (bLeftPlay)
 		{
-			gameObject.animation.Play();
+			objArrowLeft.animation.Play();
 		}
 		else
 		{
-			gameObject.animation.Stop();
+			objArrowLeft.animation.Stop();
 		}
-		if (flag2)
+		if (bRightPlay)
 		{
-			gameObject2.animation.Play();
+			objArrowRight.animation.Play();
 		}
 		else
 		{
-			gameObject2.animation.Stop();
+			objArrowRight.animation.Stop();
 		}
 		// Visibility is separate from animation. Home shows no arrows and page 6 shows only the
 		// left one. bSetView false hides both whatever the page.
 		if (m_iObjective == 0)
 		{
-			GameManager.instance.SetView(gameObject, false);
-			GameManager.instance.SetView(gameObject2, false);
+			GameManager.instance.SetView(objArrowLeft, false);
+			GameManager.instance.SetView(objArrowRight, false);
 		}
 		else if (m_iObjective == 6)
 		{
-			GameManager.instance.SetView(gameObject, true);
-			GameManager.instance.SetView(gameObject2, false);
+			GameManager.instance.SetView(objArrowLeft, true);
+			GameManager.instance.SetView(objArrowRight, false);
 		}
 		else
 		{
-			GameManager.instance.SetView(gameObject, true);
-			GameManager.instance.SetView(gameObject2, true);
+			GameManager.instance.SetView(objArrowLeft, true);
+			GameManager.instance.SetView(objArrowRight, true);
 		}
 		if (!bSetView)
 		{
-			GameManager.instance.SetView(gameObject, false);
-			GameManager.instance.SetView(gameObject2, false);
+			GameManager.instance.SetView(objArrowLeft, false);
+			GameManager.instance.SetView(objArrowRight, false);
 		}
 	}
 
@@ -1339,8 +1339,8 @@ public class SelectManagerScript : MonoBehaviour
 		// Only the pages page_gun01..page_gun05 exist, so this expects m_iObjective to be between
 		// 1 and 5.
 		string name = "page_gun0" + this.m_iObjective;
-		GameObject gameObject = GameObject.Find(name).gameObject;
-		SelectGunScript[] componentsInChildren = gameObject.transform.GetComponentsInChildren<SelectGunScript>();
+		GameObject objPage = GameObject.Find(name).gameObject;
+		SelectGunScript[] componentsInChildren = objPage.transform.GetComponentsInChildren<SelectGunScript>();
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
 			componentsInChildren[i].Change();
