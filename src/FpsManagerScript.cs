@@ -209,33 +209,33 @@ public class FpsManagerScript : MonoBehaviour
     private void Start()
     {
         string strGun = GameManager.instance.strGun;
-        GameObject original = (GameObject)(object)Resources.Load("Game/Guns/" + strGun);
-        myGun = (GameObject)(object)Instantiate((Object)original);
+        GameObject original = (GameObject)Resources.Load("Game/Guns/" + strGun);
+        myGun = (GameObject)Instantiate(original);
         m_sGunScript = myGun.GetComponent<GunScript>();
-        myGun.transform.parent = base.transform;
+        myGun.transform.parent = transform;
         if (GameManager.instance.GetShotGunCompareName(strGun))
         {
             m_bShotGunCheck = true;
-            m_gCrossHair = (GameObject)(object)Instantiate((Object)CrossHair_ShotGun);
-            m_gCrossHair.transform.parent = base.transform;
-            m_gCrossHair_Lt = ((Component)m_gCrossHair.transform.FindChild("CrossHair_leftdown")).gameObject;
-            m_gCrossHair_Rt = ((Component)m_gCrossHair.transform.FindChild("CrossHair_leftup")).gameObject;
-            m_gCrossHair_Up = ((Component)m_gCrossHair.transform.FindChild("CrossHair_rightup")).gameObject;
-            m_gCrossHair_Dn = ((Component)m_gCrossHair.transform.FindChild("CrossHair_rightdown")).gameObject;
+            m_gCrossHair = (GameObject)Instantiate(CrossHair_ShotGun);
+            m_gCrossHair.transform.parent = transform;
+            m_gCrossHair_Lt = m_gCrossHair.transform.FindChild("CrossHair_leftdown").gameObject;
+            m_gCrossHair_Rt = m_gCrossHair.transform.FindChild("CrossHair_leftup").gameObject;
+            m_gCrossHair_Up = m_gCrossHair.transform.FindChild("CrossHair_rightup").gameObject;
+            m_gCrossHair_Dn = m_gCrossHair.transform.FindChild("CrossHair_rightdown").gameObject;
         }
         else
         {
-            m_gCrossHair = (GameObject)(object)Instantiate((Object)CrossHair);
-            m_gCrossHair.transform.parent = base.transform;
-            m_gCrossHair_Lt = ((Component)m_gCrossHair.transform.FindChild("CrossHair_left")).gameObject;
-            m_gCrossHair_Rt = ((Component)m_gCrossHair.transform.FindChild("CrossHair_right")).gameObject;
-            m_gCrossHair_Up = ((Component)m_gCrossHair.transform.FindChild("CrossHair_up")).gameObject;
-            m_gCrossHair_Dn = ((Component)m_gCrossHair.transform.FindChild("CrossHair_down")).gameObject;
+            m_gCrossHair = (GameObject)Instantiate(CrossHair);
+            m_gCrossHair.transform.parent = transform;
+            m_gCrossHair_Lt = m_gCrossHair.transform.FindChild("CrossHair_left").gameObject;
+            m_gCrossHair_Rt = m_gCrossHair.transform.FindChild("CrossHair_right").gameObject;
+            m_gCrossHair_Up = m_gCrossHair.transform.FindChild("CrossHair_up").gameObject;
+            m_gCrossHair_Dn = m_gCrossHair.transform.FindChild("CrossHair_down").gameObject;
             m_bShotGunCheck = false;
         }
-        m_sUiScript = ((Component)UiCamera).GetComponent<UiScript>();
-        EndScript endScript = (EndScript)(object)((Component)this).GetComponent("EndScript");
-        ((Behaviour)endScript).enabled = false;
+        m_sUiScript = UiCamera.GetComponent<UiScript>();
+        EndScript endScript = (EndScript)GetComponent("EndScript");
+        endScript.enabled = false;
         Time.timeScale = 1f;
         m_fPreTime = 1f;
         SetOption();
@@ -245,23 +245,23 @@ public class FpsManagerScript : MonoBehaviour
         m_bShakeColor = false;
         m_bPause = false;
         GameManager.instance.SetBlitTime(m_bBlitTime);
-        m_vOffSetBase = base.transform.localPosition;
+        m_vOffSetBase = transform.localPosition;
         m_sZombieManager = GameObject.Find("ZombieManager").GetComponent<ZombieManagerScript>();
         m_bFlare = false;
-        m_tBerserkScore = ((Component)base.transform.FindChild("txtBonusScore")).GetComponent<TextMesh>();
-        GameManager.instance.SetView(((Component)m_tBerserkScore).gameObject, false);
+        m_tBerserkScore = transform.FindChild("txtBonusScore").GetComponent<TextMesh>();
+        GameManager.instance.SetView(m_tBerserkScore.gameObject, false);
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLWAVE)
         {
             // The start clip is picked at random from the whole array in Hell Wave mode.
-            int num = Random.Range(0, m_arrHellWaveStart.Length);
-            ((Component)Camera.main).audio.clip = m_arrHellWaveStart[num];
-            ((Component)Camera.main).audio.Play();
+            int iClip = Random.Range(0, m_arrHellWaveStart.Length);
+            Camera.main.audio.clip = m_arrHellWaveStart[iClip];
+            Camera.main.audio.Play();
         }
         else if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE)
         {
-            int num2 = Random.Range(0, m_arrHellGateStart.Length);
-            ((Component)Camera.main).audio.clip = m_arrHellGateStart[num2];
-            ((Component)Camera.main).audio.Play();
+            int iClip = Random.Range(0, m_arrHellGateStart.Length);
+            Camera.main.audio.clip = m_arrHellGateStart[iClip];
+            Camera.main.audio.Play();
         }
         else
         {
@@ -269,15 +269,15 @@ public class FpsManagerScript : MonoBehaviour
             // clips are picked, because Random.Range with int arguments excludes the upper bound.
             if (!ZombieManagerScript.STAGE_TUTORIAL && GameManager.instance.ZooZooBubbleEventState)
             {
-                ((Component)Camera.main).audio.clip = sndMissionStart[sndMissionStart.Length - 1];
+                Camera.main.audio.clip = sndMissionStart[sndMissionStart.Length - 1];
             }
             else
             {
-                int num3 = Random.Range(0, sndMissionStart.Length - 1);
-                ((Component)Camera.main).audio.clip = sndMissionStart[num3];
+                int iClip = Random.Range(0, sndMissionStart.Length - 1);
+                Camera.main.audio.clip = sndMissionStart[iClip];
             }
-            ((Component)Camera.main).audio.volume = 150f;
-            ((Component)Camera.main).audio.Play();
+            Camera.main.audio.volume = 150f;
+            Camera.main.audio.Play();
         }
         // iOS and Android both use touch input, and every other platform uses the keyboard.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
@@ -307,11 +307,11 @@ public class FpsManagerScript : MonoBehaviour
         }
         m_tBlitTime = GameObject.Find("txtBlitTime").GetComponent<TextMesh>();
         m_tBomb = GameObject.Find("txtBomb").GetComponent<TextMesh>();
-        m_tBombBuy = ((Component)GameObject.Find("Bomb").transform.FindChild("text_Buy")).GetComponent<ExText>();
-        m_tBlitTimeBuy = ((Component)GameObject.Find("BlitTime").transform.FindChild("text_Buy")).GetComponent<ExText>();
-        m_tRecoveryBuy = ((Component)GameObject.Find("ItemHP").transform.FindChild("txtCostHP")).GetComponent<TextMesh>();
-        GameManager.instance.SetView(((Component)m_tBombBuy).gameObject, false);
-        GameManager.instance.SetView(((Component)m_tBlitTimeBuy).gameObject, false);
+        m_tBombBuy = GameObject.Find("Bomb").transform.FindChild("text_Buy").GetComponent<ExText>();
+        m_tBlitTimeBuy = GameObject.Find("BlitTime").transform.FindChild("text_Buy").GetComponent<ExText>();
+        m_tRecoveryBuy = GameObject.Find("ItemHP").transform.FindChild("txtCostHP").GetComponent<TextMesh>();
+        GameManager.instance.SetView(m_tBombBuy.gameObject, false);
+        GameManager.instance.SetView(m_tBlitTimeBuy.gameObject, false);
         // The tutorial gives a fixed 0 grenades and 1 slow-motion and never saves them back, as
         // OnDisable shows.
         if (ZombieManagerScript.STAGE_TUTORIAL)
@@ -375,25 +375,25 @@ public class FpsManagerScript : MonoBehaviour
         }
         else
         {
-            Vector3 localPosition2 = m_gCrossHair_Lt.transform.localPosition;
-            localPosition2.x = -3f;
-            m_gCrossHair_Lt.transform.localPosition = localPosition2;
-            localPosition2 = m_gCrossHair_Rt.transform.localPosition;
-            localPosition2.x = 3f;
-            m_gCrossHair_Rt.transform.localPosition = localPosition2;
-            localPosition2 = m_gCrossHair_Up.transform.localPosition;
-            localPosition2.y = 3f;
-            m_gCrossHair_Up.transform.localPosition = localPosition2;
-            localPosition2 = m_gCrossHair_Dn.transform.localPosition;
-            localPosition2.y = -3f;
-            m_gCrossHair_Dn.transform.localPosition = localPosition2;
+            Vector3 vPos = m_gCrossHair_Lt.transform.localPosition;
+            vPos.x = -3f;
+            m_gCrossHair_Lt.transform.localPosition = vPos;
+            vPos = m_gCrossHair_Rt.transform.localPosition;
+            vPos.x = 3f;
+            m_gCrossHair_Rt.transform.localPosition = vPos;
+            vPos = m_gCrossHair_Up.transform.localPosition;
+            vPos.y = 3f;
+            m_gCrossHair_Up.transform.localPosition = vPos;
+            vPos = m_gCrossHair_Dn.transform.localPosition;
+            vPos.y = -3f;
+            m_gCrossHair_Dn.transform.localPosition = vPos;
         }
         m_fCrossSpeed = 5f;
         m_bCrossFire = true;
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE && m_eBerserk != BERSERK_MODE.BerserkNon)
         {
-            ((Component)UiCamera).animation.Stop();
-            ((Component)UiCamera).animation.Play();
+            UiCamera.animation.Stop();
+            UiCamera.animation.Play();
         }
     }
 
@@ -403,71 +403,71 @@ public class FpsManagerScript : MonoBehaviour
         {
             return;
         }
-        bool flag = false;
+        bool bStop = false;
         // The recoil uses GameManager's game time rather than the raw delta, so how fast it
         // settles follows whatever that time step is.
-        float num = m_fCrossSpeed * fTime;
+        float fMove = m_fCrossSpeed * fTime;
         Vector3 localPosition = m_gCrossHair_Lt.transform.localPosition;
-        localPosition.x += num;
+        localPosition.x += fMove;
         if (m_bShotGunCheck)
         {
-            localPosition.y += num;
+            localPosition.y += fMove;
             // Every arm moves by the same amount, so only the left arm is checked to end the
             // recoil. For the shotgun it stops at 3 from the center, and for other guns at 1.5.
             if (-3f < localPosition.x)
             {
-                flag = true;
+                bStop = true;
             }
-            Vector3 localPosition2 = m_gCrossHair_Rt.transform.localPosition;
-            localPosition2.x -= num;
-            localPosition2.y -= num;
-            Vector3 localPosition3 = m_gCrossHair_Up.transform.localPosition;
-            localPosition3.x += num;
-            localPosition3.y -= num;
-            Vector3 localPosition4 = m_gCrossHair_Dn.transform.localPosition;
-            localPosition4.x -= num;
-            localPosition4.y += num;
-            if (flag)
+            Vector3 vPosRt = m_gCrossHair_Rt.transform.localPosition;
+            vPosRt.x -= fMove;
+            vPosRt.y -= fMove;
+            Vector3 vPosUp = m_gCrossHair_Up.transform.localPosition;
+            vPosUp.x += fMove;
+            vPosUp.y -= fMove;
+            Vector3 vPosDn = m_gCrossHair_Dn.transform.localPosition;
+            vPosDn.x -= fMove;
+            vPosDn.y += fMove;
+            if (bStop)
             {
                 localPosition.x = -3f;
                 localPosition.y = -3f;
-                localPosition2.x = 3f;
-                localPosition2.y = 3f;
-                localPosition3.x = -3f;
-                localPosition3.y = 3f;
-                localPosition4.x = 3f;
-                localPosition4.y = -3f;
+                vPosRt.x = 3f;
+                vPosRt.y = 3f;
+                vPosUp.x = -3f;
+                vPosUp.y = 3f;
+                vPosDn.x = 3f;
+                vPosDn.y = -3f;
                 m_bCrossFire = false;
             }
             m_gCrossHair_Lt.transform.localPosition = localPosition;
-            m_gCrossHair_Rt.transform.localPosition = localPosition2;
-            m_gCrossHair_Up.transform.localPosition = localPosition3;
-            m_gCrossHair_Dn.transform.localPosition = localPosition4;
+            m_gCrossHair_Rt.transform.localPosition = vPosRt;
+            m_gCrossHair_Up.transform.localPosition = vPosUp;
+            m_gCrossHair_Dn.transform.localPosition = vPosDn;
         }
         else
         {
             if (-1.5f < localPosition.x)
             {
-                flag = true;
+                bStop = true;
             }
-            Vector3 localPosition5 = m_gCrossHair_Rt.transform.localPosition;
-            localPosition5.x -= num;
-            Vector3 localPosition6 = m_gCrossHair_Up.transform.localPosition;
-            localPosition6.y -= num;
-            Vector3 localPosition7 = m_gCrossHair_Dn.transform.localPosition;
-            localPosition7.y += num;
-            if (flag)
+            Vector3 vPosRt = m_gCrossHair_Rt.transform.localPosition;
+            vPosRt.x -= fMove;
+            Vector3 vPosUp = m_gCrossHair_Up.transform.localPosition;
+            vPosUp.y -= fMove;
+            Vector3 vPosDn = m_gCrossHair_Dn.transform.localPosition;
+            vPosDn.y += fMove;
+            if (bStop)
             {
                 localPosition.x = -1.5f;
-                localPosition5.x = 1.5f;
-                localPosition6.y = 1.5f;
-                localPosition7.y = -1.5f;
+                vPosRt.x = 1.5f;
+                vPosUp.y = 1.5f;
+                vPosDn.y = -1.5f;
                 m_bCrossFire = false;
             }
             m_gCrossHair_Lt.transform.localPosition = localPosition;
-            m_gCrossHair_Rt.transform.localPosition = localPosition5;
-            m_gCrossHair_Up.transform.localPosition = localPosition6;
-            m_gCrossHair_Dn.transform.localPosition = localPosition7;
+            m_gCrossHair_Rt.transform.localPosition = vPosRt;
+            m_gCrossHair_Up.transform.localPosition = vPosUp;
+            m_gCrossHair_Dn.transform.localPosition = vPosDn;
         }
     }
 
@@ -485,13 +485,13 @@ public class FpsManagerScript : MonoBehaviour
                 m_tBlitTime.text = "0";
                 return;
             }
-            GameManager.instance.SetView(((Component)m_tBlitTime).gameObject, false);
-            GameManager.instance.SetView(((Component)m_tBlitTimeBuy).gameObject, true);
+            GameManager.instance.SetView(m_tBlitTime.gameObject, false);
+            GameManager.instance.SetView(m_tBlitTimeBuy.gameObject, true);
         }
         else
         {
-            GameManager.instance.SetView(((Component)m_tBlitTime).gameObject, true);
-            GameManager.instance.SetView(((Component)m_tBlitTimeBuy).gameObject, false);
+            GameManager.instance.SetView(m_tBlitTime.gameObject, true);
+            GameManager.instance.SetView(m_tBlitTimeBuy.gameObject, false);
         }
     }
 
@@ -509,13 +509,13 @@ public class FpsManagerScript : MonoBehaviour
                 m_tBomb.text = "0";
                 return;
             }
-            GameManager.instance.SetView(((Component)m_tBomb).gameObject, false);
-            GameManager.instance.SetView(((Component)m_tBombBuy).gameObject, true);
+            GameManager.instance.SetView(m_tBomb.gameObject, false);
+            GameManager.instance.SetView(m_tBombBuy.gameObject, true);
         }
         else
         {
-            GameManager.instance.SetView(((Component)m_tBomb).gameObject, true);
-            GameManager.instance.SetView(((Component)m_tBombBuy).gameObject, false);
+            GameManager.instance.SetView(m_tBomb.gameObject, true);
+            GameManager.instance.SetView(m_tBombBuy.gameObject, false);
         }
     }
 
@@ -525,22 +525,22 @@ public class FpsManagerScript : MonoBehaviour
         sensitivity = optionData.GameSensitivity;
         m_bVibration = optionData.GameVibration;
         Vector3 localScale = myGun.transform.localScale;
-        float num = localScale.x;
-        num = Mathf.Abs(num);
+        float fScaleX = localScale.x;
+        fScaleX = Mathf.Abs(fScaleX);
         if (optionData.GameHandler)
         {
             // The gun is mirrored on x by flipping the sign of its scale for left-handed play.
             // Taking the absolute value first stops repeated calls from flipping it back.
-            localScale.x = num;
+            localScale.x = fScaleX;
             m_bLeftHandler = false;
         }
         else
         {
-            localScale.x = 0f - num;
+            localScale.x = 0f - fScaleX;
             m_bLeftHandler = true;
         }
         myGun.transform.localScale = localScale;
-        ((Component)UiCamera).SendMessage("SetOption");
+        UiCamera.SendMessage("SetOption");
     }
 
     private void SetBerserk(BERSERK_MODE eBerserk)
@@ -549,11 +549,11 @@ public class FpsManagerScript : MonoBehaviour
         switch (eBerserk)
         {
             case BERSERK_MODE.BerserkNon:
-                ((Component)this).audio.PlayOneShot(m_sndHellGateFail);
+                audio.PlayOneShot(m_sndHellGateFail);
                 m_sGunScript.SetBerserk(eBerserk, 0f, 0f);
                 break;
             default:
-                ((Component)this).audio.PlayOneShot(m_sndHellGate);
+                audio.PlayOneShot(m_sndHellGate);
                 m_sGunScript.SetBerserk(eBerserk, GameSetting.instance.BERSERK_DAMAGE[(int)eBerserk], GameSetting.instance.BERSERK_RATE[(int)eBerserk]);
                 break;
         }
@@ -566,8 +566,8 @@ public class FpsManagerScript : MonoBehaviour
         myGun.SendMessage("EndGame");
         GameObject.Find("txtMission").transform.localPosition = new Vector3(0f, 34f, 89f);
         m_objEnd.transform.localPosition = new Vector3(0f, 0f, 89f);
-        EndScript endScript = (EndScript)(object)((Component)this).GetComponent("EndScript");
-        ((Behaviour)endScript).enabled = true;
+        EndScript endScript = (EndScript)GetComponent("EndScript");
+        endScript.enabled = true;
         endScript.OnStart();
         m_bEnd = true;
     }
@@ -578,12 +578,12 @@ public class FpsManagerScript : MonoBehaviour
         // below would save them again anyway.
         GameManager.instance.Grenade = m_iBomb;
         GameManager.instance.BlitTime = m_iBlitTime;
-        GameObject gameObject = (GameObject)(object)Instantiate(Resources.Load("Game/Revival"));
-        gameObject.transform.parent = ((Component)UiCamera).transform;
-        gameObject.transform.localPosition = new Vector3(0f, 0f, 20f);
-        gameObject.SendMessage("SetControl", (object)base.gameObject);
-        gameObject.SendMessage("SetdShieldZombieShow", (object)m_sZombieManager.m_bShieldZombieShow);
-        gameObject.SendMessage("SetGunBullet");
+        GameObject objRevival = (GameObject)Instantiate(Resources.Load("Game/Revival"));
+        objRevival.transform.parent = UiCamera.transform;
+        objRevival.transform.localPosition = new Vector3(0f, 0f, 20f);
+        objRevival.SendMessage("SetControl", gameObject);
+        objRevival.SendMessage("SetdShieldZombieShow", m_sZombieManager.m_bShieldZombieShow);
+        objRevival.SendMessage("SetGunBullet");
         m_bEnd = true;
         SetScript(sw: false);
     }
@@ -598,14 +598,14 @@ public class FpsManagerScript : MonoBehaviour
         BombShake();
         SoundBomb();
         m_sGunScript.Revival();
-        ((Component)m_sUiScript).SendMessage("SetRevival");
+        m_sUiScript.SendMessage("SetRevival");
         m_bEnd = false;
     }
 
     private void EndRevival()
     {
-        ((Component)this).audio.clip = sndMissionFailed;
-        ((Component)this).audio.Play();
+        audio.clip = sndMissionFailed;
+        audio.Play();
         m_sGunScript.EndRevival();
         m_bEnd = true;
         SetScript(sw: false);
@@ -613,14 +613,14 @@ public class FpsManagerScript : MonoBehaviour
 
     private void Upgrade()
     {
-        GameObject gameObject = (GameObject)(object)Instantiate((Object)m_objTxtUpgrade);
-        Destroy((Object)gameObject, 0.7f);
+        GameObject objUpgrade = (GameObject)Instantiate(m_objTxtUpgrade);
+        Destroy(objUpgrade, 0.7f);
     }
 
     public void Flare()
     {
         m_bFlare = true;
-        ((Behaviour)((Component)this).GetComponent<BlurEffect>()).enabled = true;
+        GetComponent<BlurEffect>().enabled = true;
         // The flare timer uses m_fTime, which only counts while the game is not paused or over;
         // the timeout in UpdateGame turns the blur off again.
         m_fTimeFlare = m_fTime + 3f;
@@ -635,23 +635,23 @@ public class FpsManagerScript : MonoBehaviour
     {
         if (!m_bEnd)
         {
-            bool flag = true;
+            bool bPlaySound = true;
             // A hit does not cut off the HP-refill sound while it plays.
-            if (((Component)this).audio.isPlaying && ((Object)((Component)this).audio.clip == (Object)sndRecoveryHp))
+            if (audio.isPlaying && (audio.clip == sndRecoveryHp))
             {
-                flag = false;
+                bPlaySound = false;
             }
-            if (flag)
+            if (bPlaySound)
             {
                 if (m_bDamage)
                 {
-                    ((Component)this).audio.clip = sndDamage1;
+                    audio.clip = sndDamage1;
                 }
                 else
                 {
-                    ((Component)this).audio.clip = sndDamage2;
+                    audio.clip = sndDamage2;
                 }
-                ((Component)this).audio.Play();
+                audio.Play();
             }
             // The damage sound alternates between two clips on each hit. The toggle still flips
             // when the sound is skipped because the HP-refill sound is playing.
@@ -662,7 +662,7 @@ public class FpsManagerScript : MonoBehaviour
             m_fShakeDecrease = BOMB_MOVE_DECREASE;
             Vector3 vOffSetBase = m_vOffSetBase;
             vOffSetBase.y += DAMAGE_MOVE;
-            base.transform.localPosition = vOffSetBase;
+            transform.localPosition = vOffSetBase;
             m_fBombTime = 0f;
         }
     }
@@ -671,10 +671,10 @@ public class FpsManagerScript : MonoBehaviour
     {
         if (m_eBerserk != BERSERK_MODE.BerserkNon)
         {
-            GameManager.instance.SetView(((Component)m_tBerserkScore).gameObject, true);
+            GameManager.instance.SetView(m_tBerserkScore.gameObject, true);
             m_tBerserkScore.text = "+" + iScore;
-            ((Component)m_tBerserkScore).animation.Stop();
-            ((Component)m_tBerserkScore).animation.Play();
+            m_tBerserkScore.animation.Stop();
+            m_tBerserkScore.animation.Play();
         }
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_DEFAULT)
         {
@@ -684,8 +684,8 @@ public class FpsManagerScript : MonoBehaviour
 
     private void SetScript(bool sw)
     {
-        FpsManagerScript fpsManagerScript = (FpsManagerScript)(object)((Component)this).GetComponent("FpsManagerScript");
-        ((Behaviour)fpsManagerScript).enabled = sw;
+        FpsManagerScript fpsManagerScript = (FpsManagerScript)GetComponent("FpsManagerScript");
+        fpsManagerScript.enabled = sw;
     }
 
     /// <summary>
@@ -722,12 +722,12 @@ public class FpsManagerScript : MonoBehaviour
         {
             if (0 < m_iBomb)
             {
-                ((Component)UiCamera).SendMessage("IndicateBomb", (object)bOn);
+                UiCamera.SendMessage("IndicateBomb", bOn);
             }
         }
         else
         {
-            ((Component)UiCamera).SendMessage("IndicateBomb", (object)bOn);
+            UiCamera.SendMessage("IndicateBomb", bOn);
         }
     }
 
@@ -741,17 +741,17 @@ public class FpsManagerScript : MonoBehaviour
                 // the same bound PressHp uses.
                 if (4 >= m_iCurrentRecoveryHp)
                 {
-                    ((Component)UiCamera).SendMessage("IndicateHp", (object)bOn);
+                    UiCamera.SendMessage("IndicateHp", bOn);
                 }
             }
             else
             {
-                ((Component)UiCamera).SendMessage("IndicateHp", (object)bOn);
+                UiCamera.SendMessage("IndicateHp", bOn);
             }
         }
         else
         {
-            ((Component)UiCamera).SendMessage("IndicateHp", (object)bOn);
+            UiCamera.SendMessage("IndicateHp", bOn);
         }
     }
 
@@ -773,11 +773,11 @@ public class FpsManagerScript : MonoBehaviour
         InGamePause();
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE)
         {
-            m_objPause.SendMessage("SetCount", (object)GameManager.instance.CurrentHellGateScore);
+            m_objPause.SendMessage("SetCount", GameManager.instance.CurrentHellGateScore);
         }
         else
         {
-            m_objPause.SendMessage("SetCount", (object)m_sZombieManager.CurHellWaveKill);
+            m_objPause.SendMessage("SetCount", m_sZombieManager.CurHellWaveKill);
         }
         m_objPause.SendMessage("OnStart");
     }
@@ -785,17 +785,17 @@ public class FpsManagerScript : MonoBehaviour
     private void HellRefresh()
     {
         myGun.SendMessage("HellRefresh");
-        int num = Random.Range(0, m_arrHellWaveTurn.Length);
-        ((Component)Camera.main).audio.clip = m_arrHellWaveTurn[num];
-        ((Component)Camera.main).audio.Play();
+        int iClip = Random.Range(0, m_arrHellWaveTurn.Length);
+        Camera.main.audio.clip = m_arrHellWaveTurn[iClip];
+        Camera.main.audio.Play();
     }
 
     private void HellGateRefresh()
     {
         myGun.SendMessage("HellGateRefresh");
-        int num = Random.Range(0, m_arrHellWaveTurn.Length);
-        ((Component)Camera.main).audio.clip = m_arrHellWaveTurn[num];
-        ((Component)Camera.main).audio.Play();
+        int iClip = Random.Range(0, m_arrHellWaveTurn.Length);
+        Camera.main.audio.clip = m_arrHellWaveTurn[iClip];
+        Camera.main.audio.Play();
     }
 
     private void UpdateOption()
@@ -813,8 +813,8 @@ public class FpsManagerScript : MonoBehaviour
             {
                 if (m_bFlare && m_fTimeFlare < m_fTime)
                 {
-                    BlurEffect blurEffect = (BlurEffect)(object)((Component)this).GetComponent("BlurEffect");
-                    ((Behaviour)blurEffect).enabled = false;
+                    BlurEffect blurEffect = (BlurEffect)GetComponent("BlurEffect");
+                    blurEffect.enabled = false;
                     m_bFlare = false;
                 }
                 float gameTime = GameManager.instance.GetGameTime(false);
@@ -861,27 +861,27 @@ public class FpsManagerScript : MonoBehaviour
             // The shake keeps the distance from the base offset and shrinks it by m_fShakeDecrease
             // each second, flipping its side every frame. With BOMB_MOVE 0.2 and a decrease of 2.5
             // it reaches 0 after about 0.08 s, well before the 0.5 s timeout puts the camera back.
-            float num = Mathf.Abs(m_vOffSetBase.y - base.transform.localPosition.y);
-            num -= Time.deltaTime * m_fShakeDecrease;
-            if (0f > num)
+            float fMove = Mathf.Abs(m_vOffSetBase.y - transform.localPosition.y);
+            fMove -= Time.deltaTime * m_fShakeDecrease;
+            if (0f > fMove)
             {
-                num = 0f;
+                fMove = 0f;
             }
             // Flipping the sign puts the next frame on the other side of the base, which produces
             // the up-and-down shake.
-            if (m_vOffSetBase.y < base.transform.localPosition.y)
+            if (m_vOffSetBase.y < transform.localPosition.y)
             {
-                num *= -1f;
+                fMove *= -1f;
             }
             Vector3 vOffSetBase = m_vOffSetBase;
-            vOffSetBase.y += num;
-            base.transform.localPosition = vOffSetBase;
+            vOffSetBase.y += fMove;
+            transform.localPosition = vOffSetBase;
             // When the timeout passes, the camera snaps back to the base offset however much
             // amplitude is left. For the slow decrease in BossUltraBigShake, this is what ends the
             // shake.
             if (m_fShakeTime < m_fBombTime)
             {
-                base.transform.localPosition = m_vOffSetBase;
+                transform.localPosition = m_vOffSetBase;
                 m_bShake = false;
                 m_bShakeColor = false;
             }
@@ -891,8 +891,8 @@ public class FpsManagerScript : MonoBehaviour
     private void EmptyReload()
     {
         m_objReload.animation.Play();
-        ((Component)this).audio.clip = sndReload;
-        ((Component)this).audio.Play();
+        audio.clip = sndReload;
+        audio.Play();
     }
 
     public void BlitTime()
@@ -901,8 +901,8 @@ public class FpsManagerScript : MonoBehaviour
         // it and firing it while paused, when the time scale is 0.
         if (!(1f > Time.timeScale))
         {
-            ((Component)this).audio.clip = sndBlitTime;
-            ((Component)this).audio.Play();
+            audio.clip = sndBlitTime;
+            audio.Play();
             m_bBlitTime = true;
             GameManager.instance.SetBlitTime(true);
             m_fBulletTime = 0f;
@@ -929,7 +929,7 @@ public class FpsManagerScript : MonoBehaviour
             // near-constant 0.06 for the whole 0.5 s.
             m_fShakeDecrease = 0.0001f;
         }
-        base.transform.localPosition = vOffSetBase;
+        transform.localPosition = vOffSetBase;
         m_fBombTime = 0f;
     }
 
@@ -943,7 +943,7 @@ public class FpsManagerScript : MonoBehaviour
         Vector3 vOffSetBase = m_vOffSetBase;
         vOffSetBase.y += 0.05f;
         m_fShakeDecrease = 0.07f;
-        base.transform.localPosition = vOffSetBase;
+        transform.localPosition = vOffSetBase;
         m_fBombTime = 0f;
     }
 
@@ -952,7 +952,7 @@ public class FpsManagerScript : MonoBehaviour
         m_bShake = true;
         Vector3 vOffSetBase = m_vOffSetBase;
         vOffSetBase.y += BOMB_MOVE;
-        base.transform.localPosition = vOffSetBase;
+        transform.localPosition = vOffSetBase;
         m_fShakeTime = 0.5f;
         m_fShakeDecrease = BOMB_MOVE_DECREASE;
         m_fBombTime = 0f;
@@ -963,7 +963,7 @@ public class FpsManagerScript : MonoBehaviour
         m_bShake = true;
         Vector3 vOffSetBase = m_vOffSetBase;
         vOffSetBase.y += BOMB_MOVE;
-        base.transform.localPosition = vOffSetBase;
+        transform.localPosition = vOffSetBase;
         m_fShakeTime = 0.5f;
         m_fShakeDecrease = BOMB_MOVE_DECREASE;
         m_fBombTime = 0f;
@@ -984,60 +984,60 @@ public class FpsManagerScript : MonoBehaviour
 
     public void SoundBomb()
     {
-        ((Component)this).audio.clip = m_sndBomb;
-        ((Component)this).audio.Play();
+        audio.clip = m_sndBomb;
+        audio.Play();
     }
 
     private void KeyMove(float fTime)
     {
-        bool flag = false;
-        Vector3 vector = Vector3.zero;
-        float num = sensitivity * 2f;
-        Vector3 a = base.transform.localEulerAngles;
-        Vector3 b = base.transform.localEulerAngles + vector;
-        float num2 = fTime;
+        bool bMove = false;
+        Vector3 vMove = Vector3.zero;
+        float fSpeed = sensitivity * 2f;
+        Vector3 a = transform.localEulerAngles;
+        Vector3 b = transform.localEulerAngles + vMove;
+        float fLerp = fTime;
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE)
         {
-            num2 *= GameSetting.instance.HELLGATE_INPUTMOVE;
+            fLerp *= GameSetting.instance.HELLGATE_INPUTMOVE;
         }
-        // vector is always zero and flag is always false, so this Lerp keeps the angles as they
+        // vMove is always zero and bMove is always false, so this Lerp keeps the angles as they
         // are and the clamp below never runs. Only the auto-center or right-mouse return moves the
         // view.
-        a = Vector3.Lerp(base.transform.localEulerAngles, b, num2);
-        if (flag)
+        a = Vector3.Lerp(transform.localEulerAngles, b, fLerp);
+        if (bMove)
         {
-            if (180f > base.transform.localEulerAngles.x && 6.8f < base.transform.localEulerAngles.x)
+            if (180f > transform.localEulerAngles.x && 6.8f < transform.localEulerAngles.x)
             {
                 a.x = 6.8f;
             }
-            if (180f < base.transform.localEulerAngles.x && 353.2f > base.transform.localEulerAngles.x)
+            if (180f < transform.localEulerAngles.x && 353.2f > transform.localEulerAngles.x)
             {
                 a.x = 353.2f;
             }
-            if (180f > base.transform.localEulerAngles.y && 12.1f < base.transform.localEulerAngles.y)
+            if (180f > transform.localEulerAngles.y && 12.1f < transform.localEulerAngles.y)
             {
                 a.y = 12.1f;
             }
-            if (180f < base.transform.localEulerAngles.y && 347.9f > base.transform.localEulerAngles.y)
+            if (180f < transform.localEulerAngles.y && 347.9f > transform.localEulerAngles.y)
             {
                 a.y = 347.9f;
             }
         }
-        base.transform.localEulerAngles = a;
-        if ((!flag && isAutoCenter) || Input.GetMouseButton(1))
+        transform.localEulerAngles = a;
+        if ((!bMove && isAutoCenter) || Input.GetMouseButton(1))
         {
-            Vector3 b2 = Vector3.zero;
-            if (180f < base.transform.localEulerAngles.y)
+            Vector3 vCenter = Vector3.zero;
+            if (180f < transform.localEulerAngles.y)
             {
-                b2.y = 360f;
+                vCenter.y = 360f;
             }
-            if (180f < base.transform.localEulerAngles.x)
+            if (180f < transform.localEulerAngles.x)
             {
-                b2.x = 360f;
+                vCenter.x = 360f;
             }
             // Angles above 180 move toward 360 rather than 0, so the view turns back the short way
             // to the center.
-            base.transform.localEulerAngles = Vector3.Lerp(base.transform.localEulerAngles, b2, 5f * num2);
+            transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, vCenter, 5f * fLerp);
         }
     }
 
@@ -1073,11 +1073,11 @@ public class FpsManagerScript : MonoBehaviour
                 path = "Common/Popup/StorePopup_Gp";
                 break;
         }
-        GameObject gameObject = (GameObject)(object)Instantiate(Resources.Load(path));
-        gameObject.transform.parent = ((Component)UiCamera).transform;
-        gameObject.transform.localPosition = new Vector3(0f, 0f, 20f);
-        gameObject.SendMessage("SetCamera", (object)UiCamera);
-        gameObject.SendMessage("SetControl", (object)base.gameObject);
+        GameObject objPopup = (GameObject)Instantiate(Resources.Load(path));
+        objPopup.transform.parent = UiCamera.transform;
+        objPopup.transform.localPosition = new Vector3(0f, 0f, 20f);
+        objPopup.SendMessage("SetCamera", UiCamera);
+        objPopup.SendMessage("SetControl", gameObject);
     }
 
     private void PressBomb()
@@ -1115,15 +1115,15 @@ public class FpsManagerScript : MonoBehaviour
         // a limited number of refills.
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE && m_iCurrentRecoveryHp == 4)
         {
-            ((Component)UiCamera).SendMessage("DestroyHp");
+            UiCamera.SendMessage("DestroyHp");
         }
         // The price index is capped at 4, the last slot of m_arrRecoveryHp, so once four refills
         // are bought every later refill costs 16000 and reading the next price stays in range.
-        int num = m_iCurrentRecoveryHp;
+        int iPriceIndex = m_iCurrentRecoveryHp;
         // The price index is capped at 4, the last slot of m_arrRecoveryHp.
         if (4 <= m_iCurrentRecoveryHp)
         {
-            num = 4;
+            iPriceIndex = 4;
         }
         else
         {
@@ -1134,14 +1134,14 @@ public class FpsManagerScript : MonoBehaviour
         // The price is read at the old index but the label shows the new one, so the label already
         // shows the cost of the next refill. From a count of 0, this refill costs 1000 and the
         // label then shows 2000.
-        if (m_arrRecoveryHp[num] <= GameManager.instance.Gp)
+        if (m_arrRecoveryHp[iPriceIndex] <= GameManager.instance.Gp)
         {
-            ((Component)this).audio.clip = sndRecoveryHp;
-            ((Component)this).audio.Play();
-            GameManager.instance.Gp -= m_arrRecoveryHp[num];
+            audio.clip = sndRecoveryHp;
+            audio.Play();
+            GameManager.instance.Gp -= m_arrRecoveryHp[iPriceIndex];
             m_tRecoveryBuy.text = m_arrRecoveryHp[m_iCurrentRecoveryHp].ToString();
             myGun.SendMessage("UpHp");
-            ((Component)UiCamera).SendMessage("RecoveryHpAniStart");
+            UiCamera.SendMessage("RecoveryHpAniStart");
         }
         else
         {
@@ -1151,8 +1151,8 @@ public class FpsManagerScript : MonoBehaviour
 
     private void Quit()
     {
-        ((Component)this).audio.clip = sndButton_Ok;
-        ((Component)this).audio.Play();
+        audio.clip = sndButton_Ok;
+        audio.Play();
         Pause();
         m_sGunScript.EndFire();
     }
@@ -1189,12 +1189,12 @@ public class FpsManagerScript : MonoBehaviour
             m_sGunScript.Reload();
         }
         float inputTime = GameManager.instance.GetInputTime();
-        float num = inputTime;
+        float fLerp = inputTime;
         if (ZombieManagerScript.GameMode == GAMEMODE.GAME_HELLGATE)
         {
-            num *= GameSetting.instance.HELLGATE_INPUTMOVE;
+            fLerp *= GameSetting.instance.HELLGATE_INPUTMOVE;
         }
-        bool flag = false;
+        bool bMove = false;
         if (0 < Input.touchCount)
         {
             for (int i = 0; i < Input.touchCount; i++)
@@ -1207,21 +1207,21 @@ public class FpsManagerScript : MonoBehaviour
                     RaycastHit hitInfo;
                     if (Physics.Raycast(ray, out hitInfo))
                     {
-                        if ("pause" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("pause" == hitInfo.collider.gameObject.name)
                         {
                             Quit();
                             break;
                         }
-                        if ("reload" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("reload" == hitInfo.collider.gameObject.name)
                         {
                             m_sGunScript.Reload();
                             break;
                         }
-                        if ("BlitTime" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("BlitTime" == hitInfo.collider.gameObject.name)
                         {
                             PressBlitTime();
                         }
-                        if ("Bomb" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("Bomb" == hitInfo.collider.gameObject.name)
                         {
                             PressBomb();
                         }
@@ -1255,39 +1255,39 @@ public class FpsManagerScript : MonoBehaviour
                 {
                     continue;
                 }
-                flag = true;
-                Vector2 vector = touch.deltaPosition;
+                bMove = true;
+                Vector2 vDelta = touch.deltaPosition;
                 // The finger delta is scaled by sensitivity and negated to give a pitch and yaw
                 // change. The Lerp factor is the input time, multiplied by HELLGATE_INPUTMOVE in
                 // Hell Gate mode.
-                float num2 = vector.x * sensitivity;
-                num2 *= -1f;
-                float num3 = vector.y * sensitivity;
-                num3 *= -1f;
-                Vector3 localEulerAngles = base.transform.localEulerAngles + new Vector3(num3, 0f - num2, 0f);
-                base.transform.localEulerAngles = Vector3.Lerp(base.transform.localEulerAngles, localEulerAngles, num);
-                localEulerAngles = base.transform.localEulerAngles;
+                float fMoveX = vDelta.x * sensitivity;
+                fMoveX *= -1f;
+                float fMoveY = vDelta.y * sensitivity;
+                fMoveY *= -1f;
+                Vector3 localEulerAngles = transform.localEulerAngles + new Vector3(fMoveY, 0f - fMoveX, 0f);
+                transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, localEulerAngles, fLerp);
+                localEulerAngles = transform.localEulerAngles;
                 // Euler angles are in the 0 to 360 range, so values below 180 mean looking down or
                 // right and values above 180 mean looking up or left. Pitch is kept within 353.2
                 // to 6.8 degrees and yaw within 347.9 to 12.1 degrees, as the UpRotateX,
                 // DownRotateX, LeftRotateY and RightRotateY constants give.
-                if (180f > base.transform.localEulerAngles.x && 6.8f < base.transform.localEulerAngles.x)
+                if (180f > transform.localEulerAngles.x && 6.8f < transform.localEulerAngles.x)
                 {
                     localEulerAngles.x = 6.8f;
                 }
-                if (180f < base.transform.localEulerAngles.x && 353.2f > base.transform.localEulerAngles.x)
+                if (180f < transform.localEulerAngles.x && 353.2f > transform.localEulerAngles.x)
                 {
                     localEulerAngles.x = 353.2f;
                 }
-                if (180f > base.transform.localEulerAngles.y && 12.1f < base.transform.localEulerAngles.y)
+                if (180f > transform.localEulerAngles.y && 12.1f < transform.localEulerAngles.y)
                 {
                     localEulerAngles.y = 12.1f;
                 }
-                if (180f < base.transform.localEulerAngles.y && 347.9f > base.transform.localEulerAngles.y)
+                if (180f < transform.localEulerAngles.y && 347.9f > transform.localEulerAngles.y)
                 {
                     localEulerAngles.y = 347.9f;
                 }
-                base.transform.localEulerAngles = localEulerAngles;
+                transform.localEulerAngles = localEulerAngles;
             }
         }
     }
@@ -1310,7 +1310,7 @@ public class FpsManagerScript : MonoBehaviour
         {
             t *= GameSetting.instance.HELLGATE_INPUTMOVE;
         }
-        bool flag = false;
+        bool bMove = false;
         if (0 < Input.touchCount)
         {
             for (int i = 0; i < Input.touchCount; i++)
@@ -1326,25 +1326,25 @@ public class FpsManagerScript : MonoBehaviour
                     // the next frame.
                     if (Physics.Raycast(ray, out hitInfo))
                     {
-                        if ("pause" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("pause" == hitInfo.collider.gameObject.name)
                         {
                             Quit();
                             break;
                         }
-                        if ("reload" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("reload" == hitInfo.collider.gameObject.name)
                         {
                             m_sGunScript.Reload();
                             break;
                         }
-                        if ("BlitTime" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("BlitTime" == hitInfo.collider.gameObject.name)
                         {
                             PressBlitTime();
                         }
-                        if ("Bomb" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("Bomb" == hitInfo.collider.gameObject.name)
                         {
                             PressBomb();
                         }
-                        if ("ItemHP" == ((Object)((Component)hitInfo.collider).gameObject).name)
+                        if ("ItemHP" == hitInfo.collider.gameObject.name)
                         {
                             PressHp();
                         }
@@ -1398,37 +1398,37 @@ public class FpsManagerScript : MonoBehaviour
                 {
                     continue;
                 }
-                flag = true;
-                Vector2 vector = touch.deltaPosition;
+                bMove = true;
+                Vector2 vDelta = touch.deltaPosition;
                 // The finger delta is scaled by sensitivity and negated to give a pitch and yaw
                 // change. The Lerp factor is the input time, multiplied by HELLGATE_INPUTMOVE in
                 // Hell Gate mode.
-                float num = vector.x * sensitivity;
-                num *= -1f;
-                float num2 = vector.y * sensitivity;
-                num2 *= -1f;
-                Vector3 localEulerAngles = base.transform.localEulerAngles + new Vector3(num2, 0f - num, 0f);
-                base.transform.localEulerAngles = Vector3.Lerp(base.transform.localEulerAngles, localEulerAngles, t);
-                localEulerAngles = base.transform.localEulerAngles;
+                float fMoveX = vDelta.x * sensitivity;
+                fMoveX *= -1f;
+                float fMoveY = vDelta.y * sensitivity;
+                fMoveY *= -1f;
+                Vector3 localEulerAngles = transform.localEulerAngles + new Vector3(fMoveY, 0f - fMoveX, 0f);
+                transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, localEulerAngles, t);
+                localEulerAngles = transform.localEulerAngles;
                 // The same pitch and yaw limits as the Up, Down, Left and Right rotate constants.
                 // The 180 split tells the wrapped negative side apart from the positive side.
-                if (180f > base.transform.localEulerAngles.x && 6.8f < base.transform.localEulerAngles.x)
+                if (180f > transform.localEulerAngles.x && 6.8f < transform.localEulerAngles.x)
                 {
                     localEulerAngles.x = 6.8f;
                 }
-                if (180f < base.transform.localEulerAngles.x && 353.2f > base.transform.localEulerAngles.x)
+                if (180f < transform.localEulerAngles.x && 353.2f > transform.localEulerAngles.x)
                 {
                     localEulerAngles.x = 353.2f;
                 }
-                if (180f > base.transform.localEulerAngles.y && 12.1f < base.transform.localEulerAngles.y)
+                if (180f > transform.localEulerAngles.y && 12.1f < transform.localEulerAngles.y)
                 {
                     localEulerAngles.y = 12.1f;
                 }
-                if (180f < base.transform.localEulerAngles.y && 347.9f > base.transform.localEulerAngles.y)
+                if (180f < transform.localEulerAngles.y && 347.9f > transform.localEulerAngles.y)
                 {
                     localEulerAngles.y = 347.9f;
                 }
-                base.transform.localEulerAngles = localEulerAngles;
+                transform.localEulerAngles = localEulerAngles;
             }
         }
     }
@@ -1438,7 +1438,7 @@ public class FpsManagerScript : MonoBehaviour
         float inputTime = GameManager.instance.GetInputTime();
         if (Input.GetKeyDown(KeyCode.K))
         {
-            myGun.SendMessage("StartFire", (object)FireRateMode.AUTO_SHOT);
+            myGun.SendMessage("StartFire", FireRateMode.AUTO_SHOT);
         }
         else if (Input.GetKeyUp(KeyCode.K))
         {
