@@ -196,7 +196,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		// The weak point is a child clone so it follows the boss; it starts hidden and on layer 2
 		// until an attack exposes it.
 		this.m_obtTarget = (GameObject)UnityEngine.Object.Instantiate(this.m_objWeakPoint);
-		this.m_obtTarget.transform.parent = base.transform;
+		this.m_obtTarget.transform.parent = transform;
 		this.m_obtTarget.transform.localPosition = default(Vector3);
 		this.m_obtTarget.renderer.material.renderQueue++;
 		this.m_arrTargetTimer = this.m_obtTarget.GetComponentsInChildren<Renderer>();
@@ -226,7 +226,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	public override void Start()
 	{
-		this.m_vecFirstPos = base.transform.position;
+		this.m_vecFirstPos = transform.position;
 		this.m_cColor = this.m_sprite.color;
 		this.DefaultAnimation();
 		this.m_bRespawn = true;
@@ -246,32 +246,32 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	private void SetElement()
 	{
 		// Fixed level index into every Arr* table; all three tables need at least three entries.
-		int num = 2;
+		int iLevel = 2;
 		this.m_arrRespawnList_1 = this.m_arrRespawnType_1;
 		this.m_arrRespawnList_2 = this.m_arrRespawnType_2;
 		this.m_arrRespawnList_3 = this.m_arrRespawnType_3;
 		// Shares the public array rather than copying it, so inspector edits to ArrRespawnTime
 		// change the live timers.
 		this.m_fTargetRespawnTime = this.ArrRespawnTime;
-		this.m_fMovingTime = this.ArrMovingTime[num];
-		this.Energy = this.ArrEnergy[num];
+		this.m_fMovingTime = this.ArrMovingTime[iLevel];
+		this.Energy = this.ArrEnergy[iLevel];
 		this.UpgradeBossEnergy();
-		this.m_fMoveSpeed_Width = this.ArrMoveSpeed_Width[num];
-		this.m_fMoveSpeed_Deep = this.ArrMoveSpeed_Deep[num];
-		this.m_fMoveSpeed_Dash = this.ArrMoveSpeed_Dash[num];
-		this.m_fAttack1WaitTime = this.ArrAttck1WaitTime[num];
-		this.m_fAttack2WaitTime = this.ArrAttck2WaitTime[num];
-		this.m_fAttack3WaitTime = this.ArrAttck3WaitTime[num];
-		this.m_fAttack1Damage = this.ArrAttack1Damage[num];
-		this.m_fAttack2Damage = this.ArrAttack2Damage[num];
-		this.m_fAttack3Damage = this.ArrAttack3Damage[num];
+		this.m_fMoveSpeed_Width = this.ArrMoveSpeed_Width[iLevel];
+		this.m_fMoveSpeed_Deep = this.ArrMoveSpeed_Deep[iLevel];
+		this.m_fMoveSpeed_Dash = this.ArrMoveSpeed_Dash[iLevel];
+		this.m_fAttack1WaitTime = this.ArrAttck1WaitTime[iLevel];
+		this.m_fAttack2WaitTime = this.ArrAttck2WaitTime[iLevel];
+		this.m_fAttack3WaitTime = this.ArrAttck3WaitTime[iLevel];
+		this.m_fAttack1Damage = this.ArrAttack1Damage[iLevel];
+		this.m_fAttack2Damage = this.ArrAttack2Damage[iLevel];
+		this.m_fAttack3Damage = this.ArrAttack3Damage[iLevel];
 	}
 
 	protected void UpgradeBossEnergy()
 	{
-		float num = this.Energy;
+		float fEnergy = this.Energy;
 		// Energy grows by the difficulty factor, e.g. 2100 with a factor of 0.5 becomes 3150.
-		this.Energy = num + num * this.m_objZombieManager.DifficultyEnergy();
+		this.Energy = fEnergy + fEnergy * this.m_objZombieManager.DifficultyEnergy();
 		this.Energy = Mathf.Floor(this.Energy);
 	}
 
@@ -335,7 +335,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		// Keeps the prefab's y and z and takes the boss's x, clamped to the -0.75..0.75 lane width
 		// also used by MoveRand.
 		Vector3 position = original.transform.position;
-		position.x = base.transform.position.x;
+		position.x = transform.position.x;
 		if (0.75f < position.x)
 		{
 			position.x = 0.75f;
@@ -344,13 +344,13 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		{
 			position.x = -0.75f;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, position, original.transform.rotation);
-		gameObject.transform.parent = this.m_objZombieManager.transform;
-		gameObject.SendMessage("SetManager", this.m_objZombieManager);
-		gameObject.SendMessage("SetiD", 1);
-		gameObject.SendMessage("SetMove", this.m_zMove);
-		gameObject.SendMessage("SetUser", this.m_objUser);
-		gameObject.SendMessage("ViewProcess");
+		GameObject objZombie = (GameObject)UnityEngine.Object.Instantiate(original, position, original.transform.rotation);
+		objZombie.transform.parent = this.m_objZombieManager.transform;
+		objZombie.SendMessage("SetManager", this.m_objZombieManager);
+		objZombie.SendMessage("SetiD", 1);
+		objZombie.SendMessage("SetMove", this.m_zMove);
+		objZombie.SendMessage("SetUser", this.m_objUser);
+		objZombie.SendMessage("ViewProcess");
 		// Tells the manager one extra zombie now exists so its count stays in step.
 		this.m_objZombieManager.SendMessage("RespawnZombie", 1);
 	}
@@ -358,18 +358,18 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	public override void Show()
 	{
 		base.Show();
-		int num = UnityEngine.Random.Range(0, this.m_arrBossIn.Length);
-		base.audio.clip = this.m_arrBossIn[num];
-		base.audio.Play();
+		int iRand = UnityEngine.Random.Range(0, this.m_arrBossIn.Length);
+		audio.clip = this.m_arrBossIn[iRand];
+		audio.Play();
 		this.TargetHide();
 	}
 
 	private void SetGauge()
 	{
 		// Fraction of health left; e.g. 1050 of 2100 halves the gauge's original x scale.
-		float num = this.Energy / this.m_fTotalHp;
+		float fRate = this.Energy / this.m_fTotalHp;
 		Vector3 localScale = this.m_objHpGage.transform.localScale;
-		localScale.x = this.m_fGaugeSize * num;
+		localScale.x = this.m_fGaugeSize * fRate;
 		this.m_objHpGage.transform.localScale = localScale;
 	}
 
@@ -417,22 +417,22 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 			this.Energy = 0f;
 			this.SetGauge();
 			this.m_bDie = true;
-			int num = UnityEngine.Random.Range(0, this.m_arrBossOut.Length);
-			base.audio.clip = this.m_arrBossOut[num];
-			base.audio.Play();
+			int iRand = UnityEngine.Random.Range(0, this.m_arrBossOut.Length);
+			audio.clip = this.m_arrBossOut[iRand];
+			audio.Play();
 			this.EndDamageView();
 			this.TargetHide();
-			base.animation.Play("Zombie_big_die");
+			animation.Play("Zombie_big_die");
 			this.m_bRespawn = false;
 			// Kills every visible zombie under the manager when the boss dies; each child must
 			// carry a ZombieScript or this throws.
 			for (int i = 0; i < this.m_objZombieManager.transform.GetChildCount(); i++)
 			{
-				GameObject gameObject = this.m_objZombieManager.transform.GetChild(i).gameObject;
-				ZombieScript zombieScript = gameObject.GetComponent("ZombieScript") as ZombieScript;
-				if (!zombieScript.OnHide())
+				GameObject objChild = this.m_objZombieManager.transform.GetChild(i).gameObject;
+				ZombieScript sZombie = objChild.GetComponent("ZombieScript") as ZombieScript;
+				if (!sZombie.OnHide())
 				{
-					zombieScript.Damage(10000f);
+					sZombie.Damage(10000f);
 				}
 			}
 			this.DeadBoss();
@@ -445,13 +445,13 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		{
 			this.m_fCalulateTime += Time.deltaTime;
 			Vector3 offset = this.m_sprite.offset;
-			float num = Mathf.Abs(offset.x);
-			num -= Time.deltaTime * this.m_fDamageMoveDecrease;
+			float fMove = Mathf.Abs(offset.x);
+			fMove -= Time.deltaTime * this.m_fDamageMoveDecrease;
 			if (0f < offset.x)
 			{
-				num *= -1f;
+				fMove *= -1f;
 			}
-			offset.x = num;
+			offset.x = fMove;
 			this.m_sprite.SetOffset(offset);
 			this.m_sprite.SetColor(Color.red);
 			if (this.m_fDamageTime < this.m_fCalulateTime)
@@ -468,10 +468,10 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		this.m_objHpGage.transform.localScale = Vector3.zero;
 		// Layer 2 on the boss and its first child stops further hits while the death animation
 		// plays.
-		base.gameObject.layer = 2;
-		if (0 < base.transform.GetChildCount())
+		gameObject.layer = 2;
+		if (0 < transform.GetChildCount())
 		{
-			base.transform.GetChild(0).gameObject.layer = 2;
+			transform.GetChild(0).gameObject.layer = 2;
 		}
 		this.m_bDie = true;
 	}
@@ -502,10 +502,10 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	private void UpdateDie()
 	{
-		if (!base.animation.IsPlaying("Zombie_big_die"))
+		if (!animation.IsPlaying("Zombie_big_die"))
 		{
 			this.m_objZombieManager.ZombieDead(true, false);
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 
@@ -532,8 +532,8 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		else
 		{
 			this.StartDamage();
-			base.audio.clip = this.sndHitBody;
-			base.audio.Play();
+			audio.clip = this.sndHitBody;
+			audio.Play();
 		}
 		return true;
 	}
@@ -557,8 +557,8 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		}
 		else
 		{
-			base.audio.clip = this.sndHitHeadShot;
-			base.audio.Play();
+			audio.clip = this.sndHitHeadShot;
+			audio.Play();
 		}
 	}
 
@@ -566,10 +566,10 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	{
 		// Number of timer pieces that should be gone by now; e.g. with 4 pieces, 2 s wait and 1 s
 		// elapsed, pieces 0 and 1 are turned off.
-		int num = (int)(this.m_fTime / fWaitTime * (float)this.m_arrTargetTimer.Length);
+		int iHideCount = (int)(this.m_fTime / fWaitTime * (float)this.m_arrTargetTimer.Length);
 		for (int i = 0; i < this.m_arrTargetTimer.Length; i++)
 		{
-			if (num > i)
+			if (iHideCount > i)
 			{
 				if (this.m_arrTargetTimer[i].enabled)
 				{
@@ -581,11 +581,11 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	private void Move()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		position.x += this.m_fMoveSpeed_Width * Time.deltaTime * this.m_fDirX;
 		position.z += this.m_fMoveSpeed_Deep * Time.deltaTime * this.m_fDirZ;
-		bool flag = false;
-		bool flag2 = false;
+		bool bEndX = false;
+		bool bEndZ = false;
 		// Each axis is clamped separately at its target; a new target is only picked once both
 		// axes have arrived.
 		if (this.m_fDirX == 1f)
@@ -593,29 +593,29 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 			if (position.x > this.m_vMoveTarget.x)
 			{
 				position.x = this.m_vMoveTarget.x;
-				flag = true;
+				bEndX = true;
 			}
 		}
 		else if (position.x < this.m_vMoveTarget.x)
 		{
 			position.x = this.m_vMoveTarget.x;
-			flag = true;
+			bEndX = true;
 		}
 		if (this.m_fDirZ == 1f)
 		{
 			if (position.z > this.m_vMoveTarget.z)
 			{
 				position.z = this.m_vMoveTarget.z;
-				flag2 = true;
+				bEndZ = true;
 			}
 		}
 		else if (position.z < this.m_vMoveTarget.z)
 		{
 			position.z = this.m_vMoveTarget.z;
-			flag2 = true;
+			bEndZ = true;
 		}
-		base.transform.position = position;
-		if (flag && flag2)
+		transform.position = position;
+		if (bEndX && bEndZ)
 		{
 			this.MoveRand();
 		}
@@ -630,7 +630,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	{
 		this.m_vMoveTarget.x = UnityEngine.Random.Range(-0.75f, 0.75f);
 		this.m_vMoveTarget.z = UnityEngine.Random.Range(this.m_vecFirstPos.z, END_ZOMBIE_LINE);
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		this.m_fDirX = ((position.x <= this.m_vMoveTarget.x) ? 1f : -1f);
 		this.m_fDirZ = ((position.z <= this.m_vMoveTarget.z) ? 1f : -1f);
 	}
@@ -639,13 +639,13 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 	{
 		this.m_fTime = 0f;
 		// Draws 0..99: values 0..2 pick ATTACK_1, 3..6 pick ATTACK_3, the rest pick ATTACK_2.
-		int num = UnityEngine.Random.Range(0, 100);
-		if (3 > num)
+		int iRand = UnityEngine.Random.Range(0, 100);
+		if (3 > iRand)
 		{
 			this.m_eAttack = ZombieBossUltraBigSpecialScript.BossUltraATTACK.ATTACK_1;
 			this.m_fAttackDamage = this.m_fAttack1Damage;
 		}
-		else if (6 < num)
+		else if (6 < iRand)
 		{
 			this.m_eAttack = ZombieBossUltraBigSpecialScript.BossUltraATTACK.ATTACK_2;
 			this.m_fAttackDamage = this.m_fAttack2Damage;
@@ -658,13 +658,13 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		if (this.m_eAttack == ZombieBossUltraBigSpecialScript.BossUltraATTACK.ATTACK_1)
 		{
 			this.SetDamage(true);
-			base.animation.Play("Zombie_big_attack1ready");
+			animation.Play("Zombie_big_attack1ready");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack1_One);
 		}
 		else if (this.m_eAttack == ZombieBossUltraBigSpecialScript.BossUltraATTACK.ATTACK_2)
 		{
 			this.SetDamage(true);
-			base.animation.Play("Zombie_big_attack2ready");
+			animation.Play("Zombie_big_attack2ready");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack2_One);
 		}
 		else if (this.m_eAttack == ZombieBossUltraBigSpecialScript.BossUltraATTACK.ATTACK_3)
@@ -680,7 +680,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		this.TargetView(this.m_fAttack1WaitTime);
 		if (0 >= this.m_iAttackCount)
 		{
-			base.animation.Play(this.m_strAniFail);
+			animation.Play(this.m_strAniFail);
 			this.SetDamage(false);
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateFail);
 			return;
@@ -695,7 +695,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	private void UpdateAttack1_Two()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// Exact float compare only hits after the snap below, at which point the delegate has
 		// already moved on.
 		if (position.z == END_ZOMBIE_LINE)
@@ -706,15 +706,15 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		if (END_ZOMBIE_LINE >= position.z)
 		{
 			position.z = END_ZOMBIE_LINE;
-			base.animation.Play("Zombie_big_attack1");
+			animation.Play("Zombie_big_attack1");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack1_Three);
 		}
-		base.transform.position = position;
+		transform.position = position;
 	}
 
 	private void UpdateAttack1_Three()
 	{
-		if (!base.animation.IsPlaying("Zombie_big_attack1"))
+		if (!animation.IsPlaying("Zombie_big_attack1"))
 		{
 			this.SetUpdateMove();
 		}
@@ -725,23 +725,23 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		this.TargetView(this.m_fAttack2WaitTime);
 		if (0 >= this.m_iAttackCount)
 		{
-			base.animation.Play(this.m_strAniFail);
+			animation.Play(this.m_strAniFail);
 			this.SetDamage(false);
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateFail);
 			return;
 		}
 		// Waits for the ready animation to finish as well as the wait time before striking.
-		if (this.m_fTime > this.m_fAttack2WaitTime && !base.animation.isPlaying)
+		if (this.m_fTime > this.m_fAttack2WaitTime && !animation.isPlaying)
 		{
 			this.SetDamage(false);
-			base.animation.Play("Zombie_big_attack2");
+			animation.Play("Zombie_big_attack2");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack2_Two);
 		}
 	}
 
 	private void UpdateAttack2_Two()
 	{
-		if (!base.animation.IsPlaying("Zombie_big_attack2"))
+		if (!animation.IsPlaying("Zombie_big_attack2"))
 		{
 			this.SetUpdateMove();
 		}
@@ -749,7 +749,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	private void UpdateAttack3_Zero()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		if (position.z == 13f)
 		{
 			return;
@@ -758,15 +758,15 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		if (13f <= position.z)
 		{
 			position.z = 13f;
-			base.animation.Play("Zombie_big_dash");
+			animation.Play("Zombie_big_dash");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack3_One);
 		}
-		base.transform.position = position;
+		transform.position = position;
 	}
 
 	private void UpdateAttack3_One()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		if (position.z == END_ZOMBIE_LINE)
 		{
 			return;
@@ -775,12 +775,12 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		if (END_ZOMBIE_LINE >= position.z)
 		{
 			position.z = END_ZOMBIE_LINE;
-			base.animation.Play("Zombie_big_attack3ready");
+			animation.Play("Zombie_big_attack3ready");
 			this.SetDamage(true);
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack3_Two);
 			this.m_fTime = 0f;
 		}
-		base.transform.position = position;
+		transform.position = position;
 	}
 
 	private void UpdateAttack3_Two()
@@ -790,21 +790,21 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 		// the strike branch below can overwrite the fail state.
 		if (0 >= this.m_iAttackCount)
 		{
-			base.animation.Play(this.m_strAniFail);
+			animation.Play(this.m_strAniFail);
 			this.SetDamage(false);
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateFail);
 		}
-		if (this.m_fTime > this.m_fAttack3WaitTime && !base.animation.isPlaying)
+		if (this.m_fTime > this.m_fAttack3WaitTime && !animation.isPlaying)
 		{
 			this.SetDamage(false);
-			base.animation.Play("Zombie_big_attack3");
+			animation.Play("Zombie_big_attack3");
 			this.UpdateMove = new ZombieBossUltraBigSpecialScript.ProcessMove(this.UpdateAttack3_Three);
 		}
 	}
 
 	private void UpdateFail()
 	{
-		if (!base.animation.IsPlaying(this.m_strAniFail))
+		if (!animation.IsPlaying(this.m_strAniFail))
 		{
 			this.SetUpdateMove();
 		}
@@ -812,7 +812,7 @@ public class ZombieBossUltraBigSpecialScript : ZombieScript
 
 	private void UpdateAttack3_Three()
 	{
-		if (!base.animation.IsPlaying("Zombie_big_attack3"))
+		if (!animation.IsPlaying("Zombie_big_attack3"))
 		{
 			this.SetUpdateMove();
 		}

@@ -34,13 +34,13 @@ public class ZombieBubbleScript : ZombieScript
         if (this.m_bDamage)
         {
             Vector3 offset = this.m_sprite.offset;
-            float num = Mathf.Abs(offset.x);
-            num = Mathf.Max(0f, num - Time.deltaTime * this.m_fDamageMoveDecrease);
+            float fMove = Mathf.Abs(offset.x);
+            fMove = Mathf.Max(0f, fMove - Time.deltaTime * this.m_fDamageMoveDecrease);
             if (0f < offset.x)
             {
-                num *= -1f;
+                fMove *= -1f;
             }
-            offset.x = num;
+            offset.x = fMove;
             this.m_sprite.SetOffset(offset);
             // Ends the shake once the offset has decayed inside ±m_fDamageMoveEnd or stopped at zero.
             if (0f == offset.x || (this.m_fDamageMoveEnd > offset.x & -this.m_fDamageMoveEnd < offset.x))
@@ -54,25 +54,25 @@ public class ZombieBubbleScript : ZombieScript
     {
         // Layer 2 makes the corpse ignore raycasts so it cannot be shot again during the pop
         // sequence.
-        base.gameObject.layer = 2;
-        if (0 < base.transform.GetChildCount())
+        gameObject.layer = 2;
+        if (0 < transform.GetChildCount())
         {
-            base.transform.GetChild(0).gameObject.layer = 2;
+            transform.GetChild(0).gameObject.layer = 2;
         }
         if (!this.m_bMoveEnd)
         {
-            base.SendMessage("SetScript", false);
+            SendMessage("SetScript", false);
         }
         yield return new WaitForSeconds(0.1f);
         // The kill is reported to the manager before the pop and drop animations, which only run
         // afterwards for show.
         this.m_objZombieManager.ZombieDead(bHeadShot, bComboShot);
         yield return new WaitForSeconds(0.1f);
-        base.animation.Stop();
-        base.animation.Play(this.m_strAniPop);
+        animation.Stop();
+        animation.Play(this.m_strAniPop);
         yield return new WaitForSeconds(0.2f);
-        base.animation.Stop();
-        base.animation.Play(this.m_strAniDrop);
+        animation.Stop();
+        animation.Play(this.m_strAniDrop);
         this.m_bDropState = true;
         yield break;
     }
@@ -102,23 +102,23 @@ public class ZombieBubbleScript : ZombieScript
             // Drop speed starts at zero and gains 10 units/s² downward until the body passes below
             // m_fFirstPosY.
             this.m_fVerticalDropSpeed -= this.GRAVITY * Time.deltaTime;
-            base.transform.Translate(new Vector3(0f, this.m_fVerticalDropSpeed) * Time.deltaTime);
-            if (this.m_fFirstPosY > base.transform.position.y)
+            transform.Translate(new Vector3(0f, this.m_fVerticalDropSpeed) * Time.deltaTime);
+            if (this.m_fFirstPosY > transform.position.y)
             {
                 this.m_bDropState = false;
-                base.StartCoroutine(this.DropWait());
+                StartCoroutine(this.DropWait());
             }
         }
         if (this.m_bRunstate)
         {
             this.m_fVerticalRunSpeed -= this.GRAVITY_RUN * Time.deltaTime;
             // Translate is in local space, so the 180° turn in DropWait flips which way it runs.
-            base.transform.Translate(new Vector3(this.m_fVerticalRunSpeed, 0f) * Time.deltaTime);
-            if (base.transform.position.x < -2f || base.transform.position.x > 2f)
+            transform.Translate(new Vector3(this.m_fVerticalRunSpeed, 0f) * Time.deltaTime);
+            if (transform.position.x < -2f || transform.position.x > 2f)
             {
                 // Called every frame once out of bounds; Destroy on an already pending object has
                 // no further effect.
-                UnityEngine.Object.Destroy(base.gameObject, 0.5f);
+                UnityEngine.Object.Destroy(gameObject, 0.5f);
             }
         }
     }
@@ -134,14 +134,14 @@ public class ZombieBubbleScript : ZombieScript
         this.m_bRand = arrayRand[UnityEngine.Random.Range(0, 2)];
         if (!this.m_bRand)
         {
-            base.transform.Rotate(new Vector3(0f, 180f, 0f));
+            transform.Rotate(new Vector3(0f, 180f, 0f));
         }
-        base.animation.Stop();
-        base.animation.Play(this.m_strAniBounce);
+        animation.Stop();
+        animation.Play(this.m_strAniBounce);
         this.m_bRunstate = true;
         yield return new WaitForSeconds(ZombieScript.ALPHA_TIME);
-        base.animation.Stop();
-        base.animation.Play(this.m_strAniRun);
+        animation.Stop();
+        animation.Play(this.m_strAniRun);
         yield break;
     }
 }
