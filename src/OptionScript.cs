@@ -72,7 +72,7 @@ public class OptionScript : MonoBehaviour {
 	/// </summary>
 	public void Disable () {
 
-        base.transform.localPosition = new Vector3(0.0f, 500.0f, 80);
+        transform.localPosition = new Vector3(0.0f, 500.0f, 80);
 		SetScript(false);
 	}
 
@@ -81,7 +81,7 @@ public class OptionScript : MonoBehaviour {
 		m_objControl = objControl;
 		SetScript(true);
 
-        base.transform.localPosition = new Vector3(0.0f, 0.0f, 80);
+        transform.localPosition = new Vector3(0.0f, 0.0f, 80);
 
         ChangeShell();
 	}
@@ -147,22 +147,22 @@ public class OptionScript : MonoBehaviour {
 
 		// scrollbar
 		// - Sensitivity
-		Vector3	vector					= m_objScrollSimHorizontal.transform.localPosition;
+		Vector3	vScrollPos					= m_objScrollSimHorizontal.transform.localPosition;
 		// Value to position: SimHorizon 5 gives 147 + 160*5/10 = 227.
 		float	fWidth					= (INTERVAL * (option.SimHorizon / INTERVALWIDTH));
-		vector.x						= SCROLLBAR_LEFT + fWidth;
-		m_objScrollSimHorizontal.transform.localPosition = vector;
+		vScrollPos.x						= SCROLLBAR_LEFT + fWidth;
+		m_objScrollSimHorizontal.transform.localPosition = vScrollPos;
 
-		vector							= m_objScrollSimRotation.transform.localPosition;
+		vScrollPos							= m_objScrollSimRotation.transform.localPosition;
 		fWidth							= (INTERVAL * (option.SimRotation / INTERVALWIDTH));
-		vector.x						= SCROLLBAR_LEFT + fWidth;
-		m_objScrollSimRotation.transform.localPosition = vector;
+		vScrollPos.x						= SCROLLBAR_LEFT + fWidth;
+		m_objScrollSimRotation.transform.localPosition = vScrollPos;
 
 		// 인게임 
-		vector							= m_objScrollGameSensitivity.transform.localPosition;
+		vScrollPos							= m_objScrollGameSensitivity.transform.localPosition;
 		fWidth							= (INTERVAL * (option.GameSensitivity / 9.0f));
-		vector.x						= SCROLLBAR_LEFT + fWidth;
-		m_objScrollGameSensitivity.transform.localPosition = vector;
+		vScrollPos.x						= SCROLLBAR_LEFT + fWidth;
+		m_objScrollGameSensitivity.transform.localPosition = vScrollPos;
 
 		// 버튼 
 		switch(GameManager.instance.m_bSelectOption) {

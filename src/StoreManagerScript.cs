@@ -713,8 +713,8 @@ public class StoreManagerScript : MonoBehaviour
 	{
 		// Disabling this component stops Update, so store input pauses while a popup is open.
 		// OnDisable and OnEnable also run on each toggle.
-		StoreManagerScript component = GetComponent("StoreManagerScript") as StoreManagerScript;
-		component.enabled = bOn;
+		StoreManagerScript script = GetComponent("StoreManagerScript") as StoreManagerScript;
+		script.enabled = bOn;
 		
 		if (bOn)
 		{
@@ -1022,23 +1022,23 @@ public class StoreManagerScript : MonoBehaviour
 				
 				// The badge shows how many of this item the current Gp can buy, capped at 999. For
 				// example, 12000 Gp gives 4 for the 2500 item and 2 for the 5000 item.
-				int iCount2 = iGp / iBadge;
+				int iBuyCount = iGp / iBadge;
 				GameObject objBadge = objBadgePosition.transform.FindChild("Badge000").gameObject;
-				if (0 >= iCount2)
+				if (0 >= iBuyCount)
 				{
-					iCount2 = 0;
+					iBuyCount = 0;
 					GameManager.instance.SetView(objBadge, false);
 				}
-				else if (999 < iCount2)
+				else if (999 < iBuyCount)
 				{
-					iCount2 = 999;
+					iBuyCount = 999;
 				}
 
 				objBadge.transform.localPosition = new Vector3(0f, 0f, 0f);
 				objBadge.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
 
 				TextMesh textNumBadge = objBadge.transform.FindChild("Text_NumBadge").GetComponent<TextMesh>();
-				textNumBadge.text = iCount2.ToString();
+				textNumBadge.text = iBuyCount.ToString();
 			}
 			else
 			{
@@ -1139,9 +1139,9 @@ public class StoreManagerScript : MonoBehaviour
 			{
 				GunData gunData;
 				int iPurchaseCount = 0;
-				for (int i2 = 0; i2 < m_arrShotGunData.Count; i2++)
+				for (int iShotGun = 0; iShotGun < m_arrShotGunData.Count; iShotGun++)
 				{
-					gunData = GameManager.instance.GetGunData(m_arrShotGunData[i2].ToString());
+					gunData = GameManager.instance.GetGunData(m_arrShotGunData[iShotGun].ToString());
 					if (gunData.Purchase)
 					{
 						iPurchaseCount++;
@@ -1280,7 +1280,7 @@ public class StoreManagerScript : MonoBehaviour
 	private void PurchaseFunc()
 	{
 		SItem sItem = GetPuchaseItem(strParentName);
-		m_Item = (SItem)sItem;
+		m_Item = sItem;
 		// Consumables and types 10 and 13 open a confirmation popup. Everything else buys directly
 		// or toggles equip.
 		if ( true == sItem.bConsume || (int)ITEM.ITEM_SHOTGUN == sItem.iType || (int)ITEM.ITEM_CONSOLIDATION == sItem.iType )
