@@ -450,7 +450,7 @@ public class MissionManagerScript : MonoBehaviour
 				
 				_objMission.transform.FindChild("GradeParticle").gameObject.GetComponent<ParticleEmitter>().enabled		= GRADE.GRADE_S == _eGrade ? true : false;
 				
-				string m_strGradeTexName	= "Textures/Grade/UI_result_grade" + GameManager.instance.GradeToString((GRADE)_eGrade);
+				string m_strGradeTexName	= "Textures/Grade/UI_result_grade" + GameManager.instance.GradeToString(_eGrade);
 
 				Texture2D	m_tex2DGrade	= (Texture2D)Resources.Load(m_strGradeTexName);
 				_objGrade.renderer.material.mainTexture	= m_tex2DGrade;

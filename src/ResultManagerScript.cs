@@ -193,7 +193,7 @@ public class ResultManagerScript : MonoBehaviour {
         }
         else {
             //낮으면 새로만든 등급을 보여주지 않습니다.
-            Transform widgetNew = ( Transform ) m_objBackRight.transform.FindChild( "Result_New" );
+            Transform widgetNew = m_objBackRight.transform.FindChild( "Result_New" );
             widgetNew.gameObject.active = false;
         }
 
@@ -229,14 +229,14 @@ public class ResultManagerScript : MonoBehaviour {
 
 	private void SetObject() {
 		m_arrObjective = GameManager.instance.GetArrayObjective( GameManager.instance.Set-1 , -1 );
-		m_objBackLeft = (GameObject)transform.FindChild( "Result_Back1" ).gameObject;
-		m_objBackRight = (GameObject)transform.FindChild( "Result_Back2" ).gameObject;
-		m_objBarUp = (GameObject)transform.FindChild( "Result_Bar_Upper" ).gameObject;
-		m_objBarLow = (GameObject)transform.FindChild( "Result_Bar_Lower" ).gameObject;
-		m_objGrade = (GameObject)m_objBackRight.transform.FindChild( "UI_result_grade" ).gameObject;	
-		m_objBar = (GameObject)m_objBackLeft.transform.FindChild( "UI_result_exp" ).gameObject;
-		m_objFaceBook = (GameObject)m_objBackRight.transform.FindChild( "Facebook" ).gameObject;
-		m_objTwitter = (GameObject)m_objBackRight.transform.FindChild( "Twitter" ).gameObject;
+		m_objBackLeft = transform.FindChild( "Result_Back1" ).gameObject;
+		m_objBackRight = transform.FindChild( "Result_Back2" ).gameObject;
+		m_objBarUp = transform.FindChild( "Result_Bar_Upper" ).gameObject;
+		m_objBarLow = transform.FindChild( "Result_Bar_Lower" ).gameObject;
+		m_objGrade = m_objBackRight.transform.FindChild( "UI_result_grade" ).gameObject;	
+		m_objBar = m_objBackLeft.transform.FindChild( "UI_result_exp" ).gameObject;
+		m_objFaceBook = m_objBackRight.transform.FindChild( "Facebook" ).gameObject;
+		m_objTwitter = m_objBackRight.transform.FindChild( "Twitter" ).gameObject;
 
 		if(false==GameSetting.instance.HOTTIME)
 		{	
@@ -360,7 +360,7 @@ public class ResultManagerScript : MonoBehaviour {
 		GameManager.instance.CompleteFaceBookFeed();		
 		GameManager.instance.SetFaceBook(m_objFaceBook);
 
-		Transform widgetNumGp = ( Transform ) m_objBackRight.transform.FindChild( "Text_NumGp" );
+		Transform widgetNumGp = m_objBackRight.transform.FindChild( "Text_NumGp" );
 		TextMesh textNumGp = widgetNumGp.GetComponent<TextMesh>();
 		textNumGp.text = GameManager.instance.Gp.ToString();
 	}
@@ -417,7 +417,7 @@ public class ResultManagerScript : MonoBehaviour {
 		
 		GameManager.instance.SetTwitter(m_objTwitter, true);
 
-		Transform widgetNumGp = ( Transform ) m_objBackRight.transform.FindChild( "Text_NumGp" );
+		Transform widgetNumGp = m_objBackRight.transform.FindChild( "Text_NumGp" );
 		TextMesh textNumGp = widgetNumGp.GetComponent<TextMesh>();
 		textNumGp.text = GameManager.instance.Gp.ToString();
 	}
@@ -426,15 +426,15 @@ public class ResultManagerScript : MonoBehaviour {
 	private void SetTitle() {
 
 		//제목 쓰기 갯수 , 콤보 수 , 대미지 입은양
-		Transform widgetTitle = ( Transform ) m_objBackLeft.transform.FindChild( "Text_NumKills" );
+		Transform widgetTitle = m_objBackLeft.transform.FindChild( "Text_NumKills" );
 		TextMesh textTitle = widgetTitle.GetComponent<TextMesh>();
 		textTitle.text = m_iCountZombie.ToString();
 
-		Transform widgetCombo = ( Transform ) m_objBackLeft.transform.FindChild( "Text_NumCombo" );
+		Transform widgetCombo = m_objBackLeft.transform.FindChild( "Text_NumCombo" );
 		TextMesh textCombo = widgetCombo.GetComponent<TextMesh>();
 		textCombo.text = ZombieManagerScript.ResultGameData.iCountHeadShotCombo.ToString();
 
-		Transform widgetHit = ( Transform ) m_objBackLeft.transform.FindChild( "Text_NumDamageTaken" );
+		Transform widgetHit = m_objBackLeft.transform.FindChild( "Text_NumDamageTaken" );
 		TextMesh textHit = widgetHit.GetComponent<TextMesh>();
 		textHit.text = ( ( int )m_fDamageTaken ).ToString();
 	}
@@ -644,7 +644,7 @@ public class ResultManagerScript : MonoBehaviour {
 		SetLevelView( m_iAfterExp );
 		SetBarGauge( m_iAfterExp );
 
-		Transform widgetNumGp = ( Transform ) m_objBackRight.transform.FindChild( "Text_NumGp" );
+		Transform widgetNumGp = m_objBackRight.transform.FindChild( "Text_NumGp" );
 		TextMesh textNumGp = widgetNumGp.GetComponent<TextMesh>();
 		textNumGp.text = GameManager.instance.Gp.ToString();
 
@@ -725,7 +725,7 @@ public class ResultManagerScript : MonoBehaviour {
 			if(wwwTexture.error==null) {	
 				
 				GameObject oSelectAD=(GameObject)Instantiate(Resources.Load("Common/PopUp/UI_AppAD"));
-				GameObject objTexture=(GameObject)oSelectAD.transform.FindChild("TextureAppAD").gameObject;
+				GameObject objTexture=oSelectAD.transform.FindChild("TextureAppAD").gameObject;
 				objTexture.renderer.material.mainTexture=wwwTexture.texture;
 				GameSetting.instance.DestoryAd();
 				if(null!=arrADText){
@@ -775,7 +775,7 @@ public class ResultManagerScript : MonoBehaviour {
 				iIndex );
 		}
 
-		Transform widgetGpNumber = ( Transform ) m_objBackRight.transform.FindChild( "Text_NumGp" );
+		Transform widgetGpNumber = m_objBackRight.transform.FindChild( "Text_NumGp" );
 		TextMesh textGpNumber = widgetGpNumber.GetComponent<TextMesh>();
 		textGpNumber.text = GameManager.instance.Gp.ToString();
 
@@ -786,7 +786,7 @@ public class ResultManagerScript : MonoBehaviour {
 			iGp=(int)((float)iGp*1.1f);
 		}
 		
-		SItem rItem = ( SItem ) GameManager.instance.ItemData[9];
+		SItem rItem = GameManager.instance.ItemData[9];
 		rItem = GameManager.instance.GetLevelUpItem( rItem );
 		
 		Transform tranTextGpPlus = m_objBackRight.transform.FindChild( "Text_GpPlus" );
@@ -862,8 +862,8 @@ public class ResultManagerScript : MonoBehaviour {
 
 		GameObject objBonus = ( GameObject )Instantiate( m_objFeedBonus );
 
-		ExText textFeedBonus = ( ExText )( ( ( Transform )objBonus.transform.FindChild( "Animation" ) ).transform.FindChild( "Text_Message" ) ).GetComponent<ExText>();
-		GameObject objFeedBonus = ( ( GameObject )( ( Transform )objBonus.transform.FindChild( "Animation" ) ).transform.FindChild( "UI_Item" ).gameObject );
+		ExText textFeedBonus = ( objBonus.transform.FindChild( "Animation" ).transform.FindChild( "Text_Message" ) ).GetComponent<ExText>();
+		GameObject objFeedBonus = ( objBonus.transform.FindChild( "Animation" ).transform.FindChild( "UI_Item" ).gameObject );
 
 		string strPath = "Textures/Supply/UI_supplies_01";
 
@@ -913,7 +913,7 @@ public class ResultManagerScript : MonoBehaviour {
 		ExText textLv = tranLv.GetComponent<ExText>();
 		textLv.SetText(Language.Get( rLevel.strLevel ));
 
-		GameObject objLvIcon = ( GameObject )m_objBackLeft.transform.FindChild("UI_icon").gameObject;
+		GameObject objLvIcon = m_objBackLeft.transform.FindChild("UI_icon").gameObject;
 		string strPath="Textures/Level/Level_" + rLevel.iId.ToString();
 		Texture2D textureLv = ( Texture2D )Resources.Load(strPath);
 		objLvIcon.renderer.material.mainTexture = textureLv;
@@ -1014,14 +1014,14 @@ public class ResultManagerScript : MonoBehaviour {
 			
 			GameManager.instance.SetView( gameObject , true );
 			//batch를 하려면 레이어 작업을 해주어야 하는데 하다보면 orhter assets 에 앱어드 라이브러리 충돌이 있어서 분리.
-			GameObject objGrade = ( GameObject )m_objBackRight.transform.FindChild( "UI_result_grade" ).gameObject;	
+			GameObject objGrade = m_objBackRight.transform.FindChild( "UI_result_grade" ).gameObject;	
 			if( m_eGrade != GRADE.GRADE_S ) {
 				GameManager.instance.SetView( objGrade , false );
 				objGrade.renderer.enabled = true;
 			}
 
 			if( m_bGradeEffect ) {
-				GameObject objParticle = ( GameObject )m_objBackLeft.transform.FindChild( "GradeParticle" ).gameObject;
+				GameObject objParticle = m_objBackLeft.transform.FindChild( "GradeParticle" ).gameObject;
 				objParticle.active = true;
 			}
 			animation.Play();

@@ -101,14 +101,14 @@ public class SelectGunScript : MonoBehaviour {
             objDT.GetComponent<ExText>()._defaultColor = GameSetting.instance.DIFFICULTY_COLOR[(int)GAME_DIFFICULTY.EXTREME];
             if (gd.strName == "AN-94")
             {
-                objDT.GetComponent<ExText>().strAddress = GameSetting.instance.DIFFICULTY_STRING[(int)gd.iDifficulty];
-                objDT.GetComponent<ExText>()._defaultColor = GameSetting.instance.DIFFICULTY_COLOR[(int)gd.iDifficulty];
+                objDT.GetComponent<ExText>().strAddress = GameSetting.instance.DIFFICULTY_STRING[gd.iDifficulty];
+                objDT.GetComponent<ExText>()._defaultColor = GameSetting.instance.DIFFICULTY_COLOR[gd.iDifficulty];
             }
         }
         else
         {
-            objDT.GetComponent<ExText>().strAddress = GameSetting.instance.DIFFICULTY_STRING[(int)gd.iDifficulty];
-            objDT.GetComponent<ExText>()._defaultColor = GameSetting.instance.DIFFICULTY_COLOR[(int)gd.iDifficulty];
+            objDT.GetComponent<ExText>().strAddress = GameSetting.instance.DIFFICULTY_STRING[gd.iDifficulty];
+            objDT.GetComponent<ExText>()._defaultColor = GameSetting.instance.DIFFICULTY_COLOR[gd.iDifficulty];
         }
         objDT.GetComponent<ExText>().SetLanguageText();
 

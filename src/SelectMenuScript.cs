@@ -25,17 +25,17 @@ public class SelectMenuScript : MonoBehaviour
 		Level l		 = GameManager.instance.GetLevel(iuserexp);
 						
 		//-; mp
-		m_txtMp = (TextMesh)(transform.FindChild("Text_NumMp").GetComponent<TextMesh>());
+		m_txtMp = transform.FindChild("Text_NumMp").GetComponent<TextMesh>();
 		
 		//-; level
-		ExText lvtxtt = (ExText)(transform.FindChild("Text_Lv").GetComponent<ExText>());	
-		ExText lvtxtb = (ExText)(transform.FindChild("Text_Lv2").GetComponent<ExText>());	
+		ExText lvtxtt = transform.FindChild("Text_Lv").GetComponent<ExText>();	
+		ExText lvtxtb = transform.FindChild("Text_Lv2").GetComponent<ExText>();	
 				
-		TextMesh txtKill = (TextMesh)(transform.FindChild("Text_NumKill").GetComponent<TextMesh>());
-		m_txtSet = (ExText)(transform.FindChild("Text_Set").GetComponent<ExText>());
+		TextMesh txtKill = transform.FindChild("Text_NumKill").GetComponent<TextMesh>();
+		m_txtSet = transform.FindChild("Text_Set").GetComponent<ExText>();
 	
 		//-; badge
-		TextMesh txtNumBadge = (TextMesh)(m_objBossRushCount.transform.FindChild("Text_NumClear").GetComponent<TextMesh>());
+		TextMesh txtNumBadge = m_objBossRushCount.transform.FindChild("Text_NumClear").GetComponent<TextMesh>();
 		txtNumBadge.text = GameManager.instance.BossRushBadgeCount.ToString();
 		
 		// In the "mission" scene an objective set of 0 is raised to 1, so the set label and the
@@ -54,13 +54,13 @@ public class SelectMenuScript : MonoBehaviour
 		 
 		txtKill.text = GameManager.instance.TotalKill.ToString();
 		 
-		GameObject objIcon = (GameObject)(transform.FindChild("UI_icon").gameObject);
+		GameObject objIcon = transform.FindChild("UI_icon").gameObject;
 		string sicon = "Textures/Level/Level_" + l.iId;
 		Texture2D txticon = (Texture2D)Resources.Load(sicon);
 		
 		objIcon.renderer.material.mainTexture = txticon;
 		
-		GameObject barexp = (GameObject)(transform.FindChild("UI_bar_exp").gameObject);
+		GameObject barexp = transform.FindChild("UI_bar_exp").gameObject;
 		Vector3 vscale = barexp.transform.localScale;
 		float fx = barexp.transform.localScale.x;
 			
@@ -81,8 +81,8 @@ public class SelectMenuScript : MonoBehaviour
 			nb = 999;
 		}
 		
-		GameObject barstore = (GameObject)(transform.FindChild("UI_bar_store").gameObject);
-		GameObject badgeG = (GameObject)barstore.transform.FindChild("BadgePosition").gameObject;
+		GameObject barstore = transform.FindChild("UI_bar_store").gameObject;
+		GameObject badgeG = barstore.transform.FindChild("BadgePosition").gameObject;
 		
 		// With a count of 0, no badge object is made at all, rather than one showing "0".
 		if( 0 != nb ) {
@@ -93,7 +93,7 @@ public class SelectMenuScript : MonoBehaviour
 			badge.transform.localPosition = new Vector3(-5, 0, 0);
 			badge.transform.localScale = new Vector3(0.75f, 0.75f, 1);
 			
-			TextMesh txtm = (TextMesh)badge.transform.FindChild("Text_NumBadge").GetComponent<TextMesh>();
+			TextMesh txtm = badge.transform.FindChild("Text_NumBadge").GetComponent<TextMesh>();
 			
 			txtm.text = nb.ToString();
 		}
@@ -126,7 +126,7 @@ public class SelectMenuScript : MonoBehaviour
 				string sname	= "Medal" + ix + "_" + iy;
 				Transform medals= m_objMedal.transform.FindChild(sname);
 				if(medals) {
-					((GameObject)medals.gameObject).renderer.enabled = medal;
+					medals.gameObject.renderer.enabled = medal;
 				}
 					
 			}

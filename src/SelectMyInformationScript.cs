@@ -17,7 +17,7 @@ public class SelectMyInformationScript : MonoBehaviour
 	
 	void Awake()
 	{
-		GameObject objBarExp	= (GameObject)(transform.FindChild("UI_bar_exp").gameObject);
+		GameObject objBarExp	= transform.FindChild("UI_bar_exp").gameObject;
 		Vector3 vscale = objBarExp.transform.localScale;
 		// The bar's width in the scene is stored once here, so each SetInfo call scales from it
 		// rather than from an earlier scaled value.
@@ -38,21 +38,21 @@ public class SelectMyInformationScript : MonoBehaviour
 		int userexp = GameManager.instance.UserExp;
 		Level l		 = GameManager.instance.GetLevel(userexp);
 		
-		ExText lvtxt = (ExText)transform.FindChild("Text_Lv").GetComponent<ExText>();
+		ExText lvtxt = transform.FindChild("Text_Lv").GetComponent<ExText>();
 		lvtxt.SetText(Language.Get(l.strLevel));
 		
-		GameObject objIcon = (GameObject)transform.FindChild("UI_icon").gameObject;
+		GameObject objIcon = transform.FindChild("UI_icon").gameObject;
 		string sicon = "Textures/Level/Level_" + l.iId;
 		Texture2D txticon = (Texture2D)Resources.Load(sicon);
 		
 		objIcon.renderer.material.mainTexture = txticon;
 		
-		ExText txtBenefit = (ExText)transform.FindChild("Text_LvBenefit").GetComponent<ExText>();
+		ExText txtBenefit = transform.FindChild("Text_LvBenefit").GetComponent<ExText>();
 		txtBenefit.SetText(string.Empty);
 		
 
 		
-		GameObject barexp = (GameObject)(transform.FindChild("UI_bar_exp").gameObject);
+		GameObject barexp = transform.FindChild("UI_bar_exp").gameObject;
 		Vector3 vscale = barexp.transform.localScale;
 			
 		vscale.x = m_fFirstSize * GameManager.instance.LevelRate(GameManager.instance.UserExp);
@@ -77,48 +77,48 @@ public class SelectMyInformationScript : MonoBehaviour
 		txtBenefit.SetText(binfo);
 
 		
-		TextMesh txtTotalkill = (TextMesh)transform.FindChild("Text_NumTotalKill").GetComponent<TextMesh>();
+		TextMesh txtTotalkill = transform.FindChild("Text_NumTotalKill").GetComponent<TextMesh>();
 		txtTotalkill.text = GameManager.instance.TotalKill.ToString();
 		
-		TextMesh txtBossrushClear = (TextMesh)transform.FindChild("Text_NumBossrushClear").GetComponent<TextMesh>();
+		TextMesh txtBossrushClear = transform.FindChild("Text_NumBossrushClear").GetComponent<TextMesh>();
 		txtBossrushClear.text = GameManager.instance.BossRushBadgeCount.ToString();
 		
-		TextMesh txtHwKill = (TextMesh)transform.FindChild("Text_NumBossrushKill").GetComponent<TextMesh>();
+		TextMesh txtHwKill = transform.FindChild("Text_NumBossrushKill").GetComponent<TextMesh>();
 		txtHwKill.text = GameManager.instance.HellTotalKill.ToString();
 		
 		
-		TextMesh txtHwBest = (TextMesh)transform.FindChild("Text_NumHellWaveBest").GetComponent<TextMesh>();
+		TextMesh txtHwBest = transform.FindChild("Text_NumHellWaveBest").GetComponent<TextMesh>();
 		txtHwBest.text = GameManager.instance.BossRushBestScore.ToString();
 		
-		TextMesh txtHeadShot = (TextMesh)transform.FindChild("Text_NumHeadShot").GetComponent<TextMesh>();
+		TextMesh txtHeadShot = transform.FindChild("Text_NumHeadShot").GetComponent<TextMesh>();
 		txtHeadShot.text = GameManager.instance.TotalHeadShot.ToString();
 		
-		TextMesh txtHeadShotCombo = (TextMesh)transform.FindChild("Text_NumHeadShotCombo").GetComponent<TextMesh>();
+		TextMesh txtHeadShotCombo = transform.FindChild("Text_NumHeadShotCombo").GetComponent<TextMesh>();
 		txtHeadShotCombo.text = GameManager.instance.HeadShotCombo.ToString();
 		
-		TextMesh txtGunCollection = (TextMesh)transform.FindChild("Text_NumGunCollection").GetComponent<TextMesh>();
+		TextMesh txtGunCollection = transform.FindChild("Text_NumGunCollection").GetComponent<TextMesh>();
 		txtGunCollection.text = GameManager.instance.GetGunAllPurchaseCount().ToString();
 		
-		TextMesh txtMissionPlayCount = (TextMesh)transform.FindChild("Text_NumMissionPlayCount").GetComponent<TextMesh>();
+		TextMesh txtMissionPlayCount = transform.FindChild("Text_NumMissionPlayCount").GetComponent<TextMesh>();
 		txtMissionPlayCount.text = GameManager.instance.MissionPlayCount.ToString();
 				
-		TextMesh txtTotalEarn = (TextMesh)transform.FindChild("Text_NumTotalEarn").GetComponent<TextMesh>();
+		TextMesh txtTotalEarn = transform.FindChild("Text_NumTotalEarn").GetComponent<TextMesh>();
 		txtTotalEarn.text = GameManager.instance.TotalEarn.ToString();
 		
-		TextMesh txtBossKill = (TextMesh)transform.FindChild("Text_NumBossKill").GetComponent<TextMesh>();
+		TextMesh txtBossKill = transform.FindChild("Text_NumBossKill").GetComponent<TextMesh>();
 		txtBossKill.text = GameManager.instance.GetBossClearCount().ToString();
 		
-		m_txtTotalRank = (TextMesh)transform.FindChild("Text_RankTotalKill").GetComponent<TextMesh>();
+		m_txtTotalRank = transform.FindChild("Text_RankTotalKill").GetComponent<TextMesh>();
 		// The rank fields are never filled in by this script, so they keep this text.
 		m_txtTotalRank.text = "Not Connecting";
 		
-		m_txtTotalHellWaveRank = (TextMesh)transform.FindChild("Text_RankHellWaveBest").GetComponent<TextMesh>();
+		m_txtTotalHellWaveRank = transform.FindChild("Text_RankHellWaveBest").GetComponent<TextMesh>();
 		m_txtTotalHellWaveRank.text = "Not Connecting";
 		
-		TextMesh txtHGBest = (TextMesh)transform.FindChild("Text_NumHellGateBest").GetComponent<TextMesh>();
+		TextMesh txtHGBest = transform.FindChild("Text_NumHellGateBest").GetComponent<TextMesh>();
 		txtHGBest.text = GameManager.instance.HellGateBestScore.ToString();
 		
-		TextMesh txtHGKill = (TextMesh)transform.FindChild("Text_NumHellGateKill").GetComponent<TextMesh>();
+		TextMesh txtHGKill = transform.FindChild("Text_NumHellGateKill").GetComponent<TextMesh>();
 		txtHGKill.text = GameManager.instance.HellGateTotalKill.ToString();
 		
 	}

@@ -296,7 +296,7 @@ public class ZombieBossBigSpecialScript : ZombieScript {
 
         float fDt = Time.deltaTime;
 
-        for (int i = 0; i < (int)3; ++i) 
+        for (int i = 0; i < 3; ++i) 
         {
             m_fRespawnTime[i] += fDt;
             // Timers keep counting while spawning is off, so a spawn can happen on the first frame

@@ -1400,7 +1400,7 @@ public class ZombieManagerScript : MonoBehaviour
 			
 			for(int i = 0; i < m_OnZombieList.Count; i++)
 			{
-				if( (ZombieScript)m_OnZombieList[i] != null )
+				if( m_OnZombieList[i] != null )
 				{
 					cnt++;
 				}
