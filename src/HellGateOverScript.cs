@@ -34,8 +34,8 @@ public class HellGateOverScript : MonoBehaviour {
     {
         if (GameManager.instance.CurrentHellGateScore >= GameManager.instance.HellGateBestScore)
         {
-            base.audio.clip = m_sndNewHighScore;
-            base.audio.Play();
+            audio.clip = m_sndNewHighScore;
+            audio.Play();
         }
     }
 

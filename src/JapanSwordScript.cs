@@ -79,8 +79,8 @@ public class JapanSwordScript : CommonGunsScript
 
     private void SwordSound()
     {
-        base.audio.clip = m_sndSword;
-        base.audio.Play();
+        audio.clip = m_sndSword;
+        audio.Play();
     }
 
     private void CutZombie()

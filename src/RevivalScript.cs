@@ -230,8 +230,8 @@ public class RevivalScript : MonoBehaviour {
                     if ("Btn_Buy1" == name)
                     {
                         // 사운드 재생
-                        base.audio.clip = m_sndSelect;
-                        base.audio.Play();
+                        audio.clip = m_sndSelect;
+                        audio.Play();
 
                         SItem item = GameManager.instance.ItemData[(int)arrItemList[0]];
 
@@ -277,8 +277,8 @@ public class RevivalScript : MonoBehaviour {
                     if ("Btn_Buy2" == name)
                     {
                         // 사운드 재생
-                        base.audio.clip = m_sndSelect;
-                        base.audio.Play();
+                        audio.clip = m_sndSelect;
+                        audio.Play();
 
                         SItem item = GameManager.instance.ItemData[(int)arrItemList[1]];
 
@@ -325,8 +325,8 @@ public class RevivalScript : MonoBehaviour {
                     if ("Btn_Buy3" == name)
                     {
                         // 사운드 재생
-                        base.audio.clip = m_sndSelect;
-                        base.audio.Play();
+                        audio.clip = m_sndSelect;
+                        audio.Play();
 
                         // The revival product is fetched with GetItem(19, 1), not from the offer
                         // list.
@@ -365,8 +365,8 @@ public class RevivalScript : MonoBehaviour {
     void Quit()
     {
         // 사운드 재생
-        base.audio.clip = m_sndSelect;
-        base.audio.Play();
+        audio.clip = m_sndSelect;
+        audio.Play();
 
         // Destroy takes effect after this frame, so the unsubscribe that follows still runs.
         Destroy(gameObject);

@@ -294,8 +294,8 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 		base.Show();
 		
 		int iSound = Random.Range(0, m_arrBossIn.Length);
-		base.audio.clip = (m_arrBossIn[iSound] as AudioClip);
-		base.audio.Play();
+		audio.clip = (m_arrBossIn[iSound] as AudioClip);
+		audio.Play();
 		
 		TargetHide();
 	}
@@ -390,8 +390,8 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 			int iSound 			 = Random.Range(0, m_arrBossOut.Length);
 			
 			//죽는 사운드 출력
-			base.audio.clip = m_arrBossOut[iSound];
-			base.audio.Play();
+			audio.clip = m_arrBossOut[iSound];
+			audio.Play();
 			
 			//피 가려는 것 삭제
    			EndDamageView();
@@ -539,8 +539,8 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 		else
 		{
 			StartDamage();
-			base.audio.clip = sndHitBody;
-			base.audio.Play();
+			audio.clip = sndHitBody;
+			audio.Play();
 		}
 		
 		
@@ -568,8 +568,8 @@ public class ZombieBossHelicopterSpecialScript : ZombieScript
 		}
 		else
 		{
-			base.audio.clip = sndHitHeadShot;
-			base.audio.Play();
+			audio.clip = sndHitHeadShot;
+			audio.Play();
 		}
 	}
 	

@@ -19,10 +19,10 @@ public class ZombieFlareScript : ZombieScript
 
 	private void EffectBomb()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// The blast is always placed at (0, 0, 3.5), not at the zombie's own position.
 		position = new Vector3(0f, 0f, 3.5f);
-		UnityEngine.Object.Instantiate(this.m_effBomb, position, base.transform.rotation);
+		UnityEngine.Object.Instantiate(this.m_effBomb, position, transform.rotation);
 		this.m_sUser.Flare();
 	}
 
@@ -30,9 +30,9 @@ public class ZombieFlareScript : ZombieScript
 	{
 		// Unparenting before the manager is told, so it no longer appears among the manager's
 		// children.
-		base.transform.parent = null;
+		transform.parent = null;
 		this.m_objZombieManager.ZombieDead(bHeadShot, false);
-		UnityEngine.Object.Destroy(base.gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 		yield return null;
 	}
 }

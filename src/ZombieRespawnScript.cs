@@ -32,8 +32,8 @@ public class ZombieRespawnScript : ZombieScript
 	protected IEnumerator Respawn()
 	{
 		base.SendMessage("SetPause", true);
-		base.animation.Play(this.m_strRespawn);
-		Vector3 vPos = base.transform.position;
+		animation.Play(this.m_strRespawn);
+		Vector3 vPos = transform.position;
 		for (int i = 0; i < this.m_iCount; i++)
 		{
 			Vector3 vTemp = vPos;
@@ -65,8 +65,8 @@ public class ZombieRespawnScript : ZombieScript
 			// about all of them at once.
 			yield return null;
 		}
-		base.audio.clip = this.m_sndRespawn;
-		base.audio.Play();
+		audio.clip = this.m_sndRespawn;
+		audio.Play();
 		this.m_objZombieManager.SendMessage("RespawnZombie", this.m_iCount);
 		base.SendMessage("SetPause", false);
 		yield break;
@@ -95,7 +95,7 @@ public class ZombieRespawnScript : ZombieScript
 		this.Appearance();
 		// The m_bRespawn flag makes the split happen only once, the first time the zombie moves
 		// closer than m_fRespawnZ.
-		if (!this.m_bRespawn && this.m_fRespawnZ > base.transform.position.z)
+		if (!this.m_bRespawn && this.m_fRespawnZ > transform.position.z)
 		{
 			this.m_bRespawn = true;
 			base.StartCoroutine(this.Respawn());
