@@ -61,6 +61,22 @@ public abstract class EngineTest : IDisposable
 		return go;
 	}
 
+	// Runs body with the phone's language set to culture (e.g. "de-DE", which writes 1.234,5), then puts
+	// the test's culture back.
+	protected static void InCulture(string culture, Action body)
+	{
+		System.Globalization.CultureInfo saved = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
+		try
+		{
+			body();
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = saved;
+		}
+	}
+
 	// A button as the game's tap handlers find it: an object named name with a BoxCollider (and the
 	// components given) under parent, in front of Camera.main at the screen point.
 	protected static GameObject Button(GameObject parent, string name, Vector2 screen, params Type[] components)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -39,16 +38,7 @@ public class GameManagerTests : EngineTest
 	[Fact]
 	public void Start_ReadsTheTablesDecimalsInAnyCulture()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			Assert.Equal(0.15f, Restart().GetGunData("AK-47").Speed);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		InCulture("de-DE", () => Assert.Equal(0.15f, Restart().GetGunData("AK-47").Speed));
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -32,9 +31,7 @@ public class GameSettingTests : EngineTest
 	[Fact]
 	public void HellGateOver_PrintsScoresWithThousandsCommasInAnyCulture()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
+		InCulture("de-DE", () =>
 		{
 			GameManager.instance.HellGateBestScore = 1234567;
 			GameManager.instance.CurrentHellGateScore = 0;
@@ -47,11 +44,7 @@ public class GameSettingTests : EngineTest
 
 			Assert.Equal("1,234,567", best.text);
 			Assert.Equal("0", over.text);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		});
 	}
 
 	[Theory]
