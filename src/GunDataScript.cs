@@ -249,7 +249,7 @@ public struct GunData
     /// Progress from the previous level's threshold to the current one, clamped to at most 1.
     /// Example: thresholds {0,100,300}, 150 kills, level 2: (150-100)/(300-100) = 0.25. Negative
     /// results are only logged, not clamped. If both thresholds are equal, the division yields
-    /// infinity or NaN.
+    /// infinity or NaN. At the top level, which has no next threshold, the bar is full.
     /// </summary>
     public float ExpRate
     {
@@ -258,6 +258,10 @@ public struct GunData
             // Reloads kills from prefs first, so an unsaved TotalKill change is ignored here.
             LoadKill();
             int level = GetLevel(iTotalKill);
+            if (iMaxLevel <= level)
+            {
+                return 1;
+            }
             int PrevLevel = (level - 1);
             int PrevLevelScore = GetLevelKill(PrevLevel);
             int CurLevleScore = GetLevelKill(level);

@@ -123,7 +123,7 @@ public class GameManagerTests : EngineTest
 	}
 
 	// Buying a gun of category 4 seeds its kills at that category's threshold (1000, the last
-	// one), which must open it at the top level, not at level 0.
+	// one), which must open it at the top level, not at level 0, with its kill gauge full.
 	[Fact]
 	public void BoughtCategoryFourGun_OpensAtMaxLevel()
 	{
@@ -134,6 +134,7 @@ public class GameManagerTests : EngineTest
 		Assert.True(bought.IsMaxLevel());
 		Assert.Equal(bought.iMaxLevel, bought.Level);
 		Assert.Equal(bought.iMaxLevel, bought.GetLevel(1000));
+		Assert.Equal(1f, bought.ExpRate);
 	}
 
 	[Fact]
