@@ -21,9 +21,9 @@ public class ZOOZOOBUBBLEWAIT : NZMoveBase
 	{
 		if (from._Parent != null)
 		{
-			// While still parented, switch to move type 13, which is MOVE_ZOOZOOBUBBLEWAIT in
-			// ZOMBIE_MOVE.
-			CMAIN.CHANGE_MOVETYPE(13);
+			// While still parented, switch to move type 12, which is MOVE_ZOOZOOBUBBLESIDE in
+			// ZOMBIE_MOVE, to follow the bubble.
+			CMAIN.CHANGE_MOVETYPE(12);
 		}
 		else
 		{
