@@ -460,6 +460,10 @@ public class HellResultScript : MonoBehaviour
         m_objBar = m_objBarUp.transform.FindChild("UI_result_exp").gameObject;
         m_objBarLow = transform.FindChild("Bar_Lower").gameObject;
 
+        //Rank
+        m_arrTextPrivateRank = m_objBackLeft.transform.FindChild("TextRank").gameObject;
+        m_objPrivateRankBar = m_arrTextPrivateRank.transform.FindChild("BarRankPrivate").gameObject;
+
         //Back Up
         GameObject objBackScore = m_objBackLeft.transform.FindChild("Text_Score").gameObject;
         TextMesh messageBackScore = objBackScore.transform.GetComponent<TextMesh>();

@@ -531,13 +531,22 @@ public class ScreenTests : EngineTest
 		Host.BuildScene("ResultBossRush");
 		GameObject root = Tree(GameObject.Find("HellResult"), "back1/Text_Score", "back2/Text1", "back2/Text2", "back2/Text3", "back2/Text4",
 			"back2/Text5", "back2/Text_NumDuration", "back2/UI_bar_gp", "Bar_Upper/UI_result_exp", "Bar_Upper/Text_Lv", "Bar_Upper/UI_icon",
-			"Bar_Upper/Text_Killed", "Bar_Upper/Text_Wave", "Bar_Upper/GradeParticle", "Bar_Lower/Store/BadgePosition");
+			"Bar_Upper/Text_Killed", "Bar_Upper/Text_Wave", "Bar_Upper/GradeParticle", "Bar_Lower/Store/BadgePosition", "back1/TextRank/BarRankPrivate");
 		HellResultScript result = root.GetComponent<HellResultScript>();
 		result.m_objPopUpReward = reward;
+		GameObject prefabs = Tree(PrefabHolder(), "TextPrivateRank", "TextPrivateKilled");
+		result.m_objTextPrivateRank = prefabs.transform.Find("TextPrivateRank").gameObject;
+		result.m_objTextPrivateKilled = prefabs.transform.Find("TextPrivateKilled").gameObject;
+		Transform bar = root.transform.Find("back1/TextRank/BarRankPrivate");
 		Engine.Step();
 
 		Assert.True(rewardScript.enabled);
 		Assert.Equal(100 + 1000 + 500, GameManager.instance.Gp);
+
+		// The result animation's end lists the local ranks, the bar on the player's row (the first).
+		root.SendMessage("StartPass");
+		Assert.Equal("1st", root.transform.Find("back1/TextRank").GetChild(0).GetComponent<TextMesh>().text);
+		Assert.Equal("0 " + Language.Get("resulthell_killed"), bar.parent.GetComponent<ExText>()._text);
 	}
 
 	// A result that lifts the player to rank 8 (Level.xml: 12000 experience) sends the player, once
