@@ -50,11 +50,14 @@ public class RankViewScript : MonoBehaviour
             WWW www = new WWW(ServerUrl, form);
             yield return www;
 
-            string decrypt_msg = CryptorEngine.Decrypt(www.text, true);
-            Dictionary<string, object> jsonObject = (Dictionary<string, object>)Json.Deserialize(decrypt_msg);
+            string decrypt_msg = www.error == null ? CryptorEngine.Decrypt(www.text, true) : null;
+            Dictionary<string, object> jsonObject = Json.Deserialize(decrypt_msg) as Dictionary<string, object>;
          
-            result = (long)jsonObject["RESULT"];
-            result_msg = (string)jsonObject["MSG"];
+            if (jsonObject != null)
+            {
+                result = (long)jsonObject["RESULT"];
+                result_msg = (string)jsonObject["MSG"];
+            }
 
             // The rank request starts only after the score post returns, so the fetched ranks
             // include the score just sent.

@@ -117,13 +117,16 @@ public class ResultHellGateScript : MonoBehaviour
 		
 		yield return www;
 			
-		string decrypt_msg = Encription.CryptorEngine.Decrypt (www.text, true);
+		string decrypt_msg = www.error == null ? Encription.CryptorEngine.Decrypt (www.text, true) : null;
 		
-		Dictionary<string, object> jsonObject = (Dictionary<string, object>)Json.Deserialize(decrypt_msg);
+		Dictionary<string, object> jsonObject = Json.Deserialize(decrypt_msg) as Dictionary<string, object>;
 		
-		result = (long)jsonObject["RESULT"];
+		if (jsonObject != null)
+		{
+			result = (long)jsonObject["RESULT"];
 		
-		result_msg = (string)jsonObject["MSG"];
+			result_msg = (string)jsonObject["MSG"];
+		}
 
 		StartCoroutine (RequestMyRank ());
 	}
@@ -147,10 +150,10 @@ public class ResultHellGateScript : MonoBehaviour
 
         yield return www;
 
-        string decrypt_msg = Encription.CryptorEngine.Decrypt(www.text, true);
+        string decrypt_msg = www.error == null ? Encription.CryptorEngine.Decrypt(www.text, true) : null;
 
         
-        List<object> LTemp = (List<object>)Json.Deserialize(decrypt_msg);
+        List<object> LTemp = Json.Deserialize(decrypt_msg) as List<object>;
 
         if (LTemp == null || LTemp.Count == 0)
         {

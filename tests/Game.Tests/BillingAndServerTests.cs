@@ -359,6 +359,7 @@ public class BillingAndServerTests : EngineTest
 		Assert.False(check.bSuccess);
 		Assert.Equal(string.Empty, BillingManager.instance.sign);
 		Assert.Null(view.arrRankList[0].transform.Find("Text_Rank").GetComponent<TextMesh>().text);
+		Assert.Empty(m_errors);
 	}
 
 	// The select screen's quit alert; the button chosen reaches the game's listener, which quits only on "yes".

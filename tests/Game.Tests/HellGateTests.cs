@@ -124,6 +124,10 @@ public class HellGateTests : EngineTest
 
 		result.gameObject.SendMessage("SetPopUp");
 		Assert.True(result.enabled);
+
+		// Offline, the score post ends at once and the rank request follows it, neither throwing.
+		Engine.Step(2);
+		Assert.Empty(m_errors);
 	}
 
 	// The trophy of a score is counted each time it is won; its popup opens only the first time,
